@@ -1,0 +1,57 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Rotation_Development_3 : MonoBehaviour {
+
+	private Vector3 curEuler;
+	private Vector3 Center_Position;
+	private Quaternion Start_Rotation;
+	private Quaternion from;
+	private Quaternion to;
+	float currentLerpTime;
+	float Journey_Time = 3.0f;
+	bool rotating;
+	float Start_X;
+
+	float speed = 20f;
+
+	// Use this for initialization
+	void Start () {
+		curEuler = transform.eulerAngles;
+		Start_X = curEuler.x;
+		Vector3 Center_Position = this.transform.position;
+		Start_Rotation = transform.rotation;
+		from = transform.rotation * Quaternion.Euler(transform.right * 90);
+		to = transform.rotation * Quaternion.Euler(transform.right * 270);
+	}
+
+	// Update is called once per frame
+	void Update ()
+	{
+		transform.rotation =  Quaternion.Euler (Start_X + Mathf.PingPong (Time.time * 50, 150), 0, 0);
+	}
+
+	//rotates around the x axis
+	IEnumerator RotateAngle(float angle) {
+
+		if (rotating) yield break;
+		rotating = true;
+
+		float newAngle = curEuler.x + angle;
+
+		float t = currentLerpTime / Journey_Time;
+
+		while (currentLerpTime < Journey_Time) {
+			// third type "Smooth Step"
+			currentLerpTime += Time.deltaTime;
+			t = currentLerpTime / Journey_Time;
+			t = t * t * t * (t * (6f * t - 15f) + 10f);
+			curEuler.x = Mathf.Lerp(Start_X, newAngle, t);
+			transform.eulerAngles = curEuler;
+
+			yield return null;
+		}
+		rotating = false;
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class ThreeD_Button_Controller : MonoBehaviour {
+
+    private Animator _Animator;
+
+	void Start () {
+        _Animator = GetComponent<Animator>();
+	}
+	
+	void Update () {
+
+        if(Input.GetMouseButtonUp(0))
+        {
+            if(_Animator.GetBool("isPressed"))
+            {
+                _Animator.SetBool("isPressed", false);
+            }
+
+            else if(!_Animator.GetBool("isPressed"))
+            {
+                _Animator.SetBool("isPressed", true);
+            }
+        }
+		
+	}
+}
