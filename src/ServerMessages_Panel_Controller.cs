@@ -143,9 +143,10 @@ public class ServerMessages_Panel_Controller : MonoBehaviour {
 		Game_Manager.Instance.FirebaseManager.SetScreenName ("startBundle_downloadError");
 	}
 
+	private bool _isYieldALinkRunning;
+
 	public IEnumerator YieldALink_WithRetry(string _url, WWWForm _form)
 	{
-		bool _isYieldALinkRunning = false;
 		if (!_isYieldALinkRunning) {
 
 			_isYieldALinkRunning = true;
