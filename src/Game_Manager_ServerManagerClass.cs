@@ -28,7 +28,7 @@ public partial class Game_Manager
 
 		const string fileLinkKey = "ServerFileLinkDetails";
 		System.DateTime serverDateTime = System.DateTime.UtcNow;
-		System.DateTime serverDateTimeReceived = System.DateTime.UtcNow;
+		float serverDateTimeReceived;
 		ServerFileLinkDetailsClass cloudFileLink;
 		bool _isRequestRunning;
 		string replyText;
@@ -216,7 +216,7 @@ public partial class Game_Manager
 
 		public System.DateTime LiveDateTime()
 		{
-			return serverDateTime + (System.DateTime.UtcNow - serverDateTimeReceived);
+			return serverDateTime.AddSeconds(Time.realtimeSinceStartup - serverDateTimeReceived);
 		}
 
 		public string GetUniqueID()
@@ -356,7 +356,7 @@ public partial class Game_Manager
 			if (System.DateTime.TryParse(_details.serverDateTime, out _serverDateTime))
 			{
 				serverDateTime = _serverDateTime;
-				serverDateTimeReceived = System.DateTime.UtcNow;
+				serverDateTimeReceived = Time.realtimeSinceStartup;
 			}
 
 			if (_details.assetBundles != null)

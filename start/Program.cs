@@ -17,6 +17,8 @@ public static class Program
         if (string.IsNullOrEmpty(serverUrl))
         {
             server = GameServer.GameServerHost.Start(Path.Combine(data, "server"));
+            var started = DateTime.UtcNow;
+            server.Clock = () => started.AddSeconds(UnityEngine.Time.realtimeSinceStartup);
             serverUrl = server.Url;
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", serverUrl);
             Console.WriteLine("Game server stand-in at " + serverUrl);

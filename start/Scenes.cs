@@ -34,7 +34,7 @@ public static partial class Scenes
     public static T Panel<T>(GameObject parent, string name = null) where T : Component
     {
         var panel = Child(parent, name ?? typeof(T).Name);
-        var content = Child(panel, "Content");
+        var content = Child(panel, "Content", typeof(CanvasGroup));
         var frame = Child(content, "Frame", typeof(CanvasGroup));
         var c = panel.AddComponent<T>();
         Wire(c, frame);
@@ -49,7 +49,18 @@ public static partial class Scenes
             {
                 if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.GetValue(c) != null) continue;
                 object v = null;
-                if (f.FieldType == typeof(GameObject)) v = Child(holder, f.Name);
+                if (f.FieldType.IsArray && (f.FieldType.GetElementType() == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType.GetElementType())))
+                {
+                    var e = f.FieldType.GetElementType();
+                    var items = Array.CreateInstance(e, 3);
+                    for (int i = 0; i < 3; i++)
+                    {
+                        var go = Child(holder, f.Name + "_" + (i + 1));
+                        items.SetValue(e == typeof(GameObject) ? go : e == typeof(Transform) ? go.transform : (object)go.AddComponent(e), i);
+                    }
+                    v = items;
+                }
+                else if (f.FieldType == typeof(GameObject)) v = Child(holder, f.Name);
                 else if (f.FieldType == typeof(Transform) || f.FieldType == typeof(RectTransform)) v = Child(holder, f.Name).transform;
                 else if (f.FieldType == typeof(AudioClip)) v = new AudioClip(f.Name, 1f);
                 else if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Namespace?.StartsWith("UnityEngine") == true && !f.FieldType.IsAbstract)

@@ -1,23 +1,63 @@
-// Test harness: a fresh engine with its own data folder for each test, the scenes registered, Game_Manager built.
+// Test harness: a fresh engine with its own data folder for each test, the scenes registered, Game_Manager built,
+// and (on request) the game server stand-in started on this machine with its clock following the simulated one.
 using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 
 public static class Harness
 {
-    public static Game_Manager NewGame()
+    public static GameServer.GameServerHost Server;
+    public static string DataFolder;
+
+    public static Game_Manager NewGame(bool withServer = false)
     {
         EngineHost.Echo = false;
-        EngineHost.Reset(Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
+        Server?.Stop();
+        Server = null;
+        DataFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        EngineHost.Reset(DataFolder);
+        Firebase.Analytics.FirebaseAnalytics.Events.Clear();
+        Firebase.Analytics.FirebaseAnalytics.Screens.Clear();
         Game_Manager.Instance = null;
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+        if (withServer)
+        {
+            Server = GameServer.GameServerHost.Start(Path.Combine(DataFolder, "server"));
+            var start = DateTime.UtcNow;
+            Server.Clock = () => start.AddSeconds(Time.realtimeSinceStartup);
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url);
+            foreach (var host in new[] { "failsafe.example", "203.0.113.10", "192.168.1.110" }) EngineHost.MapHost(host, new Uri(Server.Url).Authority);
+        }
         Scenes.RegisterAll();
-        return Scenes.GameManager();
+        var gm = Scenes.GameManager();
+        if (withServer)
+        {
+            gm.FirebaseManager.Start();
+            EngineHost.RunUntil(() => gm.FirebaseManager.remoteConfigFetchCompleted, 10);
+        }
+        return gm;
+    }
+
+    /// The game's own start-up as far as the world map: server details, the GameCanvas panels, the player file.
+    public static Game_Manager NewGameOnCanvas()
+    {
+        var gm = NewGame(true);
+        EngineHost.LoadScene("GameCanvas", true);
+        Run(gm.ServerManager.GetServerDetails());
+        Run(gm.ServerManager.Initiate());
+        return gm;
+    }
+
+    /// Runs a coroutine of the game on Game_Manager to its end.
+    public static void Run(System.Collections.IEnumerator routine, int maxFrames = 20000)
+    {
+        var co = Game_Manager.Instance.StartCoroutine(routine);
+        Xunit.Assert.True(EngineHost.RunUntil(() => co == null || co.done, maxFrames), "coroutine did not end");
     }
 
     /// The texts of the toasts shown so far.
     public static string[] Toasts() => Debug.Lines.Where(l => l.StartsWith("Toast Message : \n")).Select(l => l.Substring(16)).ToArray();
 
-    public static void NoErrors() => Xunit.Assert.True(EngineHost.Errors.Count == 0, string.Join("\n", EngineHost.Errors));
+    public static void NoErrors() => Xunit.Assert.True(EngineHost.Errors.Count == 0, string.Join("\n----\n", EngineHost.Errors));
 }

@@ -240,7 +240,7 @@ namespace GameServer
                     return null;
                 case "GetLatestRewardDetails": return null;
                 case "RegisterPlayRequest":
-                    int level = int.TryParse(S(JsonNode.Parse(json), "LevelNum"), out int n) ? n : 0;
+                    int level = int.TryParse(S(json.Length > 0 ? JsonNode.Parse(json) : null, "LevelNum"), out int n) ? n : 0;
                     int chapter = level == LevelCount ? ChapterGates.Length + 1 : (level - 1) / 10 + 1;
                     if (level < 1 || level > LevelCount || level > I(f, "Latest_UnlockedLevel")
                         || (S(f, "ChapterLocking_Enabled") == "1" && chapter > I(f, "Latest_UnlockedChapter")))

@@ -1,0 +1,76 @@
+// The host's part: the GameCanvas scene's panels, each laid out as its script looks it up.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    static partial void GameCanvas_Panels(GameObject canvas)
+    {
+        // The HUD
+        Panel<GameCanvas_Controller>(canvas);
+        var lives = Panel<LivesPanel_Controller>(canvas);
+        lives.Lives = new GameObject[5];
+        for (int i = 0; i < lives.Lives.Length; i++) lives.Lives[i] = Child(lives.transform.Find("Content/Frame").gameObject, "Life_" + (i + 1), typeof(Image));
+        foreach (var timer in new[] { lives.BigTimer, lives.SmallTimer }) { Child(timer, "Slider", typeof(Slider)); Child(timer, "Text", typeof(Text)); }
+        var score = Panel<ScorePanel_Controller>(canvas);
+        Child(score.scorePanel, "Score_Text", typeof(Text));
+        Child(score.starsPanel, "Stars_Text", typeof(Text));
+        Panel<TimerPanel_Controller>(canvas);
+        Panel<LevelTitelPanel_Controller>(canvas);
+        Panel<DiamondsPanel_Controller>(canvas);
+        Panel<FairyHelp_Controller>(canvas);
+        Panel<ExtrasMenu_Controller>(canvas);
+        Panel<Options_Menu_Controller>(canvas);
+        Panel<FastForwardingButtons_Controller>(canvas);
+        Panel<ActivePanelCloser_Controller>(canvas);
+        Panel<DebugPanel_Controller>(canvas);
+
+        // The screens and dialogs
+        Panel<StartGamePanel_Controller>(canvas);
+        Panel<StartupGuide_Controller>(canvas);
+        Panel<WelcomePanel_Controller>(canvas);
+        Panel<NewUser_Panel_Controller>(canvas);
+        Panel<Loading_Panel_Controller>(canvas);
+        Panel<floatingDownloader_Panel_Controller>(canvas);
+        Panel<ConfirmBundlesDownload_Controller>(canvas);
+        Panel<LevelSelect_Panel_Controller>(canvas);
+        Panel<Lives_Dialog_Controller>(canvas);
+        Panel<RedirectToStorePanel_Controller>(canvas);
+        Panel<Store_Panel_Controller>(canvas);
+        Panel<Extras_Purchase_Controller>(canvas);
+        Panel<Verifing_Panel_Controller>(canvas);
+        Panel<ProcessingPurchase_PanelController>(canvas);
+        Panel<ChapterLockPanel_Controller>(canvas);
+        Panel<ChapterLock_ConfirmPurchase_Controller>(canvas);
+        Panel<PausePanel_Controller>(canvas);
+        Panel<Winning_Panel_Controller>(canvas);
+        Panel<GameOver_Panel_Controller>(canvas);
+        Panel<RateGame_Panel_Controller>(canvas);
+        var ranking = Panel<Ranking_Panel_Controller>(canvas);
+        foreach (var button in new[] { ranking.LocalRankingButton, ranking.WorldwideRankingButton }) { Child(button, "selectedState"); Child(button, "buttonText", typeof(Text)); button.AddComponent<Button>(); }
+        foreach (var list in new[] { ranking.LocalRankingPanel, ranking.WorldwideRankingPanel }) Child(list, "Content");
+        ranking.RankPanelPrefab = RankRow("RankPanel");
+        ranking.Player_RankPanelPrefab = RankRow("Player_RankPanel");
+        Panel<PlayerInformation_Panel_Controller>(canvas);
+        Panel<SupportPanel_Controller>(canvas);
+        Panel<CreditPanel_Controller>(canvas);
+        Panel<SigningInStatusPanel_Controller>(canvas);
+        Panel<ConfirmCloudLoadPanel_Controller>(canvas);
+        Panel<PopUp_Panel_Controller>(canvas);
+        var noInternet = Panel<NoInternet_Panel_Controller>(canvas);
+        Child(noInternet.transform.Find("Content/Frame").gameObject, "Retry_Button", typeof(Button));
+        Panel<UI_standAlonePanel_Controller>(canvas, "ExitGamePanel");
+        var toasts = Panel<toastMessages_Panel_Controller>(canvas);
+        toasts.messagesPrefab = Prefab("ToastMessage", typeof(CanvasGroup));
+        toasts.messagesPrefab.AddComponent<Fade_In_Out_UI_Object>();
+        Child(toasts.messagesPrefab, "Text", typeof(Text));
+    }
+
+    static GameObject RankRow(string name)
+    {
+        var row = Prefab(name);
+        foreach (var text in new[] { "rankText", "nameText", "scoreText", "starsText", "countryText" }) Child(row, text, typeof(Text));
+        return row;
+    }
+}
