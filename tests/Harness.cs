@@ -57,7 +57,7 @@ public static class Harness
     }
 
     /// The texts of the toasts shown so far.
-    public static string[] Toasts() => Debug.Lines.Where(l => l.StartsWith("Toast Message : \n")).Select(l => l.Substring(16)).ToArray();
+    public static string[] Toasts() => Debug.Lines.Where(l => l.StartsWith("Toast Message : \n")).Select(l => l.Substring(17)).ToArray();
 
     public static void NoErrors() => Xunit.Assert.True(EngineHost.Errors.Count == 0, string.Join("\n----\n", EngineHost.Errors));
 }
