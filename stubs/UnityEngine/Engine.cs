@@ -46,7 +46,13 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> AllObjects() => objects.Where(o => !o.destroyed).ToList();
         internal static void Register(GameObject go) { go.scene = ActiveOrCreating; objects.Add(go); }
 
-        static int Order(MonoBehaviour mb) => mb.GetType().GetCustomAttribute<DefaultExecutionOrder>(true)?.order ?? 0;
+        static readonly Dictionary<Type, int> orders = new Dictionary<Type, int>();
+        static int Order(MonoBehaviour mb)
+        {
+            var t = mb.GetType();
+            if (!orders.TryGetValue(t, out int o)) orders[t] = o = t.GetCustomAttribute<DefaultExecutionOrder>(true)?.order ?? 0;
+            return o;
+        }
         static List<MonoBehaviour> Ordered(IEnumerable<MonoBehaviour> list) => list.Select((m, i) => (m, i)).OrderBy(p => Order(p.m)).ThenBy(p => p.i).Select(p => p.m).ToList();
 
         internal static MethodInfo Method(Type t, string name)
