@@ -22,7 +22,7 @@ public static partial class Scenes
         Panel<FairyHelp_Controller>(canvas);
         Panel<ExtrasMenu_Controller>(canvas);
         Panel<Options_Menu_Controller>(canvas);
-        Panel<FastForwardingButtons_Controller>(canvas);
+        FastForwarding_Buttons(Panel<FastForwardingButtons_Controller>(canvas));
         Panel<ActivePanelCloser_Controller>(canvas);
         Panel<DebugPanel_Controller>(canvas);
 
@@ -34,8 +34,8 @@ public static partial class Scenes
         Panel<Loading_Panel_Controller>(canvas);
         Panel<floatingDownloader_Panel_Controller>(canvas);
         Panel<ConfirmBundlesDownload_Controller>(canvas);
-        Panel<LevelSelect_Panel_Controller>(canvas);
-        Panel<Lives_Dialog_Controller>(canvas);
+        LevelSelect_Layout(Panel<LevelSelect_Panel_Controller>(canvas));
+        Lives_Dialog_Layout(Panel<Lives_Dialog_Controller>(canvas));
         Panel<RedirectToStorePanel_Controller>(canvas);
         Panel<Store_Panel_Controller>(canvas);
         Panel<Extras_Purchase_Controller>(canvas);
