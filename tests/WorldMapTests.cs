@@ -69,6 +69,17 @@ public class WorldMapTests
         Harness.NoErrors();
     }
 
+    [Fact]
+    public void After_a_win_the_camera_rises_from_the_won_level_to_the_new_one()
+    {
+        MapFor(15, 2, f => f["TempLevel"]["Status"] = "Winning");
+        Assert.Equal(Scenes.LevelY(14), Camera.main.transform.position.y);
+        EngineHost.RunSeconds(3);
+        Assert.Equal(Scenes.LevelY(15), Camera.main.transform.position.y);
+        Assert.Equal("Return", Data_Vault.TempLevel.Status);
+        Harness.NoErrors();
+    }
+
     static LevelButton_Controller Level(int n) => GameObject.Find("Tree/Level_Buttons/" + n).GetComponent<LevelButton_Controller>();
     static Button PanelButton(Component panel, string name) => panel.transform.Find("Content/Frame/" + name).GetComponent<Button>();
 
