@@ -20,7 +20,7 @@ public static partial class Scenes
         Panel<LevelTitelPanel_Controller>(canvas);
         Panel<DiamondsPanel_Controller>(canvas);
         Panel<FairyHelp_Controller>(canvas);
-        Panel<ExtrasMenu_Controller>(canvas);
+        ExtrasMenu_Items(Panel<ExtrasMenu_Controller>(canvas));
         Panel<Options_Menu_Controller>(canvas);
         Panel<FastForwardingButtons_Controller>(canvas);
         Panel<ActivePanelCloser_Controller>(canvas);

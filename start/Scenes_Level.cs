@@ -1,0 +1,174 @@
+// The host's part: a level scene (every Level_N is laid out alike, as the level scripts look it up): Level_Controller
+// with its prefabs, the cameras and their paths, six bowls of the kinds the scripts handle (Group/Bowls/Bowl_N/
+// The_Bowl_With_Colliders), moving obstacles, hazards, an air blower and the ambience objects.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    static partial void Level_Objects(int number)
+    {
+        var prefabs = new GameObject("Prefabs");   // inactive holder: its children are the templates, as prefab assets
+        prefabs.SetActive(false);
+        var lc = new GameObject("Level_Controller").AddComponent<Level_Controller>();
+
+        // The egg and the effects the level spawns
+        var egg = Child(prefabs, "The_Egg", typeof(Rigidbody), typeof(SphereCollider), typeof(MeshRenderer));
+        egg.GetComponent<MeshRenderer>().sharedMaterial = Mat("Egg", Color.white);
+        var detector = egg.AddComponent<The_Egg_Triggers_Detector>();
+        detector.NormalMaterial = Mat("Egg_Normal", Color.white);
+        detector.FireMaterial = Mat("Egg_Fire", Color.red);
+        detector.SnowMaterial = Mat("Egg_Snow", Color.cyan);
+        lc.The_Egg = egg.GetComponent<Rigidbody>();
+        lc.SpawnParticlesPrefab = Child(prefabs, "Spawn_Particles", typeof(ParticleSystem));
+        lc.HealthGagePrefab = Child(prefabs, "Health_Gage");
+        lc.ShellExplosion1 = Child(prefabs, "Shell_Explosion_1", typeof(ParticleSystem));
+        lc.FluidExplosion1 = Child(prefabs, "Fluid_Explosion_1");
+        lc.EggBreaking1 = Child(prefabs, "Egg_Breaking_1");
+        var frames = Child(prefabs, "Fluid_Frames");
+        var fluid = Child(lc.FluidExplosion1, "Fluid", typeof(MeshFilter)).AddComponent<MeshAnimation>();
+        fluid.gObjects = new GameObject[30];
+        for (int i = 0; i < 30; i++)
+        {
+            fluid.gObjects[i] = Child(frames, "Fluid_" + i.ToString("00"), typeof(MeshFilter));
+            fluid.gObjects[i].GetComponent<MeshFilter>().sharedMesh = new Mesh { name = "Fluid_" + i };
+        }
+        fluid.FrameDuration = 0.04f;
+
+        // The play camera follows the active bowl; the stepper rig moves along the camera path (one point a bowl)
+        var cam = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
+        cam.transform.position = new Vector3(0, 5, -20);
+        lc.PlayCamera = cam.AddComponent<Follow_Active_Bowl>();
+        Child(cam, "Camera_Trigger", typeof(SphereCollider));
+        var cameraPath = new GameObject("Camera_Path").AddComponent<Direct_Path_Definition>();
+        cameraPath.Points = new Transform[7];
+        for (int i = 0; i < 7; i++) cameraPath.Points[i] = Point(cameraPath.gameObject, "Point_" + i, new Vector3(0, 12 * i - 7, -20));
+        new GameObject("Camera_GameObject").AddComponent<Follow_Path_With_Offset_And_Stepper>().Path = cameraPath;
+
+        // The bowls: 1-2 newer (the active bowl is the object itself), 3-4 cannons, 5-6 older (found by number)
+        var bowls = Child(new GameObject("Group"), "Bowls");
+        GameObject Bowl(int n, params Type[] scripts)
+        {
+            var holder = Child(bowls, "Bowl_" + n);
+            holder.transform.position = new Vector3(0, 12 * (n - 1), 0);
+            var bowl = Child(holder, "The_Bowl_With_Colliders");
+            var down = Child(bowl, "Facing_Down");
+            down.transform.localRotation = Quaternion.Euler(180, 0, 0);
+            var region = Child(bowl, "Activation_Region", typeof(SphereCollider), typeof(Detect_On_Trigger_Stay));
+            Point(bowl, "CameraPoint", new Vector3(0, 5, -20));
+            foreach (var s in scripts)
+            {
+                var c = bowl.AddComponent(s);
+                s.GetField("Facing_Down_GameObject")?.SetValue(c, down);
+                s.GetField("Activation_Region")?.SetValue(c, region);
+            }
+            return bowl;
+        }
+        GameObject CameraPoint(GameObject bowl) => bowl.transform.Find("CameraPoint").gameObject;
+        var bowl1 = Bowl(1, typeof(Fire_The_Egg_V2), typeof(Flip_And_Catch_V2));
+        Child(bowl1, "Start_Trigger").AddComponent<Set_This_Active>()._CameraPoint = CameraPoint(bowl1);
+        var bowl2 = Bowl(2, typeof(Flip_And_Release_V2), typeof(Flip_And_Catch_V2));
+        Child(bowl2, "Catch_Trigger", typeof(SphereCollider)).AddComponent<Active_Bowl_Updater>()._CameraPoint = CameraPoint(bowl2);
+        var lift = new GameObject("Bowl_2_Path").AddComponent<Ping_Bong_Path_Definition>();
+        lift.Points = new[] { Point(lift.gameObject, "Point_0", bowl2.transform.position), Point(lift.gameObject, "Point_1", bowl2.transform.position + new Vector3(0, 8, 0)) };
+        lift.PathmeshPrefab = Child(prefabs, "Pathmesh");
+        Child(lift.PathmeshPrefab, "Leg");
+        var receiver = Child(bowl2, "Air_Receiver", typeof(BoxCollider)).AddComponent<AddMotion_By_One_Air_Blower>();
+        receiver._ConstrainPath = lift;
+        receiver.UseGravity = true;
+        var bowl3 = Bowl(3);
+        var cannon1 = Child(bowl3, "Cannon", typeof(SkinnedMeshRenderer)).AddComponent<Cannon_1_Controller>();
+        cannon1.CannonMesh = cannon1.GetComponent<SkinnedMeshRenderer>();
+        cannon1.BodyCollider = Child(cannon1.gameObject, "Body_Collider", typeof(BoxCollider));
+        cannon1._CameraPoint = CameraPoint(bowl3);
+        Child(bowl3, "Load_Trigger", typeof(SphereCollider)).AddComponent<Load_Cannon_1_On_Trigger_Enter>()._Cannon_1_Controller = cannon1;
+        var bowl4 = Bowl(4);
+        var cannon2 = Child(bowl4, "Cannon", typeof(BoxCollider)).AddComponent<Cannon_2_Controller>();
+        cannon2.LoadingShaft = Child(cannon2.gameObject, "Loading_Shaft");
+        cannon2.BodyCollider = Child(cannon2.gameObject, "Body_Collider", typeof(BoxCollider));
+        cannon2._CameraPoint = CameraPoint(bowl4);
+        Child(bowl4, "Load_Trigger", typeof(SphereCollider)).AddComponent<Load_Cannon_2_On_Trigger_Enter>()._Cannon_2_Controller = cannon2;
+        var bowl5 = Bowl(5, typeof(Fire_The_Egg), typeof(Flip_And_Catch));
+        Child(bowl5, "Catch_Trigger", typeof(SphereCollider), typeof(Set_Bowl_Active));
+        var bowl6 = Bowl(6, typeof(Flip_And_Release), typeof(Flip_And_Catch));
+        Child(bowl6, "Catch_Trigger", typeof(SphereCollider), typeof(Set_Bowl_Active));
+        bowl6.transform.parent.gameObject.AddComponent<Bowl_Horizontal_Motion>();
+
+        // A cinematic camera path that runs once the key (opened by the box lid) has enabled it and cannon 2's bowl is active
+        var cinemaPath = new GameObject("Cinema_Path").AddComponent<Direct_Path_Definition>();
+        cinemaPath.Points = new[] { Point(cinemaPath.gameObject, "Point_0", new Vector3(0, 31, -20)), Point(cinemaPath.gameObject, "Point_1", new Vector3(10, 40, -30)), Point(cinemaPath.gameObject, "Point_2", new Vector3(0, 60, -30)) };
+        var cinema = Child(new GameObject("Cinema_Rig"), "Cinema_Camera").AddComponent<Follow_Cinema_Path>();
+        cinema.CinemaPath = cinemaPath;
+        cinema.ActivatingGameObject = bowl4;
+        cinema.enabled = false;
+        new GameObject("Cinema_Key", typeof(BoxCollider)).AddComponent<Activate_Cinema_Path>()._Path = cinema;
+
+        // Obstacles and hazards
+        var obstacles = new GameObject("Obstacles");
+        var bar = Child(obstacles, "Swinging_Bar").AddComponent<Circular_Motion_Controller>();
+        bar.rotationAxis = Circular_Motion_Controller.Values.zPositive;
+        bar.Circular_Motion = false;
+        bar.Ping_Pong = true;
+        Child(obstacles, "Rotating_Wheel").AddComponent<Circle_Rotator>().rotationAxis = Circle_Rotator.Values.zPositive;
+        Child(Child(obstacles, "Crasher", typeof(Animator), typeof(Crasher_Controller)), "Crasher_Collider", typeof(BoxCollider));
+        var tornados = Child(obstacles, "Tornados").AddComponent<Tornados_Controller>();
+        tornados.CameraGameobject = cam;
+        tornados.Small_Zigzag_1 = Child(prefabs, "Small_Zigzag_1", typeof(ParticleSystem));
+        tornados.Circular_1 = Child(prefabs, "Circular_1", typeof(ParticleSystem));
+        tornados.Activate_1 = tornados.Activate_3 = true;
+        var hazards = new GameObject("Hazards");
+        Child(hazards, "Fire_Collider", typeof(BoxCollider));
+        Child(hazards, "Snow_Collider", typeof(BoxCollider));
+
+        // An air blower that pushes bowl 2 up its path
+        var blower = new GameObject("Air_Blower", typeof(SkinnedMeshRenderer));
+        blower.transform.position = new Vector3(0, 6, 0);
+        var button = Child(blower, "Blower_Button", typeof(BoxCollider)).AddComponent<Air_Blower_Functions>();
+        button.AirBurstPrefab = Child(prefabs, "Air_Burst", typeof(ParticleSystem));
+        Child(button.AirBurstPrefab, "Air_Blower_Box_Collider", typeof(BoxCollider));
+        button._SpawnPoint = Point(blower, "Spawn_Point", new Vector3(0, 1, 0));
+
+        // Ambience and effects
+        RenderSettings.skybox = new Material("Skybox");
+        var ambience = new GameObject("Ambience");
+        Child(ambience, "Thunder_Zone", typeof(BoxCollider), typeof(Thunder_Controller));
+        var flag = Child(ambience, "Flag", typeof(MeshFilter)).AddComponent<MeshAnimation>();
+        flag.gObjects = new[] { fluid.gObjects[0], fluid.gObjects[1], fluid.gObjects[2] };
+        flag.Loop = true;
+        flag.FrameDuration = 0.1f;
+        Child(ambience, "Bird", typeof(Animator)).AddComponent<Play_Animation>().Trigger_Name = "_Fly";
+        var gate = Child(ambience, "Gate", typeof(BoxCollider)).AddComponent<Activate_Animation_On_Trigger_Enter>();
+        gate._Animator = Child(gate.gameObject, "Gate_Door").AddComponent<Animator>();
+        gate.Animator_Trigger_Name = "_Open";
+        gate.timeOutBeforeStart = 0.5f;
+        var chime = Child(ambience, "Chime", typeof(BoxCollider)).AddComponent<PlayAudio_OnTriggerEnter>();
+        chime._clipName = "BoxButtonPress_Clip";
+        chime.timeOutBeforeStart = 1f;
+        var box = Child(ambience, "Box_1").AddComponent<Box_1_Functions>();
+        Wire(box, box.gameObject);
+        Child(box.gameObject, "Box_Lid", typeof(BoxCollider));
+        Child(ambience, "Cube_Button").AddComponent<Cube_Functions>();
+    }
+
+    static Material Mat(string name, Color color) => new Material(name) { color = color };
+
+    static Transform Point(GameObject parent, string name, Vector3 localPosition)
+    {
+        var t = Child(parent, name).transform;
+        t.localPosition = localPosition;
+        return t;
+    }
+
+    /// The power-up items the level's extras menu launches: each a template with its Extras_Item_Controller.
+    public static void ExtrasMenu_Items(ExtrasMenu_Controller menu)
+    {
+        foreach (var (prefab, item) in new[] { (menu.TimeSlowerPrefab, "TimeSlower"), (menu.PathShowerPrefab, "PathShower") })
+        {
+            var controller = prefab.AddComponent<Extras_Item_Controller>();
+            controller.ItemName = item;
+            Wire(controller, prefab);
+            prefab.SetActive(false);
+        }
+    }
+}
