@@ -11,7 +11,7 @@ public static partial class Scenes
         Panel<GameCanvas_Controller>(canvas);
         var lives = Panel<LivesPanel_Controller>(canvas);
         lives.Lives = new GameObject[5];
-        for (int i = 0; i < lives.Lives.Length; i++) lives.Lives[i] = Child(lives.transform.Find("Content/Frame").gameObject, "Life_" + (i + 1), typeof(Image));
+        for (int i = 0; i < lives.Lives.Length; i++) lives.Lives[i] = Child(lives.transform.Find("Content/Frame").gameObject, "Life_" + (i + 1), typeof(Image), typeof(CanvasGroup));
         foreach (var timer in new[] { lives.BigTimer, lives.SmallTimer }) { Child(timer, "Slider", typeof(Slider)); Child(timer, "Text", typeof(Text)); }
         var score = Panel<ScorePanel_Controller>(canvas);
         Child(score.scorePanel, "Score_Text", typeof(Text));

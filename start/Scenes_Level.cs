@@ -18,8 +18,8 @@ public static partial class Scenes
         egg.GetComponent<MeshRenderer>().sharedMaterial = Mat("Egg", Color.white);
         var detector = egg.AddComponent<The_Egg_Triggers_Detector>();
         detector.NormalMaterial = Mat("Egg_Normal", Color.white);
-        detector.FireMaterial = Mat("Egg_Fire", Color.red);
-        detector.SnowMaterial = Mat("Egg_Snow", Color.cyan);
+        detector.FireMaterial = Mat("Egg_Fire", new Color(1, 0, 0));
+        detector.SnowMaterial = Mat("Egg_Snow", new Color(0, 1, 1));
         lc.The_Egg = egg.GetComponent<Rigidbody>();
         lc.SpawnParticlesPrefab = Child(prefabs, "Spawn_Particles", typeof(ParticleSystem));
         lc.HealthGagePrefab = Child(prefabs, "Health_Gage");
@@ -53,10 +53,10 @@ public static partial class Scenes
             var holder = Child(bowls, "Bowl_" + n);
             holder.transform.position = new Vector3(0, 12 * (n - 1), 0);
             var bowl = Child(holder, "The_Bowl_With_Colliders");
-            var down = Child(bowl, "Facing_Down");
+            var down = Child(holder, "Facing_Down");
             down.transform.localRotation = Quaternion.Euler(180, 0, 0);
             var region = Child(bowl, "Activation_Region", typeof(SphereCollider), typeof(Detect_On_Trigger_Stay));
-            Point(bowl, "CameraPoint", new Vector3(0, 5, -20));
+            Point(holder, "CameraPoint", new Vector3(0, 5, -20));
             foreach (var s in scripts)
             {
                 var c = bowl.AddComponent(s);
@@ -65,7 +65,7 @@ public static partial class Scenes
             }
             return bowl;
         }
-        GameObject CameraPoint(GameObject bowl) => bowl.transform.Find("CameraPoint").gameObject;
+        GameObject CameraPoint(GameObject bowl) => bowl.transform.parent.Find("CameraPoint").gameObject;
         var bowl1 = Bowl(1, typeof(Fire_The_Egg_V2), typeof(Flip_And_Catch_V2));
         Child(bowl1, "Start_Trigger").AddComponent<Set_This_Active>()._CameraPoint = CameraPoint(bowl1);
         var bowl2 = Bowl(2, typeof(Flip_And_Release_V2), typeof(Flip_And_Catch_V2));
@@ -127,7 +127,7 @@ public static partial class Scenes
         var button = Child(blower, "Blower_Button", typeof(BoxCollider)).AddComponent<Air_Blower_Functions>();
         button.AirBurstPrefab = Child(prefabs, "Air_Burst", typeof(ParticleSystem));
         Child(button.AirBurstPrefab, "Air_Blower_Box_Collider", typeof(BoxCollider));
-        button._SpawnPoint = Point(blower, "Spawn_Point", new Vector3(0, 1, 0));
+        button._SpawnPoint = Point(blower, "Spawn_Point", new Vector3(0, 1, 0)).gameObject;
 
         // Ambience and effects
         RenderSettings.skybox = new Material("Skybox");
