@@ -4,6 +4,7 @@ using UnityEngine;
 public class FairyHelp_Controller : MonoBehaviour
 {
 	internal bool _isRunning;
+	void Awake() { Game_Manager.Instance.Controllers.FairyHelp = this; }
 	public void ShowFairyIcon() { }
 	public void Activate_Help(int level) { }
 }
