@@ -1,6 +1,6 @@
 // The host's part: a level scene (every Level_N is laid out alike, as the level scripts look it up): Level_Controller
-// with its prefabs, the cameras and their paths, six bowls of the kinds the scripts handle (Group/Bowls/Bowl_N/
-// The_Bowl_With_Colliders), moving obstacles, hazards, an air blower and the ambience objects.
+// with its prefabs, the cameras and their paths, seven bowls of the kinds the scripts handle (Group/Bowls/Bowl_N/
+// The_Bowl_With_Colliders), moving obstacles, hazards, air blowers and the ambience objects.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -46,7 +46,7 @@ public static partial class Scenes
         for (int i = 0; i < 7; i++) cameraPath.Points[i] = Point(cameraPath.gameObject, "Point_" + i, new Vector3(0, 12 * i - 7, -20));
         new GameObject("Camera_GameObject").AddComponent<Follow_Path_With_Offset_And_Stepper>().Path = cameraPath;
 
-        // The bowls: 1-2 newer (the active bowl is the object itself), 3-4 cannons, 5-6 older (found by number)
+        // The bowls: 1-2 and 7 newer (the active bowl is the object itself), 3-4 cannons, 5-6 older (found by number)
         var bowls = Child(new GameObject("Group"), "Bowls");
         GameObject Bowl(int n, params Type[] scripts)
         {
@@ -121,13 +121,27 @@ public static partial class Scenes
         Child(hazards, "Fire_Collider", typeof(BoxCollider));
         Child(hazards, "Snow_Collider", typeof(BoxCollider));
 
-        // An air blower that pushes bowl 2 up its path
-        var blower = new GameObject("Air_Blower", typeof(SkinnedMeshRenderer));
-        blower.transform.position = new Vector3(0, 6, 0);
-        var button = Child(blower, "Blower_Button", typeof(BoxCollider)).AddComponent<Air_Blower_Functions>();
-        button.AirBurstPrefab = Child(prefabs, "Air_Burst", typeof(ParticleSystem));
-        Child(button.AirBurstPrefab, "Air_Blower_Box_Collider", typeof(BoxCollider));
-        button._SpawnPoint = Point(blower, "Spawn_Point", new Vector3(0, 1, 0)).gameObject;
+        // Air blowers: one pushes bowl 2 up its path, two on either side push bowl 7 along its path one way or the other
+        void Blower(string name, Vector3 position, string burstCollider, string cloneName)
+        {
+            var blower = new GameObject(name, typeof(SkinnedMeshRenderer));
+            blower.transform.position = position;
+            var button = Child(blower, "Blower_Button", typeof(BoxCollider)).AddComponent<Air_Blower_Functions>();
+            button.AirBurstPrefab = Child(prefabs, name + "_Burst", typeof(ParticleSystem));
+            Child(button.AirBurstPrefab, burstCollider, typeof(BoxCollider));
+            button._SpawnPoint = Point(blower, "Spawn_Point", new Vector3(0, 1, 0)).gameObject;
+            button.CloneName = cloneName;
+        }
+        Blower("Air_Blower", new Vector3(0, 6, 0), "Air_Blower_Box_Collider", "Air_Burst_Clone_1");
+        var bowl7 = Bowl(7, typeof(Flip_And_Catch_V2));
+        Child(bowl7, "Catch_Trigger", typeof(SphereCollider)).AddComponent<Active_Bowl_Updater>()._CameraPoint = CameraPoint(bowl7);
+        var rail = new GameObject("Bowl_7_Path").AddComponent<Ping_Bong_Path_Definition>();
+        rail.Points = new[] { Point(rail.gameObject, "Point_0", bowl7.transform.position), Point(rail.gameObject, "Point_1", bowl7.transform.position + new Vector3(16, 0, 0)) };
+        rail.PathmeshPrefab = lift.PathmeshPrefab;
+        var sides = Child(bowl7, "Air_Receiver", typeof(BoxCollider)).AddComponent<AddMotion_By_TwoSided_Air_Blowers>();
+        sides._ConstrainPath = rail;
+        Blower("Air_Blower_L", new Vector3(-10, 72, 0), sides.Collider_1_Name, "Air_Burst_Clone_L");
+        Blower("Air_Blower_R", new Vector3(26, 72, 0), sides.Collider_2_Name, "Air_Burst_Clone_R");
 
         // Ambience and effects
         RenderSettings.skybox = new Material("Skybox");

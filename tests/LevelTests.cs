@@ -265,6 +265,15 @@ public class LevelTests
         Assert.Equal(Find("Bowl_2_Path/Point_1").transform.position, Bowl(2).transform.position);
         EngineHost.RunSeconds(3);
         Assert.Equal(Find("Bowl_2_Path/Point_0").transform.position, Bowl(2).transform.position);
+
+        // Two blowers on either side push bowl 7 one way along its path, then back
+        foreach (var (side, end) in new[] { ("L", 1), ("R", 0) })
+        {
+            EngineHost.PointerDown(Find("Air_Blower_" + side + "/Blower_Button"));
+            Enter(Part(7, "Air_Receiver"), Find("Air_Burst_Clone_" + side).GetComponentInChildren<Collider>());
+            EngineHost.RunSeconds(2);
+            Assert.Equal(Find("Bowl_7_Path/Point_" + end).transform.position, Bowl(7).transform.position);
+        }
         Harness.NoErrors();
     }
 
