@@ -20,7 +20,7 @@ public static partial class Scenes
         Panel<LevelTitelPanel_Controller>(canvas);
         Panel<DiamondsPanel_Controller>(canvas);
         Panel<FairyHelp_Controller>(canvas);
-        ExtrasMenu_Items(Panel<ExtrasMenu_Controller>(canvas));
+        Panel<ExtrasMenu_Controller>(canvas);
         Panel<Options_Menu_Controller>(canvas);
         Panel<FastForwardingButtons_Controller>(canvas);
         Panel<ActivePanelCloser_Controller>(canvas);
@@ -65,6 +65,7 @@ public static partial class Scenes
         toasts.messagesPrefab = Prefab("ToastMessage", typeof(CanvasGroup));
         toasts.messagesPrefab.AddComponent<Fade_In_Out_UI_Object>();
         Child(toasts.messagesPrefab, "Text", typeof(Text));
+        ExtrasMenu_Items(canvas.GetComponentInChildren<ExtrasMenu_Controller>());
     }
 
     static GameObject RankRow(string name)
