@@ -1,6 +1,6 @@
 // The host's part: a level scene (every Level_N is laid out alike, as the level scripts look it up): Level_Controller
 // with its prefabs, the cameras and their paths, seven bowls of the kinds the scripts handle (Group/Bowls/Bowl_N/
-// The_Bowl_With_Colliders), moving obstacles, hazards, air blowers and the ambience objects.
+// The_Bowl_With_Colliders), moving obstacles, hazards, air blowers, the ambience objects and the goal.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -142,6 +142,7 @@ public static partial class Scenes
         sides._ConstrainPath = rail;
         Blower("Air_Blower_L", new Vector3(-10, 72, 0), sides.Collider_1_Name, "Air_Burst_Clone_L");
         Blower("Air_Blower_R", new Vector3(26, 72, 0), sides.Collider_2_Name, "Air_Burst_Clone_R");
+        new GameObject("Goal", typeof(BoxCollider), typeof(Level_Completed)).transform.position = new Vector3(0, 84, 0);
 
         // Ambience and effects
         RenderSettings.skybox = new Material("Skybox");
