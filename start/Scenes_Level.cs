@@ -3,7 +3,6 @@
 // The_Bowl_With_Colliders), moving obstacles, hazards, air blowers, the ambience objects and the goal.
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scenes
 {
@@ -89,8 +88,7 @@ public static partial class Scenes
         cannon2.BodyCollider = Child(cannon2.gameObject, "Body_Collider", typeof(BoxCollider));
         cannon2._CameraPoint = CameraPoint(bowl4);
         Child(bowl4, "Load_Trigger", typeof(SphereCollider)).AddComponent<Load_Cannon_2_On_Trigger_Enter>()._Cannon_2_Controller = cannon2;
-        var bowl5 = Bowl(5, typeof(Fire_The_Egg), typeof(Flip_And_Catch));
-        Child(bowl5, "Catch_Trigger", typeof(SphereCollider), typeof(Set_Bowl_Active));
+        Child(Bowl(5, typeof(Fire_The_Egg), typeof(Flip_And_Catch)), "Catch_Trigger", typeof(SphereCollider), typeof(Set_Bowl_Active));
         var bowl6 = Bowl(6, typeof(Flip_And_Release), typeof(Flip_And_Catch));
         Child(bowl6, "Catch_Trigger", typeof(SphereCollider), typeof(Set_Bowl_Active));
         bowl6.transform.parent.gameObject.AddComponent<Bowl_Horizontal_Motion>();
