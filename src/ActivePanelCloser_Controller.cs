@@ -1,6 +1,6 @@
 /*
  * Registers itself with Game_Manager during Awake, shows or hides its GameObject, and calls
- * Invoke_Return only while ActiveDialogsList holds at least one entry.
+ * Invoke_Return only while ActiveDialogsList holds at least one entry, also on the back key.
  */
 using UnityEngine;
 
@@ -14,6 +14,13 @@ public class ActivePanelCloser_Controller : MonoBehaviour {
 
     private void Start() {
         
+    }
+
+    // The device's back key.
+    private void Update() {
+        if(Input.GetKeyDown(KeyCode.Escape)) {
+            this.CloseActivePanel();
+        }
     }
 
     private void RegisterPanel(){

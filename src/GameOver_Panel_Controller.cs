@@ -1,9 +1,98 @@
-// PLACEHOLDER written by the lead so the build compiles; the panels issue replaces this file.
+/*
+ * The game-over dialog of a level: Activate_NoMoreTime when the countdown reaches zero, Activate_NoMoreLives
+ * when the last egg is lost. It pauses the play timer and shows the window of its reason; Home_Action and
+ * Reload_Action then pass control to the loading panel, to World_Map or to a reload of the level.
+ */
 using UnityEngine;
 
 public class GameOver_Panel_Controller : MonoBehaviour
 {
 	internal UI_Panel_Animations_Controller animationsController;
-	public void Activate_NoMoreTime() { }
-	public void Activate_NoMoreLives() { }
+	bool _isAnimation_Controller_Added;
+
+	public GameObject NoMoreTimeWindow;
+	public GameObject NoMoreLivesWindow;
+
+	GameObject _content;
+
+	void Awake()
+	{
+		_content = Game_Manager.Instance.getChildGameObject(this.gameObject, "Content");
+		Add_Animation_Controller();
+		RegisterPanel();
+	}
+
+	void Add_Animation_Controller()
+	{
+		animationsController = _content.GetComponent<UI_Panel_Animations_Controller>();
+		if (!animationsController)
+		{
+			animationsController = _content.AddComponent<UI_Panel_Animations_Controller>();
+		}
+		_isAnimation_Controller_Added = true;
+	}
+
+	void RegisterPanel()
+	{
+		Game_Manager.Instance.Controllers._GameOver_Panel_Controller = this;
+	}
+
+	public void Activate_NoMoreTime()
+	{
+		Activate(NoMoreTimeWindow, "gameOver_noMoreTime");
+	}
+
+	public void Activate_NoMoreLives()
+	{
+		Activate(NoMoreLivesWindow, "gameOver_noMoreLives");
+	}
+
+	void Activate(GameObject window, string screenName)
+	{
+		if (animationsController.isLoaded)
+		{
+			return;
+		}
+
+		if (!_isAnimation_Controller_Added)
+		{
+			Add_Animation_Controller();
+		}
+
+		Game_Manager.Instance._Timer_Manager.Pause_PlayTimer();
+
+		NoMoreTimeWindow.SetActive(window == NoMoreTimeWindow);
+		NoMoreLivesWindow.SetActive(window == NoMoreLivesWindow);
+
+		animationsController.LoadPanel(UI_Panel_Animations_Controller.AddToActiveDialogs.Enabled, true, true);
+		transform.SetSiblingIndex(transform.parent.childCount - 1 - 1);
+		Game_Manager.Instance.FirebaseManager.SetScreenName(screenName);
+	}
+
+	public void Home_Action()
+	{
+		if (!animationsController.isLoaded)
+		{
+			return;
+		}
+
+		Game_Manager.Instance.Controllers.LoadingPanel.Activate("World_Map");
+		Close_Panel();
+	}
+
+	public void Reload_Action()
+	{
+		if (!animationsController.isLoaded)
+		{
+			return;
+		}
+
+		Game_Manager.Instance.Controllers.LoadingPanel.ReloadCurrentLevel();
+		Close_Panel();
+	}
+
+	public void Close_Panel()
+	{
+		animationsController.UnLoadPanel(UI_Panel_Animations_Controller.RemoveFromActiveDialogs.Enabled, true);
+	}
 }

@@ -12,6 +12,7 @@ using System.Security.Cryptography;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 
 [DefaultExecutionOrder(-1000)]
 public partial class Game_Manager : MonoBehaviour
@@ -132,6 +133,23 @@ public partial class Game_Manager : MonoBehaviour
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
 		_Sound_Manager.Load_Toggles();
+		SceneManager.sceneLoaded += Scene_Loaded;
+	}
+
+	// The world map opens on the start panel until the game is started, and on the startup guide after a new player.
+	void Scene_Loaded(Scene scene, LoadSceneMode mode)
+	{
+		if (scene.name != "World_Map") return;
+		Controllers.StartGamePanel.Activate();
+		if (startupGuideSwitch) Controllers.StartupGuide.Activate();
+	}
+
+	// Back in the game after being away: the connection is checked again (the no-internet panel waits for Retry).
+	void OnApplicationFocus(bool hasFocus)
+	{
+		if (!hasFocus || !_gameStarted) return;
+		internetConnectivity = false;
+		StartCoroutine(Controllers._NoInternet_Panel_Controller.RunCheck());
 	}
 
 	public GameObject getChildGameObject(GameObject fromGameObject, string withName)

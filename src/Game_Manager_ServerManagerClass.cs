@@ -34,7 +34,8 @@ public partial class Game_Manager
 		string replyText;
 		ServerReplyClass reply;
 
-		// Sets internetConnectivity and returns, so the callers' no-internet loops decide what follows.
+		// Sets internetConnectivity and returns, so the callers' no-internet loops decide what follows; a server that is
+		// not "ON" or a newer game version keeps its message up (Exit / Update) and does not return.
 		public IEnumerator GetServerDetails()
 		{
 			using (UnityWebRequest _link = UnityWebRequest.Post(Data_Vault.GetConnectionURL() + "/server_details", new WWWForm()))
@@ -57,6 +58,9 @@ public partial class Game_Manager
 				if (_details != null)
 				{
 					CopyServerDetails(_details);
+					ServerMessages_Panel_Controller _messages = Game_Manager.Instance.Controllers._ServerMessages_Panel_Controller;
+					if (_details.serverStatus != "ON") yield return _messages.ShowMessage(_details.serverMessage);
+					if (new System.Version(_details.gameActiveVersion) > new System.Version(Game_Manager.Instance.GetVersionNumber())) yield return _messages.UpdateGameMessage("A new version of the game is available.\nPlease update to continue.");
 				}
 			}
 		}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using System;
+using System.Collections;
 
 public class Level_Completed : MonoBehaviour
 {
@@ -11,18 +12,19 @@ public class Level_Completed : MonoBehaviour
         Current_Level_Number = int.Parse(SceneManager.GetActiveScene().name.Substring(6, SceneManager.GetActiveScene().name.Length - 6));
     }
 
-    void OnTriggerEnter(Collider other)
+    IEnumerator OnTriggerEnter(Collider other)
     {
         if (!enabled)
-            return;
+            yield break;
 
         if (other.name == "The_Egg(Clone)")
         {
             if (Level_Controller.Instance.ActiveLevelNumber == 50)
             {
                 Game_Manager.Instance._Timer_Manager.Pause_PlayTimer();
-                StartCoroutine(Game_Manager.Instance.ServerManager.ClosePlayRequestV2());
+                yield return StartCoroutine(Game_Manager.Instance.ServerManager.ClosePlayRequestV2());
             }
+            Game_Manager.Instance.Controllers._Winning_Panel_Controller.Activate();
         }
     }
 

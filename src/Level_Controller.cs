@@ -159,6 +159,7 @@ public class Level_Controller : MonoBehaviour
         StartCoroutine(CountDownTimer());
         
         Game_Manager.Instance.Controllers.LevelTitelPanel.Activate();
+        Game_Manager.Instance.Controllers.TimerPanel.Activate();
         
         Game_Manager.Instance._Sound_Manager.playLevelSounds();
     }
@@ -166,6 +167,7 @@ public class Level_Controller : MonoBehaviour
     void OnDisable()
     {
         Game_Manager.Instance._Sound_Manager.stopLevelSounds();
+        Game_Manager.Instance.Controllers.TimerPanel.Deactivate();
         
         Game_Manager.Instance.levelPlayStarted = false;
     }

@@ -91,6 +91,7 @@ public class NoInternet_Panel_Controller : MonoBehaviour
             return;
         }
         reloadButton.interactable = false;
+        Answered = true;
     }
 
     public IEnumerator RunCheck()
@@ -103,9 +104,13 @@ public class NoInternet_Panel_Controller : MonoBehaviour
 				
 			    if(!Game_Manager.Instance.internetConnectivity) {
 				    Activate();
+				    reloadButton.interactable = true;
 				    yield return StartCoroutine(WaitForAnswer());
 			    }
 		    } // loop end.
+		    if(_activated) {
+			    Close_Panel();
+		    }
 
             yield return null;
             _isRunningCheck = false;

@@ -122,7 +122,7 @@ public class Preparation_Controller : MonoBehaviour
         Debug.Log("==============================");
         // Awaited before LoadStartBundles, whose list building reads
         // Data_Vault.ServerDetails.assetBundles.
-        yield return StartCoroutine(Game_Manager.Instance.ServerManager.GetServerDetails());
+        yield return StartCoroutine(Game_Manager.Instance.Controllers._NoInternet_Panel_Controller.PreparationCheck());
 
         yield return StartCoroutine(LoadStartBundles());
 

@@ -1,7 +1,7 @@
 /*
  * Shows and hides a panel through the UI_Panel_Animations_Controller on its "Content" child,
  * adding that component if it is missing. Activate and Close_Panel check isLoaded first, so a
- * repeated call does nothing.
+ * repeated call does nothing. It registers as Game_Manager's ExitGamePanel.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,6 +17,7 @@ public class UI_standAlonePanel_Controller : MonoBehaviour {
 	void Awake(){
 		_content = Game_Manager.Instance.getChildGameObject(this.gameObject, "Content");
 		Add_Animation_Controller();
+		Game_Manager.Instance.Controllers.ExitGamePanel = this;
 	}
 
 	void Add_Animation_Controller(){

@@ -102,6 +102,7 @@ public static partial class Scenes
             PersistentCanvas = Child(gm.gameObject, "PersistentCanvas", typeof(Canvas));
             var messages = Panel<ServerMessages_Panel_Controller>(PersistentCanvas);
             foreach (var b in new[] { messages.ExitButton, messages.UpdateButton, messages.RetryButton, messages.RetryBundleDownloadButton }) b.AddComponent<Button>();
+            NoInternet_Panel(PersistentCanvas);
             Child(PersistentCanvas, "Top");
         });
         return gm;

@@ -8,18 +8,18 @@ public static partial class Scenes
     static partial void GameCanvas_Panels(GameObject canvas)
     {
         // The HUD
-        Panel<GameCanvas_Controller>(canvas);
+        var hud = Panel<GameCanvas_Controller>(canvas);
         var lives = Panel<LivesPanel_Controller>(canvas);
         lives.Lives = new GameObject[5];
-        for (int i = 0; i < lives.Lives.Length; i++) lives.Lives[i] = Child(lives.transform.Find("Content/Frame").gameObject, "Life_" + (i + 1), typeof(Image));
+        for (int i = 0; i < lives.Lives.Length; i++) lives.Lives[i] = Child(lives.transform.Find("Content/Frame").gameObject, "Life_" + (i + 1), typeof(Image), typeof(CanvasGroup));
         foreach (var timer in new[] { lives.BigTimer, lives.SmallTimer }) { Child(timer, "Slider", typeof(Slider)); Child(timer, "Text", typeof(Text)); }
         var score = Panel<ScorePanel_Controller>(canvas);
         Child(score.scorePanel, "Score_Text", typeof(Text));
         Child(score.starsPanel, "Stars_Text", typeof(Text));
-        Panel<TimerPanel_Controller>(canvas);
+        Panel<TimerPanel_Controller>(canvas).transform.Find("Content").gameObject.SetActive(false);
         Panel<LevelTitelPanel_Controller>(canvas);
-        Panel<DiamondsPanel_Controller>(canvas);
-        Panel<FairyHelp_Controller>(canvas);
+        Panel<DiamondsPanel_Controller>(canvas).rewardLoadingCircle.SetActive(false);
+        FairyHelp_Panel(canvas, hud.fairyIcon);
         Panel<ExtrasMenu_Controller>(canvas);
         Panel<Options_Menu_Controller>(canvas);
         Panel<FastForwardingButtons_Controller>(canvas);
@@ -28,7 +28,7 @@ public static partial class Scenes
 
         // The screens and dialogs
         Panel<StartGamePanel_Controller>(canvas);
-        Panel<StartupGuide_Controller>(canvas);
+        foreach (var slide in Panel<StartupGuide_Controller>(canvas).slides) slide.AddComponent<CanvasGroup>();
         Panel<WelcomePanel_Controller>(canvas);
         Panel<NewUser_Panel_Controller>(canvas);
         Panel<Loading_Panel_Controller>(canvas);
@@ -44,7 +44,8 @@ public static partial class Scenes
         Panel<ChapterLockPanel_Controller>(canvas);
         Panel<ChapterLock_ConfirmPurchase_Controller>(canvas);
         Panel<PausePanel_Controller>(canvas);
-        Panel<Winning_Panel_Controller>(canvas);
+        var winning = Panel<Winning_Panel_Controller>(canvas);
+        winning.scoreText.transform.SetParent(Child(winning.ScoreWindow, "Score").transform, false);
         Panel<GameOver_Panel_Controller>(canvas);
         Panel<RateGame_Panel_Controller>(canvas);
         var ranking = Panel<Ranking_Panel_Controller>(canvas);
@@ -58,9 +59,7 @@ public static partial class Scenes
         Panel<SigningInStatusPanel_Controller>(canvas);
         Panel<ConfirmCloudLoadPanel_Controller>(canvas);
         Panel<PopUp_Panel_Controller>(canvas);
-        var noInternet = Panel<NoInternet_Panel_Controller>(canvas);
-        Child(noInternet.transform.Find("Content/Frame").gameObject, "Retry_Button", typeof(Button));
-        Panel<UI_standAlonePanel_Controller>(canvas, "ExitGamePanel");
+        ExitGame_Panel(canvas);
         var toasts = Panel<toastMessages_Panel_Controller>(canvas);
         toasts.messagesPrefab = Prefab("ToastMessage", typeof(CanvasGroup));
         toasts.messagesPrefab.AddComponent<Fade_In_Out_UI_Object>();

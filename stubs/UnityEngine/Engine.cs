@@ -40,6 +40,7 @@ namespace UnityEngine
             invokes.Clear(); later.Clear(); pendingDestroy.Clear(); pendingLoads.Clear(); deferredAwake.Clear();
             Scenes.Clear(); Errors.Clear(); building = 0; inFrame = inFixed = false; ActiveSceneName = ""; CreatingScene = null;
             Time.ResetClock();
+            SceneManagement.SceneManager.Reset();
         }
 
         internal static string ActiveOrCreating => CreatingScene ?? ActiveSceneName;
@@ -341,6 +342,7 @@ namespace UnityEngine
             CreatingScene = name;
             try { Build(Scenes[name]); }
             finally { CreatingScene = before; }
+            SceneManagement.SceneManager.SceneLoaded(name, additive);
         }
 
         static void ProcessLoads()

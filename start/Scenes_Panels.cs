@@ -1,0 +1,58 @@
+// The host's part for the panels of issue 8: the panels laid out as their scripts look them up, and a bare level
+// (camera, Level_Controller with its prefabs, a first bowl, the goal) for the jobs that play one.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    /// Shown from Preparation on (its check runs before GameCanvas loads), so it sits on the persistent canvas.
+    public static NoInternet_Panel_Controller NoInternet_Panel(GameObject canvas)
+    {
+        var panel = Panel<NoInternet_Panel_Controller>(canvas);
+        var retry = Child(panel.transform.Find("Content/Frame").gameObject, "Retry_Button", typeof(Button)).GetComponent<Button>();
+        retry.onClick.AddListener(panel.ReloadGame_Action);
+        return panel;
+    }
+
+    /// The fairy's help on level 1: three slides; the fairy icon is the HUD's.
+    public static FairyHelp_Controller FairyHelp_Panel(GameObject canvas, GameObject fairyIcon)
+    {
+        var fairy = Panel<FairyHelp_Controller>(canvas);
+        fairy.fairyIcon = fairyIcon;
+        fairyIcon.AddComponent<Button>().onClick.AddListener(fairy.FairyIcon_Action);
+        fairyIcon.SetActive(false);
+        var help = Child(fairy.transform.Find("Content/Frame").gameObject, "Help_1").AddComponent<UI_Help_Messages_Controller>();
+        help.helpMessages = new GameObject[3];
+        for (int i = 0; i < 3; i++) help.helpMessages[i] = Child(help.gameObject, "Help_Message_" + (i + 1), typeof(CanvasGroup), typeof(Text));
+        return fairy;
+    }
+
+    /// "Exit the game?": Yes quits through Game_Manager, No closes the panel.
+    public static UI_standAlonePanel_Controller ExitGame_Panel(GameObject canvas)
+    {
+        var exit = Panel<UI_standAlonePanel_Controller>(canvas, "ExitGamePanel");
+        var frame = exit.transform.Find("Content/Frame").gameObject;
+        Child(frame, "Yes_Button", typeof(Button)).GetComponent<Button>().onClick.AddListener(() => Game_Manager.Instance.QuitGame());
+        Child(frame, "No_Button", typeof(Button)).GetComponent<Button>().onClick.AddListener(exit.Close_Panel);
+        return exit;
+    }
+
+    /// A bare Level_<n>: the main camera following the active bowl, Level_Controller with its prefabs, the first bowl
+    /// (where the egg spawns) and the goal (Level_Completed).
+    public static Level_Controller Panels_Level(int number)
+    {
+        var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
+        var level = new GameObject("Level_Controller").AddComponent<Level_Controller>();
+        level.PlayCamera = camera.AddComponent<Follow_Active_Bowl>();
+        level.The_Egg = Prefab("The_Egg", typeof(Rigidbody), typeof(SphereCollider)).GetComponent<Rigidbody>();
+        level.SpawnParticlesPrefab = Prefab("Spawn_Particles");
+        level.HealthGagePrefab = Prefab("Health_Gage");
+        level.ShellExplosion1 = Prefab("Shell_Explosion");
+        level.FluidExplosion1 = Prefab("Fluid_Explosion");
+        level.EggBreaking1 = Prefab("Egg_Breaking");
+        var bowl = new GameObject("Bowl_1");
+        Child(bowl, "Start_Point").AddComponent<Set_This_Active>()._CameraPoint = Child(bowl, "CameraPoint");
+        new GameObject("Goal", typeof(BoxCollider), typeof(Level_Completed));
+        return level;
+    }
+}
