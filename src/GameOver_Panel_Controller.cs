@@ -54,6 +54,12 @@ public class GameOver_Panel_Controller : MonoBehaviour
 			return;
 		}
 
+		// Home and Reload leave the level running until the loading panel has loaded the next scene.
+		if (Game_Manager.Instance.Controllers.LoadingPanel._isActive)
+		{
+			return;
+		}
+
 		if (!_isAnimation_Controller_Added)
 		{
 			Add_Animation_Controller();

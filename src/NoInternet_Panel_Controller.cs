@@ -49,7 +49,7 @@ public class NoInternet_Panel_Controller : MonoBehaviour
     public void Activate()
     {
         if(SceneManager.GetActiveScene().name != "Preparation") {
-            if(Game_Manager.Instance.Controllers.LoadingPanel.isActiveAndEnabled) {
+            if(Game_Manager.Instance.Controllers.LoadingPanel._isActive) {
                 return;
             }
 

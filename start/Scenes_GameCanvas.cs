@@ -22,7 +22,9 @@ public static partial class Scenes
         FairyHelp_Panel(canvas, hud.fairyIcon);
         Panel<ExtrasMenu_Controller>(canvas);
         Panel<Options_Menu_Controller>(canvas);
-        Panel<FastForwardingButtons_Controller>(canvas);
+        var ff = Panel<FastForwardingButtons_Controller>(canvas);
+        foreach (var (button, name) in new[] { (ff.upButton, "FastForwarding_Up"), (ff.downButton, "FastForwarding_Down") })
+        { button.name = name; Child(button, "Frame", typeof(CanvasGroup)); button.AddComponent<UI_Panel_Animations_Controller>(); }
         Panel<ActivePanelCloser_Controller>(canvas);
         Panel<DebugPanel_Controller>(canvas);
 
@@ -46,6 +48,7 @@ public static partial class Scenes
         Panel<PausePanel_Controller>(canvas);
         var winning = Panel<Winning_Panel_Controller>(canvas);
         winning.scoreText.transform.SetParent(Child(winning.ScoreWindow, "Score").transform, false);
+        winning.finishMessagePanel.SetActive(false);
         Panel<GameOver_Panel_Controller>(canvas);
         Panel<RateGame_Panel_Controller>(canvas);
         var ranking = Panel<Ranking_Panel_Controller>(canvas);
