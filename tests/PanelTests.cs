@@ -265,15 +265,19 @@ public class PanelTests
     }
 
     [Fact]
-    public void SupportAndCreditsFromTheOptionsMenu()
+    public void SupportAndCreditsFromTheOptionsMenu_BackKeyCloses()
     {
         var gm = Harness.NewGameOnCanvas();
         EngineHost.RunFrames(1);
         var options = gm.Controllers._Options_Menu_Controller;
         options.Support_Action();
         Loaded(gm.Controllers.SupportPanel.animationsController);
-        gm.Controllers.SupportPanel.Close_Panel();
+        EngineHost.SetKey(KeyCode.Escape, true);   // the back key closes it
+        EngineHost.RunFrames(1);
+        EngineHost.SetKey(KeyCode.Escape, false);
         EngineHost.RunSeconds(1);
+        Assert.False(gm.Controllers.SupportPanel.animationsController.isLoaded);
+        Assert.Empty(gm.ActiveDialogsList);
         options.Credit_Action();
         var credits = gm.Controllers.CreditPanel;
         Assert.Equal("Version : 1.0", credits.versionNumber.text);
@@ -297,23 +301,6 @@ public class PanelTests
         Assert.Contains(intent.calls, c => c.method == "setAction" && (string)c.args[0] == "android.content.Intent.ACTION_SEND");
         Assert.Equal("The Egg", Extra("EXTRA_SUBJECT"));
         Assert.Equal("This game is amazing, please give it a try. " + Harness.Server.Url + "/share", Extra("EXTRA_TEXT"));
-        Harness.NoErrors();
-    }
-
-    [Fact]
-    public void BackKeyClosesTheOpenDialog()
-    {
-        var gm = Harness.NewGameOnCanvas();
-        EngineHost.RunFrames(1);
-        gm.Controllers.CreditPanel.Activate();
-        EngineHost.RunSeconds(1);
-        Assert.Single(gm.ActiveDialogsList);
-        EngineHost.SetKey(KeyCode.Escape, true);
-        EngineHost.RunFrames(1);
-        EngineHost.SetKey(KeyCode.Escape, false);
-        EngineHost.RunSeconds(1);
-        Assert.Empty(gm.ActiveDialogsList);
-        Assert.False(gm.Controllers.CreditPanel._Animations_Controller.isLoaded);
         Harness.NoErrors();
     }
 

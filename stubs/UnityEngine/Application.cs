@@ -93,7 +93,11 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => new Scene(Engine.ActiveSceneName);
         /// Raised once a loaded scene's objects have had Awake and OnEnable, before their Start.
         public static event Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        internal static void SceneLoaded(string name, bool additive) => sceneLoaded?.Invoke(new Scene(name), additive ? LoadSceneMode.Additive : LoadSceneMode.Single);
+        internal static void SceneLoaded(string name, bool additive)
+        {
+            try { sceneLoaded?.Invoke(new Scene(name), additive ? LoadSceneMode.Additive : LoadSceneMode.Single); }
+            catch (Exception e) { Engine.LogException(e); }
+        }
         internal static void Reset() => sceneLoaded = null;
         public static void LoadScene(int sceneBuildIndex) => LoadScene(EngineHost.SceneName(sceneBuildIndex));
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
