@@ -26,6 +26,7 @@ namespace UnityEngine
             PlayerPrefs.Reload();
             EventSystems.EventSystem.pointerOverUI = false;
             Physics.pointed.Clear();
+            Social.user = new Social.LocalUser();
             Networking.UnityWebRequest.HostMap.Clear();
         }
 

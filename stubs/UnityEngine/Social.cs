@@ -8,13 +8,13 @@ namespace UnityEngine
 {
     public static class Social
     {
-        class LocalUser : SocialPlatforms.ILocalUser
+        internal class LocalUser : SocialPlatforms.ILocalUser
         {
             public bool authenticated { get; set; }
             public string id { get; set; } = "";
             public string userName { get; set; } = "";
         }
-        static readonly LocalUser user = new LocalUser();
+        internal static LocalUser user = new LocalUser();
         public static SocialPlatforms.ILocalUser localUser => user;
     }
 }
