@@ -111,6 +111,7 @@ public class SignInTests
         gm.Controllers._Options_Menu_Controller.ShowAchievements();
         Assert.Contains("Google Play Games : showing leaderboard " + GPGSIds.leaderboard_score, Debug.Lines);
         Assert.Contains("Google Play Games : showing achievements", Debug.Lines);
+        Harness.NoErrors();
     }
 
     [Fact]
