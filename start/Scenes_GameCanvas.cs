@@ -67,7 +67,6 @@ public static partial class Scenes
         toasts.messagesPrefab = Prefab("ToastMessage", typeof(CanvasGroup));
         toasts.messagesPrefab.AddComponent<Fade_In_Out_UI_Object>();
         Child(toasts.messagesPrefab, "Text", typeof(Text));
-        SignIn_Panels(canvas);
     }
 
     static GameObject RankRow(string name)

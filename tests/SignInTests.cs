@@ -135,6 +135,6 @@ public class SignInTests
         Assert.Equal(new object[] { "Carol", Data_Vault.AccessToken }, started.Select(p => p.Value));
         Assert.DoesNotContain(Debug.Lines, l => l.Contains(Data_Vault.AccessToken));
         Assert.Equal(new[] { "gameStarted", "musicOFF", "sfxOFF", "gameCredits" }, FirebaseAnalytics.Events.Select(e => e.name));
-        Assert.Equal(new[] { "newUserPanel_tempFile", "world_map", "gameCredits" }, FirebaseAnalytics.Screens);
+        Assert.Equal(new[] { "newUserPanel_tempFile", "startGame", "world_map", "gameCredits" }, FirebaseAnalytics.Screens);
     }
 }
