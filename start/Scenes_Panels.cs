@@ -36,23 +36,4 @@ public static partial class Scenes
         Child(frame, "No_Button", typeof(Button)).GetComponent<Button>().onClick.AddListener(exit.Close_Panel);
         return exit;
     }
-
-    /// A bare Level_<n>: the main camera following the active bowl, Level_Controller with its prefabs, the first bowl
-    /// (where the egg spawns) and the goal (Level_Completed).
-    public static Level_Controller Panels_Level(int number)
-    {
-        var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
-        var level = new GameObject("Level_Controller").AddComponent<Level_Controller>();
-        level.PlayCamera = camera.AddComponent<Follow_Active_Bowl>();
-        level.The_Egg = Prefab("The_Egg", typeof(Rigidbody), typeof(SphereCollider)).GetComponent<Rigidbody>();
-        level.SpawnParticlesPrefab = Prefab("Spawn_Particles");
-        level.HealthGagePrefab = Prefab("Health_Gage");
-        level.ShellExplosion1 = Prefab("Shell_Explosion");
-        level.FluidExplosion1 = Prefab("Fluid_Explosion");
-        level.EggBreaking1 = Prefab("Egg_Breaking");
-        var bowl = new GameObject("Bowl_1");
-        Child(bowl, "Start_Point").AddComponent<Set_This_Active>()._CameraPoint = Child(bowl, "CameraPoint");
-        new GameObject("Goal", typeof(BoxCollider), typeof(Level_Completed));
-        return level;
-    }
 }

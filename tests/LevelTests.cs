@@ -14,7 +14,6 @@ public class LevelTests
     {
         var gm = Harness.NewGameOnCanvas();
         Harness.Run(gm.ServerManager.CreateNewFileV2("Normal", "Tester"));
-        Level_Controller.Instance = null;
         EngineHost.LoadScene("Level_2");
         Assert.True(EngineHost.RunUntil(() => lc.The_Egg_Clone != null, 200));
         return gm;

@@ -24,8 +24,6 @@ public class PanelTests
     /// Starts level n as the level select does (a play request), on a bare level, and waits for the first egg.
     static Level_Controller Play(Game_Manager gm, int level)
     {
-        Level_Controller.Instance = null;
-        EngineHost.RegisterScene("Level_" + level, () => Scenes.Panels_Level(level));
         gm.Controllers.LoadingPanel.ActivatePlayRequest(level);
         return NextEgg(gm);
     }

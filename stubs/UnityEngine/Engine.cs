@@ -36,6 +36,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects = new List<GameObject>(); behaviours = new List<MonoBehaviour>(); coroutines = new List<Coroutine>();
             invokes.Clear(); later.Clear(); pendingDestroy.Clear(); pendingLoads.Clear(); deferredAwake.Clear();
             Scenes.Clear(); Errors.Clear(); building = 0; inFrame = inFixed = false; ActiveSceneName = ""; CreatingScene = null;
