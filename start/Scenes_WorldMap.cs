@@ -94,20 +94,6 @@ public static partial class Scenes
         }
     }
 
-    /// The HUD's up/down buttons: small panels (a Frame each) named as UI_Panel_Animations_Controller knows them.
-    public static FastForwardingButtons_Controller FastForwarding_Buttons(FastForwardingButtons_Controller ff)
-    {
-        foreach (var (button, name) in new[] { (ff.upButton, "FastForwarding_Up"), (ff.downButton, "FastForwarding_Down") })
-        {
-            button.name = name;
-            Child(button, "Frame", typeof(CanvasGroup));
-            button.AddComponent<UI_Panel_Animations_Controller>();
-            button.AddComponent<Button>().onClick.AddListener(ff.FF_Action);
-            button.SetActive(false);
-        }
-        return ff;
-    }
-
     /// The level select dialog: the score line in its own holder (the panel hides the holder), Play and Close buttons.
     public static LevelSelect_Panel_Controller LevelSelect_Layout(LevelSelect_Panel_Controller panel)
     {

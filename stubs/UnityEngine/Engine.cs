@@ -36,10 +36,12 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects = new List<GameObject>(); behaviours = new List<MonoBehaviour>(); coroutines = new List<Coroutine>();
             invokes.Clear(); later.Clear(); pendingDestroy.Clear(); pendingLoads.Clear(); deferredAwake.Clear();
             Scenes.Clear(); Errors.Clear(); building = 0; inFrame = inFixed = false; ActiveSceneName = ""; CreatingScene = null;
             Time.ResetClock();
+            SceneManagement.SceneManager.Reset();
         }
 
         internal static string ActiveOrCreating => CreatingScene ?? ActiveSceneName;
@@ -347,6 +349,7 @@ namespace UnityEngine
             CreatingScene = name;
             try { Build(Scenes[name]); }
             finally { CreatingScene = before; }
+            SceneManagement.SceneManager.SceneLoaded(name, additive);
         }
 
         static void ProcessLoads()
