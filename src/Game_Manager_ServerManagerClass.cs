@@ -109,8 +109,8 @@ public partial class Game_Manager
 			// Lives_Dialog refreshes nothing after a purchase.
 			if (_operation == LivesManOperation.BuyNextLife || _operation == LivesManOperation.BuyRemainingLives)
 			{
-				if (Game_Manager.Instance.Controllers.LivesPanel != null) Game_Manager.Instance.Controllers.LivesPanel.UpdateScreen();
-				UpdateDiamonds();
+				Game_Manager.Instance.Controllers.LivesPanel.UpdateScreen();
+				Game_Manager.Instance.Controllers.DiamondsPanel.UpdateScreens();
 			}
 		}
 
@@ -122,8 +122,8 @@ public partial class Game_Manager
 			yield return Game_Manager.Instance.StartCoroutine(Post("/extras", _form, true));
 			CopyReply();
 
-			if (Game_Manager.Instance.Controllers.ExtrasMenu != null) Game_Manager.Instance.Controllers.ExtrasMenu.UpdateDisplayes();
-			UpdateDiamonds();
+			Game_Manager.Instance.Controllers.ExtrasMenu.UpdateDisplayes();
+			Game_Manager.Instance.Controllers.DiamondsPanel.UpdateScreens();
 		}
 
 		public IEnumerator GetRankingsV2()
@@ -146,7 +146,7 @@ public partial class Game_Manager
 		{
 			yield return Game_Manager.Instance.StartCoroutine(Post("/unlock_chapter", new WWWForm(), true));
 			CopyReply();
-			UpdateDiamonds();
+			Game_Manager.Instance.Controllers.DiamondsPanel.UpdateScreens();
 		}
 
 		// Finds the device's own (not Google) file by its unique id and links to it.
@@ -273,7 +273,7 @@ public partial class Game_Manager
 			if (reply != null && !string.IsNullOrEmpty(reply.error))
 			{
 				Game_Manager.Instance.DebugLog("ServerManager : \n" + _path + " refused : " + reply.error);
-				if (_withLink && Game_Manager.Instance.Controllers._toastMessages_Panel_Controller != null)
+				if (_withLink)
 				{
 					Game_Manager.Instance.Controllers._toastMessages_Panel_Controller.toastMessage(reply.error);
 				}
@@ -300,15 +300,14 @@ public partial class Game_Manager
 			PlayerPrefs.Save();
 		}
 
+		// Nothing else shows the loaded file's lives, power-ups and diamonds.
 		void FileReady()
 		{
 			Game_Manager.Instance.FileLoaded = true;
 			isPlayerFileReady = true;
-		}
-
-		void UpdateDiamonds()
-		{
-			if (Game_Manager.Instance.Controllers.DiamondsPanel != null) Game_Manager.Instance.Controllers.DiamondsPanel.UpdateScreens();
+			Game_Manager.Instance.Controllers.LivesPanel.UpdateScreen();
+			Game_Manager.Instance.Controllers.ExtrasMenu.UpdateDisplayes();
+			Game_Manager.Instance.Controllers.DiamondsPanel.UpdateScreens();
 		}
 
 		// ---------- Copy into Data_Vault (null values leave the vault's value as it is) ----------

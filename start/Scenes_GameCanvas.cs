@@ -65,6 +65,7 @@ public static partial class Scenes
         toasts.messagesPrefab = Prefab("ToastMessage", typeof(CanvasGroup));
         toasts.messagesPrefab.AddComponent<Fade_In_Out_UI_Object>();
         Child(toasts.messagesPrefab, "Text", typeof(Text));
+        Account_Panels(canvas);
     }
 
     static GameObject RankRow(string name)

@@ -10,12 +10,17 @@ public static class Harness
     public static GameServer.GameServerHost Server;
     public static string DataFolder;
 
-    public static Game_Manager NewGame(bool withServer = false)
+    /// restart: the same device started again (its data folder and the running server are kept).
+    public static Game_Manager NewGame(bool withServer = false, bool restart = false)
     {
         EngineHost.Echo = false;
-        Server?.Stop();
-        Server = null;
-        DataFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        var start = restart ? Server.Clock() : DateTime.UtcNow;
+        if (!restart)
+        {
+            Server?.Stop();
+            Server = null;
+            DataFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        }
         EngineHost.Reset(DataFolder);
         Firebase.Analytics.FirebaseAnalytics.Events.Clear();
         Firebase.Analytics.FirebaseAnalytics.Screens.Clear();
@@ -23,8 +28,7 @@ public static class Harness
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
         if (withServer)
         {
-            Server = GameServer.GameServerHost.Start(Path.Combine(DataFolder, "server"));
-            var start = DateTime.UtcNow;
+            Server ??= GameServer.GameServerHost.Start(Path.Combine(DataFolder, "server"));
             Server.Clock = () => start.AddSeconds(Time.realtimeSinceStartup);
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url);
             foreach (var host in new[] { "failsafe.example", "203.0.113.10", "192.168.1.110" }) EngineHost.MapHost(host, new Uri(Server.Url).Authority);
@@ -48,6 +52,9 @@ public static class Harness
         Run(gm.ServerManager.Initiate());
         return gm;
     }
+
+    /// Lets time pass on the server only (a test moves days ahead; the game sees it at its next start).
+    public static void MoveServerClock(TimeSpan by) { var clock = Server.Clock; Server.Clock = () => clock() + by; }
 
     /// Runs a coroutine of the game on Game_Manager to its end.
     public static void Run(System.Collections.IEnumerator routine, int maxFrames = 20000)

@@ -36,6 +36,8 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            // What the last run left (statics such as a controller's Instance) reads as destroyed, as after a scene change.
+            foreach (var o in objects) { o.destroyed = true; foreach (var c in o.components) c.destroyed = true; }
             objects = new List<GameObject>(); behaviours = new List<MonoBehaviour>(); coroutines = new List<Coroutine>();
             invokes.Clear(); later.Clear(); pendingDestroy.Clear(); pendingLoads.Clear(); deferredAwake.Clear();
             Scenes.Clear(); Errors.Clear(); building = 0; inFrame = inFixed = false; ActiveSceneName = ""; CreatingScene = null;

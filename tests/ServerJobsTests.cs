@@ -1,0 +1,265 @@
+// The player-file jobs, from their buttons, against the game server stand-in.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using SM = Game_Manager.ServerManagerClass;
+
+public class ServerJobsTests
+{
+    static Game_Manager gm => Game_Manager.Instance;
+    static Game_Manager.ControllersClass C => Game_Manager.Instance.Controllers;
+
+    // The game's start-up as far as the world map (Preparation's calls), on a new device or on the same one again.
+    static void Canvas(bool restart = false)
+    {
+        Harness.NewGame(true, restart);
+        EngineHost.LoadScene("GameCanvas", true);
+        // The placeholders of the panels issue do not register themselves yet (their classes will, in Awake).
+        C.DiamondsPanel ??= Scenes.Canvas.GetComponentInChildren<DiamondsPanel_Controller>(true);
+        C.FairyHelp ??= Scenes.Canvas.GetComponentInChildren<FairyHelp_Controller>(true);
+        Harness.Run(gm.ServerManager.GetServerDetails());
+        Harness.Run(gm.ServerManager.Initiate());
+    }
+
+    static void Player(string name = "Alice")
+    {
+        Canvas();
+        Harness.Run(gm.ServerManager.CreateNewFileV2("Normal", name));
+    }
+
+    static void Loaded(string scene) => Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == scene && !C.LoadingPanel._isActive, 3000));
+
+    // A level as far as these jobs need it: its Level_Controller (no bowls: no egg is spawned).
+    static void Play(int level)
+    {
+        EngineHost.RegisterScene("Level_" + level, () => { new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera"; new GameObject("Level").AddComponent<Level_Controller>(); });
+        gm.isReadyToSpawnAnEgg = false;
+        C.LoadingPanel.ActivatePlayRequest(level);
+        Loaded("Level_" + level);
+    }
+
+    static void Win(int level)
+    {
+        Play(level);
+        C._Winning_Panel_Controller.Activate();
+        Assert.True(EngineHost.RunUntil(() => C._Winning_Panel_Controller.answers.activeSelf, 1000));
+    }
+
+    [Fact]
+    public void NewPlayer_RefusesBadNames_ThenCreatesTheFile()
+    {
+        Canvas();
+        var panel = C.NewUserPanel;
+        panel.Activate();
+        foreach (var (name, terms, message) in new[] { ("", true, "Name can't be empty!"), ("Bob", true, "Name is too short!"), ("Alice", false, "Please read and accept terms.") })
+        {
+            panel._Input_Field.text = name; panel._termsToggle.isOn = terms;
+            panel.OK_Action();
+            Assert.Equal(message, panel._errorText.text);
+        }
+        panel._termsToggle.isOn = true;
+        panel.OK_Action();
+        Loaded("World_Map");
+        Assert.Equal("Alice", Data_Vault.PlayerName);
+        Assert.True(gm.ServerManager.IsThereALinkToAFileToLoad() && gm.FileLoaded);
+        Assert.Equal("5", Data_Vault.RemainingLives);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void SavedPlayer_TapToStart_WelcomesBack()
+    {
+        Player("Alice");
+        Canvas(restart: true);
+        Assert.True(gm.FileLoaded);
+        C.StartGamePanel.Deactivate();
+        EngineHost.RunSeconds(3);
+        Assert.Equal("Welcome back Alice.", C.WelcomePanel.Welcome_Text.text);
+        Assert.False(C.NewUserPanel.animationsController.isLoaded);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void Lives_LoseOne_ThenItComesBackOverTime()
+    {
+        Player();
+        Harness.Run(C.LivesPanel.Lose_Life());
+        Assert.True(EngineHost.RunUntil(() => !string.IsNullOrEmpty(Data_Vault.Latest_LostLife_DateTime), 500));
+        Assert.Equal("4", Data_Vault.RemainingLives);
+        EngineHost.RunSeconds(60);
+        Assert.StartsWith("0h 19m", C.LivesPanel.BigTimer_Text.text);
+        Harness.MoveServerClock(TimeSpan.FromSeconds(18 * 60 + 50));
+        Canvas(restart: true);
+        Assert.Equal("4", Data_Vault.RemainingLives);
+        Assert.True(EngineHost.RunUntil(() => Data_Vault.RemainingLives == "5", 30 * 50));
+        Assert.Equal("0", Data_Vault.totalRecoveryTimeInSeconds);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void Lives_RefillWithDiamonds_NextEgg_AllEggs_TooFewGoesToStore()
+    {
+        Player();
+        for (int i = 0; i < 3; i++) Harness.Run(C.LivesPanel.Lose_Life());
+        EngineHost.RunSeconds(2);
+        Assert.Equal("2", Data_Vault.RemainingLives);
+        var dialog = C._Lives_Dialog_Controller;
+        dialog.Activate(); EngineHost.RunSeconds(1);
+        Assert.Equal("You have 2 eggs ready !", dialog.Message.text);
+        dialog.Confirm1_Action();
+        Assert.True(EngineHost.RunUntil(() => Data_Vault.RemainingLives == "3", 500));
+        Assert.Equal("36", Data_Vault.Diamonds);
+        EngineHost.RunSeconds(1);
+        dialog.Activate(); EngineHost.RunSeconds(1);
+        dialog.Confirm2_Action();
+        Assert.True(EngineHost.RunUntil(() => Data_Vault.RemainingLives == "5", 500));
+        Assert.Equal("8", Data_Vault.Diamonds);
+        EngineHost.RunSeconds(1);
+        Harness.Run(C.LivesPanel.Lose_Life());
+        dialog.Activate(); EngineHost.RunSeconds(1);
+        dialog.Confirm1_Action();
+        EngineHost.RunSeconds(1);
+        Assert.Equal("You need 6 more Diamonds.\nGet more !", C.RedirectToStorePanel.MessageText.text);
+        Assert.Equal("4", Data_Vault.RemainingLives);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void PowerUps_BuyWithDiamonds_ThenUseOneInALevel()
+    {
+        Player();
+        C.StorePanel.Activate("PowerUps"); EngineHost.RunSeconds(1);
+        C.StorePanel.Buy_TimeSlowers_Bundle_A(); EngineHost.RunSeconds(1);
+        Assert.Equal("You will be getting 3 Time Slowers for 30 Diamonds.", C.ExtrasPurchasePanel.MessageText.text);
+        C.ExtrasPurchasePanel.Confirm_Action();
+        Assert.True(EngineHost.RunUntil(() => Data_Vault.Diamonds == "20", 500));
+        Assert.Equal("6", C.ExtrasMenu.TimeSlowersCount.text);
+        C.StorePanel.Buy_PathShowers_Bundle_A(); EngineHost.RunSeconds(1);
+        Assert.Equal("You need 25 more Diamonds.\nGet more !", C.RedirectToStorePanel.MessageText.text);
+        Play(1);
+        C.ExtrasMenu.Time_Slower();
+        Assert.True(EngineHost.RunUntil(() => Data_Vault.Extras.TimeSlowers == "5", 500));
+        Assert.Equal("5", C.ExtrasMenu.TimeSlowersCount.text);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void PlayRequest_ThenClosedPlay_SetsScoreStarsAndNextLevel()
+    {
+        Player();
+        Win(1);
+        Assert.Equal("Winning", Data_Vault.TempLevel.Status);
+        Assert.Equal("3", Data_Vault.TempLevel.Stars);
+        Assert.Equal(1f, C._Winning_Panel_Controller.Stars[2].fillAmount);
+        Assert.Equal("SCORE : " + Data_Vault.TempLevel.Score, C._Winning_Panel_Controller.scoreText.text);
+        Assert.Equal(Data_Vault.TempLevel.Score, Data_Vault.LevelDetails.Level[0].Score);
+        Assert.Equal("2", Data_Vault.Latest_UnlockedLevel);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void Chapter_UnlocksFreeAfterItsWait_AndPaidBeforeIt()
+    {
+        Player();
+        for (int level = 1; level <= 10; level++) { Harness.Run(gm.ServerManager.FileOperationsManagerV2(SM.FileOperation.RegisterPlayRequest, "{\"LevelNum\":\"" + level + "\"}")); Harness.Run(gm.ServerManager.ClosePlayRequestV2()); }
+        Harness.MoveServerClock(TimeSpan.FromDays(2));
+        Canvas(restart: true);
+        C.ChapterLockPanel.Activate(2); EngineHost.RunSeconds(1);
+        Assert.True(C.ChapterLockPanel.Displays[2].activeSelf);
+        C.ChapterLockPanel.PaidUnlock_Action();
+        Loaded("World_Map");
+        Assert.Equal("2", Data_Vault.Latest_UnlockedChapter);
+        Assert.Equal("50", Data_Vault.Diamonds);
+
+        for (int level = 11; level <= 20; level++) { Harness.Run(gm.ServerManager.FileOperationsManagerV2(SM.FileOperation.RegisterPlayRequest, "{\"LevelNum\":\"" + level + "\"}")); Harness.Run(gm.ServerManager.ClosePlayRequestV2()); }
+        C.ChapterLockPanel.Activate(3); EngineHost.RunSeconds(1);
+        Assert.True(C.ChapterLockPanel.Displays[1].activeSelf);
+        C.ChapterLockPanel.Close_Panel();
+        Harness.MoveServerClock(TimeSpan.FromDays(2.4));
+        Canvas(restart: true);
+        C.ChapterLockPanel.Activate(3); EngineHost.RunSeconds(1);
+        Assert.Equal("14", C.ChapterLockPanel._button_diamondsText.text);
+        C.ChapterLockPanel.PaidUnlock_Action(); EngineHost.RunSeconds(1);
+        C._ChapterLock_ConfirmPurchase_Controller.Confirm_Action();
+        Loaded("World_Map");
+        Assert.Equal("3", Data_Vault.Latest_UnlockedChapter);
+        Assert.Equal("36", Data_Vault.Diamonds);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void Rankings_FillLocalAndWorldwide_WithOwnRow()
+    {
+        Player("Bob1");
+        Win(1);
+        Harness.Run(gm.ServerManager.CreateNewFileV2("Normal", "Alice"));
+        C._Ranking_Panel_Controller.Activate();
+        Assert.True(EngineHost.RunUntil(() => !C._Ranking_Panel_Controller.LoadingPanel.activeSelf, 500));
+        foreach (var list in new[] { C._Ranking_Panel_Controller.LocalRankingPanel, C._Ranking_Panel_Controller.WorldwideRankingPanel })
+        {
+            var rows = list.transform.Find("Content").Cast<Transform>().ToList();
+            Assert.Equal(new[] { "RankPanel_1", "RankPanel_Player" }, rows.Select(r => r.name));
+            Assert.Equal("Bob1", rows[0].Find("nameText").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("Alice", rows[1].Find("nameText").GetComponent<UnityEngine.UI.Text>().text);
+        }
+        Assert.Equal("2", Data_Vault.Rankings.Player.Worldwide.Rank);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void RateGame_Later_ThenOK()
+    {
+        Player();
+        var panel = C._RateGame_Panel_Controller;
+        panel.Activate(); EngineHost.RunSeconds(1);
+        panel.Later_Action();
+        Assert.True(EngineHost.RunUntil(() => Data_Vault.FileLog.RateGame.Counter == "1", 500));
+        Assert.False(string.IsNullOrEmpty(Data_Vault.FileLog.RateGame.LastRequestDateTime));
+        EngineHost.RunSeconds(1);
+        panel.Activate(); EngineHost.RunSeconds(1);
+        panel.OK_Action();
+        Assert.True(EngineHost.RunUntil(() => Data_Vault.FileLog.RateGame.Status == "1", 500));
+        Assert.Contains(Application.OpenedURLs, u => u.StartsWith("market://details?id="));
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void PlayerInformation_ShowsTheFile()
+    {
+        Player();
+        Win(1);
+        Harness.MoveServerClock(TimeSpan.FromHours(26));
+        Canvas(restart: true);
+        var panel = C._PlayerInformation_Panel_Controller;
+        panel.Activate();
+        Assert.Equal("Player Name : Alice", panel.playerNameText.text);
+        Assert.Equal("Reference ID : " + Data_Vault.ReferenceID, panel.referenceIdText.text);
+        Assert.Equal("Highest Score : " + Data_Vault.LevelDetails.Level[0].Score, panel.scoreText.text);
+        Assert.Equal("Highest Level : 2", panel.levelText.text);
+        Assert.StartsWith("Time Played : 1D 2H", panel.playTimeText.text);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void NetworkFailure_RetryDialog_ThenRetryGoesOn()
+    {
+        Player();
+        int port = new Uri(Harness.Server.Url).Port;
+        Harness.Server.Stop();
+        var messages = C._ServerMessages_Panel_Controller;
+        C._Ranking_Panel_Controller.Activate();
+        Assert.True(EngineHost.RunUntil(() => messages.RetryButton.activeSelf, 3000));
+        Assert.Equal("Internet connection failed. \nTry Again ?", messages.Message.text);
+        Assert.True(messages.ExitButton.activeSelf);
+        var clock = Harness.Server.Clock;
+        Harness.Server = GameServer.GameServerHost.Start(Harness.Server.DataFolder, port);
+        Harness.Server.Clock = clock;
+        EngineHost.RunSeconds(1);
+        messages.Retry_Action();
+        Assert.True(EngineHost.RunUntil(() => !C._Ranking_Panel_Controller.LoadingPanel.activeSelf, 1000));
+        Assert.Equal("Alice", Data_Vault.Rankings.Player.Local.PlayerName);
+        Harness.NoErrors();
+    }
+}
