@@ -3,12 +3,17 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class Harness
 {
     public static GameServer.GameServerHost Server;
     public static string DataFolder;
+
+    // Data_Vault as a new run of the game finds it: its statics outlive the engine's reset.
+    static readonly FieldInfo[] vault = typeof(Data_Vault).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
+    static readonly object[] vaultStart = vault.Select(f => f.GetValue(null)).ToArray();
 
     /// restart: the same device started again (its data folder and the running server are kept).
     public static Game_Manager NewGame(bool withServer = false, bool restart = false)
@@ -22,6 +27,7 @@ public static class Harness
             DataFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         }
         EngineHost.Reset(DataFolder);
+        for (int i = 0; i < vault.Length; i++) vault[i].SetValue(null, vaultStart[i] is null or string ? vaultStart[i] : Activator.CreateInstance(vault[i].FieldType));
         Firebase.Analytics.FirebaseAnalytics.Events.Clear();
         Firebase.Analytics.FirebaseAnalytics.Screens.Clear();
         Game_Manager.Instance = null;
