@@ -16,9 +16,6 @@ public class ServerJobsTests
     {
         Harness.NewGame(true, restart);
         EngineHost.LoadScene("GameCanvas", true);
-        // The placeholders of the panels issue do not register themselves yet (their classes will, in Awake).
-        C.DiamondsPanel ??= Scenes.Canvas.GetComponentInChildren<DiamondsPanel_Controller>(true);
-        C.FairyHelp ??= Scenes.Canvas.GetComponentInChildren<FairyHelp_Controller>(true);
         Harness.Run(gm.ServerManager.GetServerDetails());
         Harness.Run(gm.ServerManager.Initiate());
     }

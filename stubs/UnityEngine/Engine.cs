@@ -36,19 +36,25 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            // What the last run left (statics such as a controller's Instance) reads as destroyed, as after a scene change.
-            foreach (var o in objects) { o.destroyed = true; foreach (var c in o.components) c.destroyed = true; }
+            foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects = new List<GameObject>(); behaviours = new List<MonoBehaviour>(); coroutines = new List<Coroutine>();
             invokes.Clear(); later.Clear(); pendingDestroy.Clear(); pendingLoads.Clear(); deferredAwake.Clear();
             Scenes.Clear(); Errors.Clear(); building = 0; inFrame = inFixed = false; ActiveSceneName = ""; CreatingScene = null;
             Time.ResetClock();
+            SceneManagement.SceneManager.Reset();
         }
 
         internal static string ActiveOrCreating => CreatingScene ?? ActiveSceneName;
         internal static IEnumerable<GameObject> AllObjects() => objects.Where(o => !o.destroyed).ToList();
         internal static void Register(GameObject go) { go.scene = ActiveOrCreating; objects.Add(go); }
 
-        static int Order(MonoBehaviour mb) => mb.GetType().GetCustomAttribute<DefaultExecutionOrder>(true)?.order ?? 0;
+        static readonly Dictionary<Type, int> orders = new Dictionary<Type, int>();
+        static int Order(MonoBehaviour mb)
+        {
+            var t = mb.GetType();
+            if (!orders.TryGetValue(t, out int o)) orders[t] = o = t.GetCustomAttribute<DefaultExecutionOrder>(true)?.order ?? 0;
+            return o;
+        }
         static List<MonoBehaviour> Ordered(IEnumerable<MonoBehaviour> list) => list.Select((m, i) => (m, i)).OrderBy(p => Order(p.m)).ThenBy(p => p.i).Select(p => p.m).ToList();
 
         internal static MethodInfo Method(Type t, string name)
@@ -343,6 +349,7 @@ namespace UnityEngine
             CreatingScene = name;
             try { Build(Scenes[name]); }
             finally { CreatingScene = before; }
+            SceneManagement.SceneManager.SceneLoaded(name, additive);
         }
 
         static void ProcessLoads()
