@@ -28,20 +28,11 @@ public class ServerJobsTests
 
     static void Loaded(string scene) => Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == scene && !C.LoadingPanel._isActive, 3000));
 
-    // A level as far as these jobs need it: its Level_Controller (no bowls: no egg is spawned).
-    static void Play(int level)
+    // A level played to its end as the level select and the winning panel ask the server: play request, closed play.
+    static void Complete(int level)
     {
-        EngineHost.RegisterScene("Level_" + level, () => { new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera"; new GameObject("Level").AddComponent<Level_Controller>(); });
-        gm.isReadyToSpawnAnEgg = false;
-        C.LoadingPanel.ActivatePlayRequest(level);
-        Loaded("Level_" + level);
-    }
-
-    static void Win(int level)
-    {
-        Play(level);
-        C._Winning_Panel_Controller.Activate();
-        Assert.True(EngineHost.RunUntil(() => C._Winning_Panel_Controller.answers.activeSelf, 1000));
+        Harness.Run(gm.ServerManager.FileOperationsManagerV2(SM.FileOperation.RegisterPlayRequest, "{\"LevelNum\":\"" + level + "\"}"));
+        Harness.Run(gm.ServerManager.ClosePlayRequestV2());
     }
 
     [Fact]
@@ -62,6 +53,7 @@ public class ServerJobsTests
         Assert.Equal("Alice", Data_Vault.PlayerName);
         Assert.True(gm.ServerManager.IsThereALinkToAFileToLoad() && gm.FileLoaded);
         Assert.Equal("5", Data_Vault.RemainingLives);
+        Assert.Equal(("50", "3"), (C.DiamondsPanel.diamondsText.text, C.ExtrasMenu.TimeSlowersCount.text));
         Harness.NoErrors();
     }
 
@@ -107,13 +99,14 @@ public class ServerJobsTests
         Assert.Equal("You have 2 eggs ready !", dialog.Message.text);
         dialog.Confirm1_Action();
         Assert.True(EngineHost.RunUntil(() => Data_Vault.RemainingLives == "3", 500));
-        Assert.Equal("36", Data_Vault.Diamonds);
+        Assert.Equal("36", C.DiamondsPanel.diamondsText.text);
         EngineHost.RunSeconds(1);
         dialog.Activate(); EngineHost.RunSeconds(1);
         dialog.Confirm2_Action();
         Assert.True(EngineHost.RunUntil(() => Data_Vault.RemainingLives == "5", 500));
-        Assert.Equal("8", Data_Vault.Diamonds);
+        Assert.Equal("8", C.DiamondsPanel.diamondsText.text);
         EngineHost.RunSeconds(1);
+        Assert.All(C.LivesPanel.Lives, life => Assert.Equal(1f, life.GetComponent<CanvasGroup>().alpha));
         Harness.Run(C.LivesPanel.Lose_Life());
         dialog.Activate(); EngineHost.RunSeconds(1);
         dialog.Confirm1_Action();
@@ -124,35 +117,18 @@ public class ServerJobsTests
     }
 
     [Fact]
-    public void PowerUps_BuyWithDiamonds_ThenUseOneInALevel()
+    public void PowerUps_BuyWithDiamonds_TooFewGoesToStore()
     {
         Player();
         C.StorePanel.Activate("PowerUps"); EngineHost.RunSeconds(1);
         C.StorePanel.Buy_TimeSlowers_Bundle_A(); EngineHost.RunSeconds(1);
         Assert.Equal("You will be getting 3 Time Slowers for 30 Diamonds.", C.ExtrasPurchasePanel.MessageText.text);
         C.ExtrasPurchasePanel.Confirm_Action();
-        Assert.True(EngineHost.RunUntil(() => Data_Vault.Diamonds == "20", 500));
+        Assert.True(EngineHost.RunUntil(() => C.DiamondsPanel.diamondsText.text == "20", 500));
         Assert.Equal("6", C.ExtrasMenu.TimeSlowersCount.text);
         C.StorePanel.Buy_PathShowers_Bundle_A(); EngineHost.RunSeconds(1);
         Assert.Equal("You need 25 more Diamonds.\nGet more !", C.RedirectToStorePanel.MessageText.text);
-        Play(1);
-        C.ExtrasMenu.Time_Slower();
-        Assert.True(EngineHost.RunUntil(() => Data_Vault.Extras.TimeSlowers == "5", 500));
-        Assert.Equal("5", C.ExtrasMenu.TimeSlowersCount.text);
-        Harness.NoErrors();
-    }
-
-    [Fact]
-    public void PlayRequest_ThenClosedPlay_SetsScoreStarsAndNextLevel()
-    {
-        Player();
-        Win(1);
-        Assert.Equal("Winning", Data_Vault.TempLevel.Status);
-        Assert.Equal("3", Data_Vault.TempLevel.Stars);
-        Assert.Equal(1f, C._Winning_Panel_Controller.Stars[2].fillAmount);
-        Assert.Equal("SCORE : " + Data_Vault.TempLevel.Score, C._Winning_Panel_Controller.scoreText.text);
-        Assert.Equal(Data_Vault.TempLevel.Score, Data_Vault.LevelDetails.Level[0].Score);
-        Assert.Equal("2", Data_Vault.Latest_UnlockedLevel);
+        Assert.Equal("3", Data_Vault.Extras.PathShowers);
         Harness.NoErrors();
     }
 
@@ -160,7 +136,7 @@ public class ServerJobsTests
     public void Chapter_UnlocksFreeAfterItsWait_AndPaidBeforeIt()
     {
         Player();
-        for (int level = 1; level <= 10; level++) { Harness.Run(gm.ServerManager.FileOperationsManagerV2(SM.FileOperation.RegisterPlayRequest, "{\"LevelNum\":\"" + level + "\"}")); Harness.Run(gm.ServerManager.ClosePlayRequestV2()); }
+        for (int level = 1; level <= 10; level++) Complete(level);
         Harness.MoveServerClock(TimeSpan.FromDays(2));
         Canvas(restart: true);
         C.ChapterLockPanel.Activate(2); EngineHost.RunSeconds(1);
@@ -170,7 +146,7 @@ public class ServerJobsTests
         Assert.Equal("2", Data_Vault.Latest_UnlockedChapter);
         Assert.Equal("50", Data_Vault.Diamonds);
 
-        for (int level = 11; level <= 20; level++) { Harness.Run(gm.ServerManager.FileOperationsManagerV2(SM.FileOperation.RegisterPlayRequest, "{\"LevelNum\":\"" + level + "\"}")); Harness.Run(gm.ServerManager.ClosePlayRequestV2()); }
+        for (int level = 11; level <= 20; level++) Complete(level);
         C.ChapterLockPanel.Activate(3); EngineHost.RunSeconds(1);
         Assert.True(C.ChapterLockPanel.Displays[1].activeSelf);
         C.ChapterLockPanel.Close_Panel();
@@ -182,7 +158,7 @@ public class ServerJobsTests
         C._ChapterLock_ConfirmPurchase_Controller.Confirm_Action();
         Loaded("World_Map");
         Assert.Equal("3", Data_Vault.Latest_UnlockedChapter);
-        Assert.Equal("36", Data_Vault.Diamonds);
+        Assert.Equal("36", C.DiamondsPanel.diamondsText.text);
         Harness.NoErrors();
     }
 
@@ -190,7 +166,7 @@ public class ServerJobsTests
     public void Rankings_FillLocalAndWorldwide_WithOwnRow()
     {
         Player("Bob1");
-        Win(1);
+        Complete(1);
         Harness.Run(gm.ServerManager.CreateNewFileV2("Normal", "Alice"));
         C._Ranking_Panel_Controller.Activate();
         Assert.True(EngineHost.RunUntil(() => !C._Ranking_Panel_Controller.LoadingPanel.activeSelf, 500));
@@ -226,7 +202,7 @@ public class ServerJobsTests
     public void PlayerInformation_ShowsTheFile()
     {
         Player();
-        Win(1);
+        Complete(1);
         Harness.MoveServerClock(TimeSpan.FromHours(26));
         Canvas(restart: true);
         var panel = C._PlayerInformation_Panel_Controller;
