@@ -50,9 +50,9 @@ public static class Harness
     }
 
     /// The game's own start-up as far as the world map: server details, the GameCanvas panels, the player file.
-    public static Game_Manager NewGameOnCanvas()
+    public static Game_Manager NewGameOnCanvas(bool restart = false)
     {
-        var gm = NewGame(true);
+        var gm = NewGame(true, restart);
         EngineHost.LoadScene("GameCanvas", true);
         Run(gm.ServerManager.GetServerDetails());
         Run(gm.ServerManager.Initiate());

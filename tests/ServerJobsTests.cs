@@ -11,18 +11,9 @@ public class ServerJobsTests
     static Game_Manager gm => Game_Manager.Instance;
     static Game_Manager.ControllersClass C => Game_Manager.Instance.Controllers;
 
-    // The game's start-up as far as the world map (Preparation's calls), on a new device or on the same one again.
-    static void Canvas(bool restart = false)
-    {
-        Harness.NewGame(true, restart);
-        EngineHost.LoadScene("GameCanvas", true);
-        Harness.Run(gm.ServerManager.GetServerDetails());
-        Harness.Run(gm.ServerManager.Initiate());
-    }
-
     static void Player(string name = "Alice")
     {
-        Canvas();
+        Harness.NewGameOnCanvas();
         Harness.Run(gm.ServerManager.CreateNewFileV2("Normal", name));
     }
 
@@ -38,7 +29,7 @@ public class ServerJobsTests
     [Fact]
     public void NewPlayer_RefusesBadNames_ThenCreatesTheFile()
     {
-        Canvas();
+        Harness.NewGameOnCanvas();
         var panel = C.NewUserPanel;
         panel.Activate();
         foreach (var (name, terms, message) in new[] { ("", true, "Name can't be empty!"), ("Bob", true, "Name is too short!"), ("Alice", false, "Please read and accept terms.") })
@@ -61,7 +52,7 @@ public class ServerJobsTests
     public void SavedPlayer_TapToStart_WelcomesBack()
     {
         Player("Alice");
-        Canvas(restart: true);
+        Harness.NewGameOnCanvas(restart: true);
         Assert.True(gm.FileLoaded);
         C.StartGamePanel.Deactivate();
         EngineHost.RunSeconds(3);
@@ -80,7 +71,7 @@ public class ServerJobsTests
         EngineHost.RunSeconds(60);
         Assert.StartsWith("0h 19m", C.LivesPanel.BigTimer_Text.text);
         Harness.MoveServerClock(TimeSpan.FromSeconds(18 * 60 + 50));
-        Canvas(restart: true);
+        Harness.NewGameOnCanvas(restart: true);
         Assert.Equal("4", Data_Vault.RemainingLives);
         Assert.True(EngineHost.RunUntil(() => Data_Vault.RemainingLives == "5", 30 * 50));
         Assert.Equal("0", Data_Vault.totalRecoveryTimeInSeconds);
@@ -138,20 +129,20 @@ public class ServerJobsTests
         Player();
         for (int level = 1; level <= 10; level++) Complete(level);
         Harness.MoveServerClock(TimeSpan.FromDays(2));
-        Canvas(restart: true);
+        Harness.NewGameOnCanvas(restart: true);
         C.ChapterLockPanel.Activate(2); EngineHost.RunSeconds(1);
         Assert.True(C.ChapterLockPanel.Displays[2].activeSelf);
         C.ChapterLockPanel.PaidUnlock_Action();
         Loaded("World_Map");
         Assert.Equal("2", Data_Vault.Latest_UnlockedChapter);
-        Assert.Equal("50", Data_Vault.Diamonds);
+        Assert.Equal("50", C.DiamondsPanel.diamondsText.text);
 
         for (int level = 11; level <= 20; level++) Complete(level);
         C.ChapterLockPanel.Activate(3); EngineHost.RunSeconds(1);
         Assert.True(C.ChapterLockPanel.Displays[1].activeSelf);
         C.ChapterLockPanel.Close_Panel();
         Harness.MoveServerClock(TimeSpan.FromDays(2.4));
-        Canvas(restart: true);
+        Harness.NewGameOnCanvas(restart: true);
         C.ChapterLockPanel.Activate(3); EngineHost.RunSeconds(1);
         Assert.Equal("14", C.ChapterLockPanel._button_diamondsText.text);
         C.ChapterLockPanel.PaidUnlock_Action(); EngineHost.RunSeconds(1);
@@ -165,7 +156,7 @@ public class ServerJobsTests
     [Fact]
     public void Rankings_FillLocalAndWorldwide_WithOwnRow()
     {
-        Player("Bob1");
+        Player("Bobby");
         Complete(1);
         Harness.Run(gm.ServerManager.CreateNewFileV2("Normal", "Alice"));
         C._Ranking_Panel_Controller.Activate();
@@ -174,7 +165,7 @@ public class ServerJobsTests
         {
             var rows = list.transform.Find("Content").Cast<Transform>().ToList();
             Assert.Equal(new[] { "RankPanel_1", "RankPanel_Player" }, rows.Select(r => r.name));
-            Assert.Equal("Bob1", rows[0].Find("nameText").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("Bobby", rows[0].Find("nameText").GetComponent<UnityEngine.UI.Text>().text);
             Assert.Equal("Alice", rows[1].Find("nameText").GetComponent<UnityEngine.UI.Text>().text);
         }
         Assert.Equal("2", Data_Vault.Rankings.Player.Worldwide.Rank);
@@ -204,7 +195,7 @@ public class ServerJobsTests
         Player();
         Complete(1);
         Harness.MoveServerClock(TimeSpan.FromHours(26));
-        Canvas(restart: true);
+        Harness.NewGameOnCanvas(restart: true);
         var panel = C._PlayerInformation_Panel_Controller;
         panel.Activate();
         Assert.Equal("Player Name : Alice", panel.playerNameText.text);
