@@ -214,6 +214,18 @@ public partial class Game_Manager
 			CopyReply();
 		}
 
+		// ---------- Store purchases: the server verifies the receipt's signed data and credits the product once ----------
+		public bool purchaseVerified;
+
+		public IEnumerator VerifyPurchaseV2(string _json, string _signature)
+		{
+			WWWForm _form = new WWWForm();
+			_form.AddField("Json", _json ?? string.Empty);
+			_form.AddField("Signature", _signature ?? string.Empty);
+			yield return Game_Manager.Instance.StartCoroutine(Post("/verify_purchase", _form, true));
+			purchaseVerified = CopyReply() && string.IsNullOrEmpty(reply.error);
+		}
+
 		public System.DateTime LiveDateTime()
 		{
 			return serverDateTime.AddSeconds(Time.realtimeSinceStartup - serverDateTimeReceived);

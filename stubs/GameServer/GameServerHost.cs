@@ -130,6 +130,7 @@ namespace GameServer
                 "extras" => f => Extras(f, Need(form, "Operation"), Need(form, "Item")),
                 "unlock_chapter" => f => UnlockChapter(f, now),
                 "close_play" => f => ClosePlay(f, form, now),
+                "verify_purchase" => f => VerifyPurchase(f, Need(form, "Json"), form["Signature"] ?? "", now),
                 "rankings" => f => null,
                 _ => throw new Refusal(404, "Unknown operation: " + op)
             };
@@ -409,6 +410,29 @@ namespace GameServer
             details["ItemName"] = form["ItemName"] ?? "Diamonds";
             Save(f);
             return details.ToJsonString();
+        }
+
+        // A store purchase, from the receipt's data signed with the app's licence key: credited when purchased (state 0),
+        // once per purchase token over all files, with the product's diamonds and power-ups; kept in the file's logs.
+        string VerifyPurchase(JsonObject f, string json, string signature, DateTime now)
+        {
+            JsonNode p;
+            using RSA key = RSA.Create();
+            key.ImportSubjectPublicKeyInfo(UnityEngine.Purchasing.GooglePlayStore.PublicKey, out _);
+            try { if (!key.VerifyData(Encoding.UTF8.GetBytes(json), Convert.FromBase64String(signature), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1)) return "Purchase not verified."; p = JsonNode.Parse(json); }
+            catch (Exception e) when (e is FormatException || e is JsonException) { return "Purchase not verified."; }
+            string token = S(p, "purchaseToken"), product = S(p, "productId");
+            string id = C.Select(kv => kv.Key).FirstOrDefault(k => (k.StartsWith("Diamonds_") || k.StartsWith("Packages_")) && k.EndsWith("_ID") && S(C, k) == product);
+            if (id == null || S(p, "purchaseState") != "0" || token.Length == 0) return "Purchase not verified.";
+            if (Files().Append(f).Any(x => (x["Logs"]?["Purchases"] as JsonArray)?.Any(b => S(b, "purchaseToken") == token) == true)) return "Purchase already credited.";
+            string item = id.Substring(0, id.Length - 3);
+            Set(f, "Diamonds", I(f, "Diamonds") + I(C, item + "_Diamonds"));
+            foreach (string power in new[] { "TimeSlowers", "PathShowers" }) Set(f["Extras"], power, I(f["Extras"], power) + I(C, item + "_" + power));
+            Set(f["FileLog"], "numOfPurchases", I(f["FileLog"], "numOfPurchases") + 1);
+            JsonObject logs = f["Logs"] as JsonObject ?? (JsonObject)(f["Logs"] = new JsonObject());
+            JsonArray bought = logs["Purchases"] as JsonArray ?? (JsonArray)(logs["Purchases"] = new JsonArray());
+            bought.Add(new JsonObject { ["orderId"] = S(p, "orderId"), ["productId"] = product, ["purchaseToken"] = token, ["DateTime"] = D(now) });
+            return null;
         }
 
         // ---------- helpers ----------
