@@ -107,7 +107,7 @@ public partial class Game_Manager
 			{
 				m_StoreController.ConfirmPendingPurchase(_product);
 				Instance.Controllers.ProcessingPurchasePanel.Purchase_Succeeded();
-				if (Instance.Controllers.DiamondsPanel != null) Instance.Controllers.DiamondsPanel.UpdateScreens();
+				Instance.Controllers.DiamondsPanel.UpdateScreens();
 			}
 			else
 			{
