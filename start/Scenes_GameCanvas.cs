@@ -39,7 +39,8 @@ public static partial class Scenes
         Panel<LevelSelect_Panel_Controller>(canvas);
         Panel<Lives_Dialog_Controller>(canvas);
         Panel<RedirectToStorePanel_Controller>(canvas);
-        Panel<Store_Panel_Controller>(canvas);
+        Panel<Store_Panel_Controller>(canvas).FreeDiamonds.AddComponent<Button>();
+        Store_BuyButtons(canvas);
         Panel<Extras_Purchase_Controller>(canvas);
         Panel<Verifing_Panel_Controller>(canvas);
         Panel<ProcessingPurchase_PanelController>(canvas);

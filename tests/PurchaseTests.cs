@@ -11,7 +11,6 @@ public class PurchaseTests
     {
         GooglePlayStore.paidPurchases = 0;
         var gm = Harness.NewGameOnCanvas();
-        Scenes.Store_BuyButtons(Scenes.Canvas);
         gm.IAP_Manager.Start();
         Harness.Run(gm.ServerManager.CreateNewFileV2("Local", "Player One"));
         EngineHost.RunFrames(2);
