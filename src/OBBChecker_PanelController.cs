@@ -79,6 +79,7 @@ public class OBBChecker_PanelController : MonoBehaviour {
 
     IEnumerator DownloadAssetBundle(string url, int version)
     {
+		yield return Game_Manager.Instance.StartCoroutine(AssetBundleManager_Low_APIs.downloadAssetBundle(new List<string> { url }, new List<string> { url }, new List<int> { version }));
 		AssetBundle bundle = AssetBundleManager_Low_APIs.getAssetBundle(url, version);
 
 		if(bundle != null) {

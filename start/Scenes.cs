@@ -19,6 +19,7 @@ public static partial class Scenes
         EngineHost.RegisterScene("GameCanvas", GameCanvas);
         EngineHost.RegisterScene("World_Map", World_Map);
         for (int level = 1; level <= 50; level++) { int n = level; EngineHost.RegisterScene("Level_" + n, () => Level(n)); }
+        Downloads_Scenes();
     }
 
     // ---- generic pieces -------------------------------------------------------------------------------------------

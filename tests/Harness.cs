@@ -20,6 +20,8 @@ public static class Harness
         Firebase.Analytics.FirebaseAnalytics.Events.Clear();
         Firebase.Analytics.FirebaseAnalytics.Screens.Clear();
         Game_Manager.Instance = null;
+        AssetBundleManager_Low_APIs.dictAssetBundleRefs.Clear();
+        AssetBundleManager_Low_APIs._isDownloadRunning = AssetBundleManager_Low_APIs.waitingForRetry = false;
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
         if (withServer)
         {

@@ -81,7 +81,10 @@ namespace GameServer
                 try
                 {
                     if (ctx.Request.HttpMethod == "GET" && path.StartsWith("Files/"))
+                    {
+                        GameServerFiles.Make(DataFolder, data["ServerDetails"], Path.GetFileName(path));
                         body = File.ReadAllBytes(Path.Combine(DataFolder, "Files", Path.GetFileName(path)));
+                    }
                     else
                     {
                         using var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8);

@@ -34,7 +34,7 @@ namespace UnityEngine
 
         public static void OpenURL(string url) { OpenedURLs.Add(url); Debug.Log("OpenURL " + url); }
         public static void Quit() { QuitRequested = true; Debug.Log("Application.Quit"); }
-        public static bool CanStreamedLevelBeLoaded(string levelName) => Engine.Scenes.ContainsKey(levelName);
+        public static bool CanStreamedLevelBeLoaded(string levelName) => Engine.Scenes.ContainsKey(levelName) && AssetBundle.Holds(levelName);
     }
 
     public static class Debug

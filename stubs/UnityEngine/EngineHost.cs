@@ -27,12 +27,15 @@ namespace UnityEngine
             EventSystems.EventSystem.pointerOverUI = false;
             Physics.pointed.Clear();
             Networking.UnityWebRequest.HostMap.Clear();
+            AssetBundle.Reset();
         }
 
         /// Points a host name (or host:port) that the game names at another address, e.g. this machine's server.
         public static void MapHost(string host, string target) => Networking.UnityWebRequest.HostMap[host] = target;
 
         public static void RegisterScene(string name, Action build) { Engine.Scenes[name] = build; if (!sceneOrder.Contains(name)) sceneOrder.Add(name); }
+        /// Marks a registered scene as shipping in an asset bundle: loadable only while a loaded bundle holds it.
+        public static void SceneInBundle(string name) => AssetBundle.BundledScenes.Add(name);
         internal static int SceneIndex(string name) => sceneOrder.IndexOf(name);
         internal static string SceneName(int index) => index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : "#" + index;
         /// Loads a registered scene now, as the player loads the first scene.

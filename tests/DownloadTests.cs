@@ -1,0 +1,89 @@
+// Downloaded content: the bundle check, the start bundles in Preparation, a chapter's bundle before its level.
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class DownloadTests
+{
+    static string Scene() => SceneManager.GetActiveScene().name;
+
+    [Fact]
+    public void BundleCheck_MissingAsksAndYesDownloads_PresentGoesOnToPreparation()
+    {
+        Harness.NewGame(true);
+        EngineHost.LoadScene("OBB_Downloader");
+        var obb = UnityEngine.Object.FindObjectOfType<OBBChecker_PanelController>();
+        Assert.True(EngineHost.RunUntil(() => obb.Yes_Button.activeInHierarchy, 200));
+        Assert.Equal("Some data is missing. Download now !", obb.Message.text);
+        EngineHost.RunSeconds(1);
+        obb.Yes_Button.GetComponent<Button>().Press();
+        Assert.True(EngineHost.RunUntil(() => Debug.Lines.Contains("Download Success.... "), 200));
+        Assert.Contains("scenePath [0] = Assets/Scenes/World_Map.unity", Debug.Lines);
+
+        // The next check finds the bundle: no dialog; back from the dummy activity, Preparation loads.
+        EngineHost.LoadScene("OBB_Downloader");
+        obb = UnityEngine.Object.FindObjectOfType<OBBChecker_PanelController>();
+        EngineHost.RunFrames(50);
+        Assert.False(obb.Yes_Button.activeInHierarchy);
+        EngineHost.SendToAll("OnApplicationFocus", true);
+        Assert.True(EngineHost.RunUntil(() => Scene() == "Preparation", 200));
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void StartBundles_FailedDownloadOffersRetry_ThenNextStartLoads()
+    {
+        Harness.NewGame(true);
+        EngineHost.LoadScene("Preparation");
+        var prep = UnityEngine.Object.FindObjectOfType<Preparation_Controller>();
+        Assert.True(EngineHost.RunUntil(() => prep.LoadingScreen.activeSelf, 1000));
+        // The server details have come; the network drops before the start bundle.
+        int port = new Uri(Harness.Server.Url).Port;
+        Harness.Server.Stop();
+        var messages = Game_Manager.Instance.Controllers._ServerMessages_Panel_Controller;
+        Assert.True(EngineHost.RunUntil(() => messages.Message.text != "", 200));
+        EngineHost.RunSeconds(1);
+        Text Screen(string path) => prep.LoadingScreen.transform.Find(path).GetComponent<Text>();
+        Assert.Equal("Download failed. \nTry Again ?", messages.Message.text);
+        Assert.Equal("Downloading Start Data...", Screen("message").text);
+        Assert.Equal("World Map", Screen("fileSlider/title").text);
+        Assert.Equal("0 %", Screen("fileSlider/progress").text);
+
+        Harness.Server = GameServer.GameServerHost.Start(Harness.Server.DataFolder, port);
+        messages.RetryDownloadCurrentBundle_Action();
+        Assert.True(EngineHost.RunUntil(() => PlayerPrefs.GetInt("_startBundles_loaded") == 1, 200));
+
+        EngineHost.LoadScene("Preparation");
+        prep = UnityEngine.Object.FindObjectOfType<Preparation_Controller>();
+        Assert.True(EngineHost.RunUntil(() => Screen("message").text != "", 1000));
+        Assert.Equal("Loading Start Data...", Screen("message").text);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void LevelOfAChapterNotDownloaded_AsksWithSize_NoDoesNothing_YesDownloadsAndStarts()
+    {
+        var gm = Harness.NewGameOnCanvas();
+        EngineHost.LoadScene("World_Map");
+        var confirm = gm.Controllers.ConfirmBundlesDownloadPanel;
+        Harness.Run(gm.ServerManager.CreateNewFileV2("Normal", "Tester"));
+        var ff = gm.Controllers.FastForwardingButtonsPanel; ff.FF_Up_Animator = ff.upButton.AddComponent<UI_Panel_Animations_Controller>(); ff.FF_Down_Animator = ff.downButton.AddComponent<UI_Panel_Animations_Controller>(); // TEMP
+        gm.Controllers.LoadingPanel.ActivatePlayRequest(1);
+        EngineHost.RunSeconds(1);
+        Assert.Equal("You need to download Chapter 1 data \"6 MB\".\nDo you wish to continue ?", confirm.message.text);
+        confirm.No_Action();
+        EngineHost.RunSeconds(2);
+        Assert.False(AssetBundleManager_Low_APIs._isDownloadRunning);
+        Assert.Equal("World_Map", Scene());
+
+        gm.Controllers.LoadingPanel.ActivatePlayRequest(1);
+        EngineHost.RunSeconds(1);
+        confirm.Yes_Action();
+        var ok = EngineHost.RunUntil(() => Scene() == "Level_1", 1000); System.IO.File.WriteAllLines("/tmp/h7dbg.txt", Debug.Lines); Assert.True(ok);
+        Assert.True(Application.CanStreamedLevelBeLoaded("Level_10"));
+        Assert.False(Application.CanStreamedLevelBeLoaded("Level_11"));
+        Harness.NoErrors();
+    }
+}
