@@ -67,21 +67,22 @@ public class DownloadTests
     {
         var gm = Harness.NewGameOnCanvas();
         EngineHost.LoadScene("World_Map");
-        var confirm = gm.Controllers.ConfirmBundlesDownloadPanel;
         Harness.Run(gm.ServerManager.CreateNewFileV2("Normal", "Tester"));
+        var confirm = gm.Controllers.ConfirmBundlesDownloadPanel;
         var ff = gm.Controllers.FastForwardingButtonsPanel; ff.FF_Up_Animator = ff.upButton.AddComponent<UI_Panel_Animations_Controller>(); ff.FF_Down_Animator = ff.downButton.AddComponent<UI_Panel_Animations_Controller>(); // TEMP
         gm.Controllers.LoadingPanel.ActivatePlayRequest(1);
         EngineHost.RunSeconds(1);
         Assert.Equal("You need to download Chapter 1 data \"6 MB\".\nDo you wish to continue ?", confirm.message.text);
         confirm.No_Action();
         EngineHost.RunSeconds(2);
-        Assert.False(AssetBundleManager_Low_APIs._isDownloadRunning);
+        Assert.False(confirm.animationsController.isLoaded);
+        Assert.False(Application.CanStreamedLevelBeLoaded("Level_1"));
         Assert.Equal("World_Map", Scene());
 
         gm.Controllers.LoadingPanel.ActivatePlayRequest(1);
         EngineHost.RunSeconds(1);
         confirm.Yes_Action();
-        var ok = EngineHost.RunUntil(() => Scene() == "Level_1", 1000); System.IO.File.WriteAllLines("/tmp/h7dbg.txt", Debug.Lines); Assert.True(ok);
+        Assert.True(EngineHost.RunUntil(() => Scene() == "Level_1", 1000));
         Assert.True(Application.CanStreamedLevelBeLoaded("Level_10"));
         Assert.False(Application.CanStreamedLevelBeLoaded("Level_11"));
         Harness.NoErrors();

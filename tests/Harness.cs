@@ -51,6 +51,14 @@ public static class Harness
         return gm;
     }
 
+    /// A chapter's bundle fetched through the game's own downloader (after the server details), so its levels can start.
+    public static void DownloadChapter(int chapter)
+    {
+        var bundles = Data_Vault.ServerDetails.assetBundles;
+        var a = bundles.Assets.First(x => x.Title == "Chapter " + chapter);
+        Run(AssetBundleManager_Low_APIs.downloadAssetBundle(new() { a.Title }, new() { bundles.Url + a.FileName }, new() { int.Parse(a.Version) }));
+    }
+
     /// Runs a coroutine of the game on Game_Manager to its end.
     public static void Run(System.Collections.IEnumerator routine, int maxFrames = 20000)
     {
