@@ -69,7 +69,6 @@ public class DownloadTests
         EngineHost.LoadScene("World_Map");
         Harness.Run(gm.ServerManager.CreateNewFileV2("Normal", "Tester"));
         var confirm = gm.Controllers.ConfirmBundlesDownloadPanel;
-        var ff = gm.Controllers.FastForwardingButtonsPanel; ff.FF_Up_Animator = ff.upButton.AddComponent<UI_Panel_Animations_Controller>(); ff.FF_Down_Animator = ff.downButton.AddComponent<UI_Panel_Animations_Controller>(); // TEMP
         gm.Controllers.LoadingPanel.ActivatePlayRequest(1);
         EngineHost.RunSeconds(1);
         Assert.Equal("You need to download Chapter 1 data \"6 MB\".\nDo you wish to continue ?", confirm.message.text);

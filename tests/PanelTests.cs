@@ -21,11 +21,12 @@ public class PanelTests
         return gm;
     }
 
-    /// Starts level n as the level select does (a play request), on a bare level, and waits for the first egg.
+    /// Starts level n as the level select does (a play request, its chapter downloaded), on a bare level, and waits for the first egg.
     static Level_Controller Play(Game_Manager gm, int level)
     {
         Level_Controller.Instance = null;
         EngineHost.RegisterScene("Level_" + level, () => Scenes.Panels_Level(level));
+        Harness.DownloadChapter((level + 9) / 10);
         gm.Controllers.LoadingPanel.ActivatePlayRequest(level);
         return NextEgg(gm);
     }
