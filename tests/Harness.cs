@@ -31,6 +31,8 @@ public static class Harness
         Firebase.Analytics.FirebaseAnalytics.Events.Clear();
         Firebase.Analytics.FirebaseAnalytics.Screens.Clear();
         Game_Manager.Instance = null;
+        AssetBundleManager_Low_APIs.dictAssetBundleRefs.Clear();
+        AssetBundleManager_Low_APIs._isDownloadRunning = AssetBundleManager_Low_APIs.waitingForRetry = false;
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
         if (withServer)
         {
@@ -61,6 +63,14 @@ public static class Harness
 
     /// Lets time pass on the server only (a test moves days ahead; the game sees it at its next start).
     public static void MoveServerClock(TimeSpan by) { var clock = Server.Clock; Server.Clock = () => clock() + by; }
+
+    /// A chapter's bundle fetched through the game's own downloader (after the server details), so its levels can start.
+    public static void DownloadChapter(int chapter)
+    {
+        var bundles = Data_Vault.ServerDetails.assetBundles;
+        var a = bundles.Assets.First(x => x.Title == "Chapter " + chapter);
+        Run(AssetBundleManager_Low_APIs.downloadAssetBundle(new() { a.Title }, new() { bundles.Url + a.FileName }, new() { int.Parse(a.Version) }));
+    }
 
     /// Runs a coroutine of the game on Game_Manager to its end.
     public static void Run(System.Collections.IEnumerator routine, int maxFrames = 20000)
