@@ -113,8 +113,8 @@ public partial class Game_Manager
 			// Lives_Dialog refreshes nothing after a purchase.
 			if (_operation == LivesManOperation.BuyNextLife || _operation == LivesManOperation.BuyRemainingLives)
 			{
-				if (Game_Manager.Instance.Controllers.LivesPanel != null) Game_Manager.Instance.Controllers.LivesPanel.UpdateScreen();
-				UpdateDiamonds();
+				Game_Manager.Instance.Controllers.LivesPanel.UpdateScreen();
+				Game_Manager.Instance.Controllers.DiamondsPanel.UpdateScreens();
 			}
 		}
 
@@ -126,8 +126,8 @@ public partial class Game_Manager
 			yield return Game_Manager.Instance.StartCoroutine(Post("/extras", _form, true));
 			CopyReply();
 
-			if (Game_Manager.Instance.Controllers.ExtrasMenu != null) Game_Manager.Instance.Controllers.ExtrasMenu.UpdateDisplayes();
-			UpdateDiamonds();
+			Game_Manager.Instance.Controllers.ExtrasMenu.UpdateDisplayes();
+			Game_Manager.Instance.Controllers.DiamondsPanel.UpdateScreens();
 		}
 
 		public IEnumerator GetRankingsV2()
@@ -150,7 +150,7 @@ public partial class Game_Manager
 		{
 			yield return Game_Manager.Instance.StartCoroutine(Post("/unlock_chapter", new WWWForm(), true));
 			CopyReply();
-			UpdateDiamonds();
+			Game_Manager.Instance.Controllers.DiamondsPanel.UpdateScreens();
 		}
 
 		// Finds the device's own (not Google) file by its unique id and links to it.
@@ -218,6 +218,18 @@ public partial class Game_Manager
 			CopyReply();
 		}
 
+		// ---------- Store purchases: the server verifies the receipt's signed data and credits the product once ----------
+		public bool purchaseVerified;
+
+		public IEnumerator VerifyPurchaseV2(string _json, string _signature)
+		{
+			WWWForm _form = new WWWForm();
+			_form.AddField("Json", _json ?? string.Empty);
+			_form.AddField("Signature", _signature ?? string.Empty);
+			yield return Game_Manager.Instance.StartCoroutine(Post("/verify_purchase", _form, true));
+			purchaseVerified = CopyReply() && string.IsNullOrEmpty(reply.error);
+		}
+
 		public System.DateTime LiveDateTime()
 		{
 			return serverDateTime.AddSeconds(Time.realtimeSinceStartup - serverDateTimeReceived);
@@ -277,7 +289,7 @@ public partial class Game_Manager
 			if (reply != null && !string.IsNullOrEmpty(reply.error))
 			{
 				Game_Manager.Instance.DebugLog("ServerManager : \n" + _path + " refused : " + reply.error);
-				if (_withLink && Game_Manager.Instance.Controllers._toastMessages_Panel_Controller != null)
+				if (_withLink)
 				{
 					Game_Manager.Instance.Controllers._toastMessages_Panel_Controller.toastMessage(reply.error);
 				}
@@ -304,15 +316,14 @@ public partial class Game_Manager
 			PlayerPrefs.Save();
 		}
 
+		// Nothing else shows the loaded file's lives, power-ups and diamonds.
 		void FileReady()
 		{
 			Game_Manager.Instance.FileLoaded = true;
 			isPlayerFileReady = true;
-		}
-
-		void UpdateDiamonds()
-		{
-			if (Game_Manager.Instance.Controllers.DiamondsPanel != null) Game_Manager.Instance.Controllers.DiamondsPanel.UpdateScreens();
+			Game_Manager.Instance.Controllers.LivesPanel.UpdateScreen();
+			Game_Manager.Instance.Controllers.ExtrasMenu.UpdateDisplayes();
+			Game_Manager.Instance.Controllers.DiamondsPanel.UpdateScreens();
 		}
 
 		// ---------- Copy into Data_Vault (null values leave the vault's value as it is) ----------

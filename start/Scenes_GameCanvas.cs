@@ -40,7 +40,8 @@ public static partial class Scenes
         LevelSelect_Layout(Panel<LevelSelect_Panel_Controller>(canvas));
         Lives_Dialog_Layout(Panel<Lives_Dialog_Controller>(canvas));
         Panel<RedirectToStorePanel_Controller>(canvas);
-        Panel<Store_Panel_Controller>(canvas);
+        Panel<Store_Panel_Controller>(canvas).FreeDiamonds.AddComponent<Button>();
+        Store_BuyButtons(canvas);
         Panel<Extras_Purchase_Controller>(canvas);
         Panel<Verifing_Panel_Controller>(canvas);
         Panel<ProcessingPurchase_PanelController>(canvas);
@@ -69,6 +70,7 @@ public static partial class Scenes
         toasts.messagesPrefab.AddComponent<Fade_In_Out_UI_Object>();
         Child(toasts.messagesPrefab, "Text", typeof(Text));
         ExtrasMenu_Items(canvas.GetComponentInChildren<ExtrasMenu_Controller>());
+        Account_Panels(canvas);
     }
 
     static GameObject RankRow(string name)
