@@ -34,7 +34,7 @@ public class Chapters_Titles_Transition_Controller : MonoBehaviour {
         Title_End_Position = Title_Start_Position - new Vector3(700, 0, 0);
 
         // Getting current unlocked latest level
-        Latest_UnlockedLevel = int.Parse(Data_Vault.Latest_UnlockedLevel);
+        int.TryParse(Data_Vault.Latest_UnlockedLevel, out Latest_UnlockedLevel);
 
         // Getting the first launch value
         First_Launch_Check = Game_Manager.Instance.First_Launch_Check();

@@ -97,6 +97,7 @@ public class WorldMapTests
         Assert.Equal("SCORE : 640", panel.scoreText.text);
         Assert.True(panel.scoreText.gameObject.activeInHierarchy);
 
+        Harness.DownloadChapter(2);                                 // its chapter's content, as fetched earlier
         PanelButton(panel, "Play_Button").Press();
         Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "Level_14", 3000));
         Assert.Equal("Playing", Data_Vault.TempLevel.Status);     // the play was registered on the server
