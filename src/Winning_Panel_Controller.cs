@@ -374,10 +374,9 @@ public class Winning_Panel_Controller : MonoBehaviour {
 					string toastMessage = "You need to watch sponsored ad to get rewarded.";
 					
 					if(Game_Manager.Instance.AdsManager._rewardedVideoAdStatus != Game_Manager.AdsManagerClass.rewardedVideoAdStatus.Watched){
-						toastMessage = "You need to watch sponsored ad to get rewarded.";
+						Game_Manager.Instance.Controllers._toastMessages_Panel_Controller.toastMessage (toastMessage);
 					}
 
-					Game_Manager.Instance.Controllers._toastMessages_Panel_Controller.toastMessage (toastMessage);
 					
 					yield return new WaitForSeconds(1);
 

@@ -23,6 +23,9 @@ public static class Program
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", serverUrl);
             Console.WriteLine("Game server stand-in at " + serverUrl);
         }
+        // The ad network's dashboard: its reward callback goes to the game server, and what the diamonds placements pay.
+        if (Environment.GetEnvironmentVariable("APPODEAL_REWARD_CALLBACK") == null) Environment.SetEnvironmentVariable("APPODEAL_REWARD_CALLBACK", serverUrl + "/grant_reward");
+        if (Environment.GetEnvironmentVariable("APPODEAL_REWARDS") == null) Environment.SetEnvironmentVariable("APPODEAL_REWARDS", "freeDiamonds_15=15 Diamonds;freeDiamonds_50=50 Diamonds");
         // The addresses the game names (fail-safe server, bundle host, development server) point at the server.
         string hosts = Environment.GetEnvironmentVariable("GAME_HOSTS") ?? "failsafe.example,203.0.113.10,192.168.1.110";
         foreach (var host in hosts.Split(',', StringSplitOptions.RemoveEmptyEntries)) EngineHost.MapHost(host, new Uri(serverUrl).Authority);

@@ -68,6 +68,7 @@ public static partial class Scenes
         toasts.messagesPrefab.AddComponent<Fade_In_Out_UI_Object>();
         Child(toasts.messagesPrefab, "Text", typeof(Text));
         ExtrasMenu_Items(canvas.GetComponentInChildren<ExtrasMenu_Controller>());
+        Ads_Buttons(canvas);
     }
 
     static GameObject RankRow(string name)

@@ -19,6 +19,7 @@ public static class Harness
         EngineHost.Reset(DataFolder);
         Firebase.Analytics.FirebaseAnalytics.Events.Clear();
         Firebase.Analytics.FirebaseAnalytics.Screens.Clear();
+        AppodealAds.Unity.Api.Appodeal.Reset();
         Game_Manager.Instance = null;
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
         if (withServer)
