@@ -81,8 +81,8 @@ public class AdsTests
         var gm = Player();
         int diamonds = int.Parse(Data_Vault.Diamonds);
         PlayerPrefs.SetInt("1_FiaryHelpDisplayed", 1);
+        Harness.DownloadChapter(1);
         Level_Controller.Instance = null;
-        EngineHost.RegisterScene("Level_1", () => Scenes.Panels_Level(1));
         gm.Controllers.LoadingPanel.ActivatePlayRequest(1);
         Assert.True(EngineHost.RunUntil(() => Level_Controller.Instance != null && !gm.Controllers.LoadingPanel._isActive && Level_Controller.Instance.The_Egg_Clone != null, 3000));
         EngineHost.Send(GameObject.Find("Goal"), "OnTriggerEnter", Level_Controller.Instance.The_Egg_Clone.GetComponent<Collider>());
