@@ -30,6 +30,7 @@ public static class Harness
         for (int i = 0; i < vault.Length; i++) vault[i].SetValue(null, vaultStart[i] is null or string ? vaultStart[i] : Activator.CreateInstance(vault[i].FieldType));
         Firebase.Analytics.FirebaseAnalytics.Events.Clear();
         Firebase.Analytics.FirebaseAnalytics.Screens.Clear();
+        AppodealAds.Unity.Api.Appodeal.Reset();
         Game_Manager.Instance = null;
         AssetBundleManager_Low_APIs.dictAssetBundleRefs.Clear();
         AssetBundleManager_Low_APIs._isDownloadRunning = AssetBundleManager_Low_APIs.waitingForRetry = false;
