@@ -38,7 +38,7 @@ public static partial class Scenes
         Panel<floatingDownloader_Panel_Controller>(canvas);
         Panel<ConfirmBundlesDownload_Controller>(canvas);
         LevelSelect_Layout(Panel<LevelSelect_Panel_Controller>(canvas));
-        Lives_Dialog_Layout(Panel<Lives_Dialog_Controller>(canvas));
+        Panel<Lives_Dialog_Controller>(canvas);
         Panel<RedirectToStorePanel_Controller>(canvas);
         Panel<Store_Panel_Controller>(canvas).FreeDiamonds.AddComponent<Button>();
         Store_BuyButtons(canvas);

@@ -1,6 +1,5 @@
 // The host's part: the World_Map scene (the tree with the 50 level buttons, the chapter locks, the chapter titles and
-// the map camera) as its scripts look it up, and the world map's pieces of the GameCanvas (fast-forward buttons,
-// level select layout).
+// the map camera) as its scripts look it up, and the level select dialog's layout on the GameCanvas.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -102,12 +101,5 @@ public static partial class Scenes
         Child(frame, "Play_Button", typeof(Button)).GetComponent<Button>().onClick.AddListener(panel.Play_Action);
         Child(frame, "Close_Button", typeof(Button)).GetComponent<Button>().onClick.AddListener(panel.Close_Panel);
         return panel;
-    }
-
-    /// The eggs dialog that Play opens without eggs: its free egg answer is a button.
-    public static Lives_Dialog_Controller Lives_Dialog_Layout(Lives_Dialog_Controller dialog)
-    {
-        dialog.freeEgg.AddComponent<Button>().onClick.AddListener(dialog.FreeEgg_Action);
-        return dialog;
     }
 }
