@@ -88,4 +88,32 @@ public class GameManagerTests
         Assert.NotEqual(moved, follower.transform.position.x, 3);
         Harness.NoErrors();
     }
+
+    [Fact]
+    public void The_back_action_closes_only_the_dialog_opened_last()
+    {
+        var gm = Harness.NewGame();
+        EngineHost.LoadScene("GameCanvas", true);
+        EngineHost.RunFrames(2);
+        gm.Controllers.SupportPanel.Activate();
+        EngineHost.RunSeconds(1);
+        gm.Controllers.PausePanel.Activate();
+        EngineHost.RunSeconds(1);
+
+        gm.Invoke_Return();
+        EngineHost.RunSeconds(1);
+        Assert.Single(gm.ActiveDialogsList);
+        Assert.False(gm.Controllers.PausePanel.animationsController.isLoaded);
+        Assert.Equal("Content", gm.ActiveDialogsList[0].name);
+        Assert.Same(gm.Controllers.SupportPanel.transform, gm.ActiveDialogsList[0].transform.parent);
+        Harness.NoErrors();
+    }
+
+    [Fact]
+    public void Chapters_are_ten_levels_and_sizes_read_in_units()
+    {
+        var common = Harness.NewGame().CommonMethods;
+        Assert.Equal(new[] { 1, 1, 2, 5 }, new[] { 1, 10, 11, 50 }.Select(common.GetChapterNum));
+        Assert.Equal(new[] { "512 B", "1.5 KB", "6 MB" }, new[] { 512, 1536, 6 * 1024 * 1024 }.Select(Game_Manager.humanReadableSize));
+    }
 }
