@@ -79,6 +79,7 @@ public static partial class Scenes
         var bowl3 = Bowl(3);
         var cannon1 = Child(bowl3, "Cannon", typeof(SkinnedMeshRenderer)).AddComponent<Cannon_1_Controller>();
         cannon1.CannonMesh = cannon1.GetComponent<SkinnedMeshRenderer>();
+        cannon1.HoldToRotate = true;
         cannon1.BodyCollider = Child(cannon1.gameObject, "Body_Collider", typeof(BoxCollider));
         cannon1._CameraPoint = CameraPoint(bowl3);
         Child(bowl3, "Load_Trigger", typeof(SphereCollider)).AddComponent<Load_Cannon_1_On_Trigger_Enter>()._Cannon_1_Controller = cannon1;
@@ -88,10 +89,17 @@ public static partial class Scenes
         cannon2.BodyCollider = Child(cannon2.gameObject, "Body_Collider", typeof(BoxCollider));
         cannon2._CameraPoint = CameraPoint(bowl4);
         Child(bowl4, "Load_Trigger", typeof(SphereCollider)).AddComponent<Load_Cannon_2_On_Trigger_Enter>()._Cannon_2_Controller = cannon2;
-        Child(Bowl(5, typeof(Fire_The_Egg), typeof(Flip_And_Catch)), "Catch_Trigger", typeof(SphereCollider), typeof(Set_Bowl_Active));
+        var bowl5 = Bowl(5, typeof(Fire_The_Egg), typeof(Flip_And_Catch));
+        Child(bowl5, "Catch_Trigger", typeof(SphereCollider), typeof(Set_Bowl_Active));
         var bowl6 = Bowl(6, typeof(Flip_And_Release), typeof(Flip_And_Catch));
         Child(bowl6, "Catch_Trigger", typeof(SphereCollider), typeof(Set_Bowl_Active));
         bowl6.transform.parent.gameObject.AddComponent<Bowl_Horizontal_Motion>();
+        // Bowl 6 catches only once its swing has carried it into the catch enabler
+        bowl6.AddComponent<BoxCollider>();
+        bowl6.GetComponent<Flip_And_Catch>().enabled = false;
+        var enabler = new GameObject("Catch_Enabler", typeof(BoxCollider)).AddComponent<Activate_Flip_And_Catch>();
+        enabler.The_Bowl = bowl6;
+        enabler.transform.position = new Vector3(20, 60, 0);
 
         // A cinematic camera path that runs once the key (opened by the box lid) has enabled it and cannon 2's bowl is active
         var cinemaPath = new GameObject("Cinema_Path").AddComponent<Direct_Path_Definition>();
@@ -140,6 +148,15 @@ public static partial class Scenes
         sides._ConstrainPath = rail;
         Blower("Air_Blower_L", new Vector3(-10, 72, 0), sides.Collider_1_Name, "Air_Burst_Clone_L");
         Blower("Air_Blower_R", new Vector3(26, 72, 0), sides.Collider_2_Name, "Air_Burst_Clone_R");
+        // Two blowers push bowl 5 along its three-point path: up to the second point, then on to the third
+        var steps = new GameObject("Bowl_5_Path").AddComponent<Ping_Bong_Path_Definition>();
+        var p5 = bowl5.transform.position;
+        steps.Points = new[] { Point(steps.gameObject, "Point_0", p5), Point(steps.gameObject, "Point_1", p5 + new Vector3(0, 8, 0)), Point(steps.gameObject, "Point_2", p5 + new Vector3(8, 8, 0)) };
+        steps.PathmeshPrefab = lift.PathmeshPrefab;
+        var twin = Child(bowl5, "Air_Receiver", typeof(BoxCollider)).AddComponent<AddMotion_By_Two_Air_Blowers>();
+        twin._ConstrainPath = steps;
+        Blower("Air_Blower_A", new Vector3(0, 42, 0), twin.Collider_1_Name, "Air_Burst_Clone_A");
+        Blower("Air_Blower_B", new Vector3(-6, 56, 0), twin.Collider_2_Name, "Air_Burst_Clone_B");
         new GameObject("Goal", typeof(BoxCollider), typeof(Level_Completed)).transform.position = new Vector3(0, 84, 0);
 
         // Ambience and effects

@@ -118,8 +118,14 @@ public class LevelTests
         EngineHost.RunSeconds(0.3f);
         Assert.Equal(100f, cannon1.CannonMesh.GetBlendShapeWeight(0));
         Assert.False(cannon1.BodyCollider.activeSelf);
+        // Holding the button turns the cannon's bowl (50 degrees a second); the egg leaves along its aim
+        EngineHost.SetMouse(new Vector3(300, 300, 0), true);
+        EngineHost.SetButton("Fire1", true);
+        EngineHost.RunSeconds(1);
+        EngineHost.SetButton("Fire1", false);
+        Assert.Equal(310f, Bowl(3).transform.eulerAngles.z, 0);
         Tap();
-        Assert.Equal(new Vector3(0, 7500, 0), egg.forces.Single());
+        Assert.True(Vector3.Angle(Bowl(3).transform.up, egg.forces.Single()) < 0.1f && egg.forces[0].magnitude > 7499f);
         Assert.True(lc.Egg_In_Play && !egg.isKinematic && egg.transform.parent == null);
         Assert.True(Playing("Cannon1Firing_Clip"));
         EngineHost.RunSeconds(0.5f);
@@ -152,6 +158,13 @@ public class LevelTests
         Assert.Equal(5, lc.Get_Active_Bowl_Num());
         Assert.Equal(Bowl(5).transform, egg.transform.parent);
         Assert.False(lc.Egg_In_Play || lc.Just_Spawned);
+
+        // Bowl 6 catches only once its swing carries it (not the egg) into the catch enabler
+        var catch6 = Bowl(6).GetComponent<Flip_And_Catch>();
+        Enter(Find("Catch_Enabler"), Egg);
+        Assert.False(catch6.enabled);
+        Enter(Find("Catch_Enabler"), Bowl(6).GetComponent<Collider>());
+        Assert.True(catch6.enabled);
 
         // Fired on while the egg stays in the activation regions of bowls 2 and 6: both flip down to scoop it
         EngineHost.Send(Part(2, "Activation_Region"), "OnTriggerStay", Egg);
@@ -266,12 +279,13 @@ public class LevelTests
         Assert.Equal(Find("Bowl_2_Path/Point_0").transform.position, Bowl(2).transform.position);
 
         // Two blowers on either side push bowl 7 one way along its path, then back
-        foreach (var (side, end) in new[] { ("L", 1), ("R", 0) })
+        // and two others push bowl 5 to the second point of its path, then to the third
+        foreach (var (side, bowl, end) in new[] { ("L", 7, 1), ("R", 7, 0), ("A", 5, 1), ("B", 5, 2) })
         {
             EngineHost.PointerDown(Find("Air_Blower_" + side + "/Blower_Button"));
-            Enter(Part(7, "Air_Receiver"), Find("Air_Burst_Clone_" + side).GetComponentInChildren<Collider>());
+            Enter(Part(bowl, "Air_Receiver"), Find("Air_Burst_Clone_" + side).GetComponentInChildren<Collider>());
             EngineHost.RunSeconds(2);
-            Assert.Equal(Find("Bowl_7_Path/Point_" + end).transform.position, Bowl(7).transform.position);
+            Assert.Equal(Find("Bowl_" + bowl + "_Path/Point_" + end).transform.position, Bowl(bowl).transform.position);
         }
         Harness.NoErrors();
     }

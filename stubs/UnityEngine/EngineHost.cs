@@ -60,6 +60,7 @@ namespace UnityEngine
         public static void SetPointerOverUI(bool over) => EventSystems.EventSystem.pointerOverUI = over;
         /// The colliders under the pointer, nearest first: what Physics.Raycast from the camera hits.
         public static void SetRaycastTargets(params Collider[] targets) { Physics.pointed.Clear(); Physics.pointed.AddRange(targets); }
+        public static void SetButton(string name, bool pressed) { if (pressed) Input.buttons.Add(name); else Input.buttons.Remove(name); }
         public static void SetKey(KeyCode key, bool pressed) { if (pressed) Input.keys.Add(key); else Input.keys.Remove(key); }
 
         /// What the event system does when the player presses / releases the pointer on a UI or 3D object.
