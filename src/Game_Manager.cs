@@ -79,7 +79,6 @@ public partial class Game_Manager : MonoBehaviour
 	public ControllersClass Controllers = new ControllersClass();
 	public Registered_GameObjectsClass Registered_GameObjects = new Registered_GameObjectsClass();
 	public List<GameObject> ActiveDialogsList = new List<GameObject>();
-	List<float> ActiveDialogsTimeScales = new List<float>();
 
 	public ServerManagerClass ServerManager = new ServerManagerClass();
 	public AdsManagerClass AdsManager = new AdsManagerClass();
@@ -192,15 +191,12 @@ public partial class Game_Manager : MonoBehaviour
 	public void Add_To_Active_Dialogs(GameObject dialog, float timeScale)
 	{
 		ActiveDialogsList.Add(dialog);
-		ActiveDialogsTimeScales.Add(timeScale);
 	}
 
 	public void Remove_From_Dialogs(GameObject dialog, float timeScale)
 	{
 		int index = ActiveDialogsList.LastIndexOf(dialog);
-		if (index < 0) return;
-		ActiveDialogsList.RemoveAt(index);
-		ActiveDialogsTimeScales.RemoveAt(index);
+		if (index >= 0) ActiveDialogsList.RemoveAt(index);
 	}
 
 	// The back action: closes the dialog opened last, through the Close_Panel of the panel that owns it.

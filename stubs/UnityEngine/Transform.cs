@@ -15,7 +15,6 @@ namespace UnityEngine
         Vector3 localScl = Vector3.one;
 
         internal Transform() { }
-        internal override void Attach(GameObject go) => base.Attach(go);
 
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
