@@ -72,6 +72,7 @@ public class ChapterLockPanel_Controller : MonoBehaviour
             }
             else
             {
+                diamondsCount = 0;
                 DisplayMessage(2); //UnlockChapter Display
             }
         }

@@ -128,8 +128,13 @@ public class ServerJobsTests
     {
         Player();
         for (int level = 1; level <= 10; level++) Complete(level);
+        C.StartGamePanel.Deactivate();
+        C.ChapterLockPanel.Activate(2); EngineHost.RunSeconds(1);
+        Assert.True(C.ChapterLockPanel.Displays[1].activeSelf);
+        C.ChapterLockPanel.Close_Panel();
+        EngineHost.SendToAll("OnApplicationFocus", false);
         Harness.MoveServerClock(TimeSpan.FromDays(2));
-        Harness.NewGameOnCanvas(restart: true);
+        EngineHost.SendToAll("OnApplicationFocus", true); EngineHost.RunSeconds(1);
         C.ChapterLockPanel.Activate(2); EngineHost.RunSeconds(1);
         Assert.True(C.ChapterLockPanel.Displays[2].activeSelf);
         C.ChapterLockPanel.PaidUnlock_Action();
