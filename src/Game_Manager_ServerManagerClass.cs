@@ -316,12 +316,13 @@ public partial class Game_Manager
 			PlayerPrefs.Save();
 		}
 
-		// Nothing else shows the loaded file's lives, power-ups and diamonds.
+		// Nothing else shows the loaded file's lives, power-ups, diamonds and score.
 		void FileReady()
 		{
 			Game_Manager.Instance.FileLoaded = true;
 			isPlayerFileReady = true;
 			Game_Manager.Instance.Controllers.LivesPanel.UpdateScreen();
+			Game_Manager.Instance.Controllers.ScorePanel.Update_Overall_Score();
 			Game_Manager.Instance.Controllers.ExtrasMenu.UpdateDisplayes();
 			Game_Manager.Instance.Controllers.DiamondsPanel.UpdateScreens();
 		}

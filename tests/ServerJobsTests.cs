@@ -52,8 +52,10 @@ public class ServerJobsTests
     public void SavedPlayer_TapToStart_WelcomesBack()
     {
         Player("Alice");
+        Complete(1);
         Harness.NewGameOnCanvas(restart: true);
         Assert.True(gm.FileLoaded);
+        Assert.Equal(("Score : 1000", "x 3"), (C.ScorePanel.scorePanel.GetComponentInChildren<UnityEngine.UI.Text>().text, C.ScorePanel.starsPanel.GetComponentInChildren<UnityEngine.UI.Text>().text));
         C.StartGamePanel.Deactivate();
         EngineHost.RunSeconds(3);
         Assert.Equal("Welcome back Alice.", C.WelcomePanel.Welcome_Text.text);
