@@ -205,7 +205,7 @@ public partial class Game_Manager
 			Game_Manager.Instance._processingLoading = false;
 		}
 
-		// The server scores the play registered by RegisterPlayRequest from the time left.
+		// The server scores the play registered by RegisterPlayRequest from the time left; the new overall score goes to the leaderboard.
 		public IEnumerator ClosePlayRequestV2()
 		{
 			WWWForm _form = new WWWForm();
@@ -215,7 +215,10 @@ public partial class Game_Manager
 				_form.AddField("RemainingSeconds", (int)Level_Controller.Instance.RemainingMatchTime.TotalSeconds);
 			}
 			yield return Game_Manager.Instance.StartCoroutine(Post("/close_play", _form, true));
-			CopyReply();
+			if (CopyReply() && string.IsNullOrEmpty(reply.error))
+			{
+				Game_Manager.Instance.GPGManager.UpdateScoreLeaderboard();
+			}
 		}
 
 		// ---------- Store purchases: the server verifies the receipt's signed data and credits the product once ----------

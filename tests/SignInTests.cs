@@ -107,6 +107,10 @@ public class SignInTests
         var gm = Harness.NewGameOnCanvas();
         PlayGamesPlatform.Instance.Authenticate(ok => { });
         EngineHost.RunSeconds(1.1f);
+        Harness.Run(gm.ServerManager.CreateNewFileV2("Google", "Alice"));
+        Harness.Run(gm.ServerManager.FileOperationsManagerV2(Game_Manager.ServerManagerClass.FileOperation.RegisterPlayRequest, "{\"LevelNum\":\"1\"}"));
+        Harness.Run(gm.ServerManager.ClosePlayRequestV2());
+        Assert.Contains("Google Play Games : local-player scored 1000 on " + GPGSIds.leaderboard_score, Debug.Lines);
         gm.Controllers._Options_Menu_Controller.ShowLeaderboard();
         gm.Controllers._Options_Menu_Controller.ShowAchievements();
         Assert.Contains("Google Play Games : showing leaderboard " + GPGSIds.leaderboard_score, Debug.Lines);
