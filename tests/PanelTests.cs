@@ -203,10 +203,11 @@ public class PanelTests
         PlayerPrefs.SetInt("1_FiaryHelpDisplayed", 1);
         var level = Play(gm, 1);
         EngineHost.RunSeconds(10);
+        gm.Controllers.PausePanel.Activate(); EngineHost.RunSeconds(60); gm.Controllers.PausePanel.Close_Panel();
         EngineHost.Send(GameObject.Find("Goal"), "OnTriggerEnter", level.The_Egg_Clone.GetComponent<Collider>());
         var winning = gm.Controllers._Winning_Panel_Controller;
         Assert.True(EngineHost.RunUntil(() => winning.answers.activeSelf, 500));
-        Assert.Equal("SCORE : " + Data_Vault.TempLevel.Score, winning.scoreText.text);
+        Assert.Equal("SCORE : " + Math.Round(level.RemainingMatchTime.TotalSeconds / 120 * 1000), winning.scoreText.text);
         Assert.Equal("3", Data_Vault.TempLevel.Stars);
         Assert.All(winning.Stars, star => Assert.Equal(1f, star.fillAmount));
         Assert.Equal("2", Data_Vault.Latest_UnlockedLevel);

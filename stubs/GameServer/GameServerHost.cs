@@ -356,8 +356,8 @@ namespace GameServer
             return null;
         }
 
-        // Score and stars from the time left of the registered play: the client's count, never more than the
-        // match time less the time since the play was registered.
+        // Score and stars from the time left of the registered play: the client's count within 0..match time (without
+        // one, the match time less the time since the play was registered).
         string ClosePlay(JsonObject f, NameValueCollection form, DateTime now)
         {
             if (f["PlayRequest"] is not JsonObject play) return "No play to close.";
@@ -367,7 +367,7 @@ namespace GameServer
             TryDate(S(play, "StartDateTime"), out DateTime start);
             JsonNode record = Level(f, level);
             double match = I(record, "MatchTime") * 60, played = Math.Max(0, (now - start).TotalSeconds), left = match - played;
-            if (double.TryParse(form["RemainingSeconds"], NumberStyles.Float, Inv, out double sent)) left = Math.Min(left, sent);
+            if (double.TryParse(form["RemainingSeconds"], NumberStyles.Float, Inv, out double sent)) left = Math.Min(match, sent);
             double percent = Math.Max(0, left) / match * 100;
             int stars = percent < 25 ? 1 : percent < 50 ? 2 : 3, score = (int)Math.Round(percent * 10);
             if (stars == 1) score = score < 30 ? 30 : score > 210 ? 250 : score;
