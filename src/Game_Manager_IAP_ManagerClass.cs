@@ -107,6 +107,7 @@ public partial class Game_Manager
 			{
 				m_StoreController.ConfirmPendingPurchase(_product);
 				Instance.Controllers.ProcessingPurchasePanel.Purchase_Succeeded();
+				Instance.Controllers.ExtrasMenu.UpdateDisplayes();
 				Instance.Controllers.DiamondsPanel.UpdateScreens();
 			}
 			else

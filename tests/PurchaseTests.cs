@@ -69,7 +69,7 @@ public class PurchaseTests
         Buy(gm, "Packages", "Buy_Packages_A");
         Assert.Equal("Purchase Succeeded :)", gm.Controllers.ProcessingPurchasePanel.messageText.text);
         Assert.Contains("Purchase Completed :)", Harness.Toasts());
-        Assert.Equal("550", gm.Controllers.DiamondsPanel.diamondsText.text);
+        Assert.Equal(new[] { "550", "8", "8" }, new[] { gm.Controllers.DiamondsPanel.diamondsText.text, gm.Controllers.ExtrasMenu.TimeSlowersCount.text, gm.Controllers.ExtrasMenu.PathShowersCount.text });
         // numOfPurchases >= 1: no more interstitials (Loading_Panel_Controller).
         Assert.Equal(new[] { "550", "8", "8", "1" }, new[] { Data_Vault.Diamonds, Data_Vault.Extras.TimeSlowers, Data_Vault.Extras.PathShowers, Data_Vault.FileLog.numOfPurchases });
         Harness.NoErrors();
