@@ -19,16 +19,15 @@ public class DownloadTests
         Assert.Equal("Some data is missing. Download now !", obb.Message.text);
         EngineHost.RunSeconds(1);
         obb.Yes_Button.GetComponent<Button>().Press();
-        Assert.True(EngineHost.RunUntil(() => Debug.Lines.Contains("Download Success.... "), 200));
+        // Back from the dummy activity (the device gives the focus back), Preparation loads.
+        Assert.True(EngineHost.RunUntil(() => Scene() == "Preparation", 400));
+        Assert.Contains("Download Success.... ", Debug.Lines);
         Assert.Contains("scenePath [0] = Assets/Scenes/World_Map.unity", Debug.Lines);
 
-        // The next check finds the bundle: no dialog; back from the dummy activity, Preparation loads.
+        // The next check finds the bundle: no dialog, Preparation loads.
         EngineHost.LoadScene("OBB_Downloader");
-        obb = UnityEngine.Object.FindObjectOfType<OBBChecker_PanelController>();
-        EngineHost.RunFrames(50);
-        Assert.False(obb.Yes_Button.activeInHierarchy);
-        EngineHost.SendToAll("OnApplicationFocus", true);
         Assert.True(EngineHost.RunUntil(() => Scene() == "Preparation", 200));
+        Assert.Single(Debug.Lines, l => l == "Some data is missing. Download now !");
         Harness.NoErrors();
     }
 

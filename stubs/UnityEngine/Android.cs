@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: the Android Java bridge, which stands in for the device. Objects keep the calls made
-// on them, so an intent keeps its action, type and extras; starting an activity is kept in StartedActivities.
+// on them, so an intent keeps its action, type and extras; starting an activity is kept in StartedActivities. Starting
+// an activity (startActivity, the dummy activity plugin's Launch) takes the game's focus and gives it back a frame later.
 using System;
 using System.Collections.Generic;
 
@@ -14,7 +15,7 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args)
         {
             calls.Add((methodName, args));
-            if (methodName == "startActivity" && args.Length > 0 && args[0] is AndroidJavaObject intent) StartedActivities.Add(intent);
+            if (methodName == "startActivity" && args.Length > 0 && args[0] is AndroidJavaObject intent) { StartedActivities.Add(intent); ActivityStarted(); }
         }
         public T Call<T>(string methodName, params object[] args)
         {
@@ -23,6 +24,12 @@ namespace UnityEngine
         }
         public T GetStatic<T>(string fieldName) => AndroidJavaClass.Static<T>(className, fieldName);
         public void Dispose() { }
+
+        internal static void ActivityStarted()
+        {
+            EngineHost.SendToAll("OnApplicationFocus", false);
+            Engine.NextFrame(() => EngineHost.SendToAll("OnApplicationFocus", true));
+        }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
@@ -45,6 +52,10 @@ namespace UnityEngine
             if (typeof(T) == typeof(AndroidJavaObject) && methodName == "createChooser" && args.Length > 0) return (T)args[0];
             return default;
         }
-        public void CallStatic(string methodName, params object[] args) => calls.Add((methodName, args));
+        public void CallStatic(string methodName, params object[] args)
+        {
+            calls.Add((methodName, args));
+            if (className == "play.plugins.dummyActivity.MainActivity" && methodName == "Launch") ActivityStarted();
+        }
     }
 }

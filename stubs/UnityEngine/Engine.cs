@@ -26,6 +26,7 @@ namespace UnityEngine
         static List<Coroutine> coroutines = new List<Coroutine>();
         static List<(MonoBehaviour mb, string name, float time, float repeat)> invokes = new List<(MonoBehaviour, string, float, float)>();
         static List<(float time, Action action)> later = new List<(float, Action)>();
+        static List<Action> nextFrame = new List<Action>();
         static List<Object> pendingDestroy = new List<Object>();
         static List<(string name, bool additive, AsyncOperation op)> pendingLoads = new List<(string, bool, AsyncOperation)>();
         static List<MonoBehaviour> deferredAwake = new List<MonoBehaviour>();
@@ -38,7 +39,7 @@ namespace UnityEngine
         {
             foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects = new List<GameObject>(); behaviours = new List<MonoBehaviour>(); coroutines = new List<Coroutine>();
-            invokes.Clear(); later.Clear(); pendingDestroy.Clear(); pendingLoads.Clear(); deferredAwake.Clear();
+            invokes.Clear(); later.Clear(); nextFrame.Clear(); pendingDestroy.Clear(); pendingLoads.Clear(); deferredAwake.Clear();
             Scenes.Clear(); Errors.Clear(); building = 0; inFrame = inFixed = false; ActiveSceneName = ""; CreatingScene = null;
             Time.ResetClock();
             SceneManagement.SceneManager.Reset();
@@ -311,6 +312,8 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour mb, string name) => invokes.RemoveAll(i => i.mb == mb && (name == null || i.name == name));
         internal static bool IsInvoking(MonoBehaviour mb, string name) => invokes.Any(i => i.mb == mb && (name == null || i.name == name));
         internal static void Later(float t, Action a) => later.Add((Time.time + t, a));
+        /// Runs the action at the start of the next frame (what the device does between frames).
+        internal static void NextFrame(Action a) => nextFrame.Add(a);
 
         static void RunInvokes()
         {
@@ -374,6 +377,8 @@ namespace UnityEngine
             {
                 Time.Advance();
                 Input.BeginFrame();
+                var device = nextFrame; nextFrame = new List<Action>();
+                foreach (var a in device) a();
                 foreach (var mb in Live()) if (!mb.started && mb.isActiveAndEnabled) { mb.started = true; Send(mb, "Start", null); }
                 while (Time.TakeFixedStep())
                 {
