@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine: Input (mouse, touches, buttons, keys), set by the host or a test through EngineHost.
+// As the engine does by default (Input.simulateMouseWithTouches), the first touch drives mouse button 0 and mousePosition.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,6 +15,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> keysBefore = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         internal static Touch[] touchList = new Touch[0];
+        static bool touching;
 
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetMouseButton(int button) => pressed[button];
@@ -32,9 +34,16 @@ namespace UnityEngine
         {
             for (int i = 0; i < 3; i++) pressed[i] = before[i] = down[i] = up[i] = false;
             buttons.Clear(); keys.Clear(); keysBefore.Clear(); keysDown.Clear(); touchList = new Touch[0]; mousePosition = Vector3.zero;
+            touching = false;
         }
         internal static void BeginFrame()
         {
+            if (touchList.Length > 0)
+            {
+                mousePosition = touchList[0].position;
+                pressed[0] = touching = touchList[0].phase != TouchPhase.Ended && touchList[0].phase != TouchPhase.Canceled;
+            }
+            else if (touching) pressed[0] = touching = false;
             for (int i = 0; i < 3; i++) { down[i] = pressed[i] && !before[i]; up[i] = !pressed[i] && before[i]; before[i] = pressed[i]; }
             keysDown.Clear();
             foreach (var k in keys) if (!keysBefore.Contains(k)) keysDown.Add(k);
