@@ -1,9 +1,13 @@
 // The start program: the host's part for the start-up scenes. It starts the game server stand-in unless a server
-// setting is given, builds Game_Manager (the game's start) and the Preparation scene, runs frames on the simulated
-// clock, prints the game's log, and ends by itself.
+// setting is given, builds Game_Manager (the game's start) and loads the first scene, OBB_Downloader, runs frames on the
+// simulated clock, taps the buttons named after the seconds (each in turn, a second after it is shown), prints the
+// game's log and each text that comes on screen, and ends by itself.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Program
 {
@@ -31,8 +35,24 @@ public static class Program
         foreach (var host in hosts.Split(',', StringSplitOptions.RemoveEmptyEntries)) EngineHost.MapHost(host, new Uri(serverUrl).Authority);
         Scenes.RegisterAll();
         Scenes.GameManager();
-        EngineHost.LoadScene("Preparation");
-        EngineHost.RunUntil(() => Application.QuitRequested, (int)(seconds / UnityEngine.Time.FrameStep));
+        EngineHost.LoadScene("OBB_Downloader");
+        var taps = new Queue<string>(args.Skip(1));
+        var shown = new Dictionary<Text, string>();
+        float tapAt = -1f;
+        EngineHost.RunUntil(() =>
+        {
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>())
+                if (shown.TryGetValue(text, out var was) ? was != text.text : text.text != "")
+                {
+                    shown[text] = text.text;
+                    if (text.text != "") Console.WriteLine("Shown: " + text.text.Replace("\n", " "));
+                }
+            var button = taps.Count > 0 ? UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == taps.Peek()) : null;
+            if (button == null) tapAt = -1f;
+            else if (tapAt < 0f) tapAt = UnityEngine.Time.realtimeSinceStartup + 1f;
+            else if (UnityEngine.Time.realtimeSinceStartup >= tapAt) { Console.WriteLine("Tap: " + taps.Dequeue()); button.Press(); tapAt = -1f; }
+            return Application.QuitRequested;
+        }, (int)(seconds / UnityEngine.Time.FrameStep));
         Console.WriteLine("Scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " after " + UnityEngine.Time.realtimeSinceStartup + " s");
         server?.Stop();
         return EngineHost.Errors.Count == 0 ? 0 : 1;

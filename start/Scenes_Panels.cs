@@ -27,13 +27,14 @@ public static partial class Scenes
         return fairy;
     }
 
-    /// "Exit the game?": Yes quits through Game_Manager, No closes the panel.
+    /// "Exit the game?": Yes quits through Game_Manager, No closes the panel; it starts hidden.
     public static UI_standAlonePanel_Controller ExitGame_Panel(GameObject canvas)
     {
         var exit = Panel<UI_standAlonePanel_Controller>(canvas, "ExitGamePanel");
         var frame = exit.transform.Find("Content/Frame").gameObject;
         Child(frame, "Yes_Button", typeof(Button)).GetComponent<Button>().onClick.AddListener(() => Game_Manager.Instance.QuitGame());
         Child(frame, "No_Button", typeof(Button)).GetComponent<Button>().onClick.AddListener(exit.Close_Panel);
+        frame.transform.parent.gameObject.SetActive(false);
         return exit;
     }
 }
