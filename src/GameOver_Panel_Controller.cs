@@ -1,7 +1,8 @@
 /*
  * The game-over dialog of a level: Activate_NoMoreTime when the countdown reaches zero, Activate_NoMoreLives
- * when the last egg is lost. It pauses the play timer and shows the window of its reason; Home_Action and
- * Reload_Action then pass control to the loading panel, to World_Map or to a reload of the level.
+ * when the last egg is lost (that loss is sent to the server here). It pauses the play timer and shows the window
+ * of its reason; Home_Action and Reload_Action then pass control to the loading panel, to World_Map or to a reload
+ * of the level, or with no egg left to the lives dialog.
  */
 using UnityEngine;
 
@@ -42,8 +43,10 @@ public class GameOver_Panel_Controller : MonoBehaviour
 		Activate(NoMoreTimeWindow, "gameOver_noMoreTime");
 	}
 
+	// LivesPanel_Controller.Lose_Life sends the loss of every egg but the last to the server: the last is sent here.
 	public void Activate_NoMoreLives()
 	{
+		Game_Manager.Instance.StartCoroutine(Game_Manager.Instance.ServerManager.LivesManagerV2(Game_Manager.ServerManagerClass.LivesManOperation.LoseLife));
 		Activate(NoMoreLivesWindow, "gameOver_noMoreLives");
 	}
 
@@ -93,8 +96,16 @@ public class GameOver_Panel_Controller : MonoBehaviour
 			return;
 		}
 
-		Game_Manager.Instance.Controllers.LoadingPanel.ReloadCurrentLevel();
+		// With no egg left, Reload opens the lives dialog as the level select's Play does.
 		Close_Panel();
+		if (int.Parse(Data_Vault.RemainingLives) >= 1)
+		{
+			Game_Manager.Instance.Controllers.LoadingPanel.ReloadCurrentLevel();
+		}
+		else
+		{
+			Game_Manager.Instance.Controllers._Lives_Dialog_Controller.ActivateThenLoadLevel(Level_Controller.Instance.ActiveLevelNumber);
+		}
 	}
 
 	public void Close_Panel()

@@ -318,6 +318,15 @@ public class LevelTests
         Assert.True(EngineHost.RunUntil(() => lc.The_Egg_Clone == null, 600));
         Assert.Equal(Bowl(1).transform, Find("Egg_Breaking_1(Clone)").transform.parent);
         Assert.Equal("3", Data_Vault.RemainingLives);
+
+        // The last egg breaks: the server's file holds no egg either
+        for (int left = 3; left > 0; left--)
+        {
+            Assert.True(EngineHost.RunUntil(() => lc.The_Egg_Clone != null, 250));
+            Level_Controller._The_Egg_Manager.Explode_Egg();
+        }
+        Harness.Run(gm.ServerManager.Initiate());
+        Assert.Equal("0", Data_Vault.RemainingLives);
         Harness.NoErrors();
     }
 

@@ -85,8 +85,9 @@ public class PanelTests
         Assert.False(gameOver.NoMoreTimeWindow.activeSelf);
         Assert.Equal("0", Data_Vault.RemainingLives);
         gameOver.Reload_Action();
-        Assert.True(EngineHost.RunUntil(() => Level_Controller.Instance != level && Level_Controller.Instance != null && !gm.Controllers.LoadingPanel._isActive, 500));
-        Assert.Equal("Level_1", Scene);
+        Loaded(gm.Controllers._Lives_Dialog_Controller.animationsController);
+        EngineHost.RunSeconds(3);
+        Assert.Same(level, Level_Controller.Instance);
         Harness.NoErrors();
     }
 
