@@ -1,11 +1,13 @@
 /*
  * The fairy's help on the levels that have one (Level_Controller asks on level 1). Activate_Help shows the
  * level's help slides (the child "Help_<level>") and records "<level>_FiaryHelpDisplayed", so later plays show
- * only the fairy icon, which opens the help again. The level's countdown waits while _isRunning. Next_Action
- * steps through the slides and closes the help after the last one.
+ * only the fairy icon, which opens the help again; the world map hides the icon, so only levels with help show
+ * it. The level's countdown waits while _isRunning. Next_Action steps through the slides and closes the help
+ * after the last one.
  */
 using System.Collections;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class FairyHelp_Controller : MonoBehaviour
 {
@@ -25,6 +27,13 @@ public class FairyHelp_Controller : MonoBehaviour
 		_content = Game_Manager.Instance.getChildGameObject(this.gameObject, "Content");
 		Add_Animation_Controller();
 		RegisterPanel();
+		SceneManager.sceneLoaded += Scene_Loaded;
+	}
+
+	// The icon belongs to the level that showed it: every level is left for the world map, which hides it.
+	void Scene_Loaded(Scene scene, LoadSceneMode mode)
+	{
+		if (scene.name == "World_Map") fairyIcon.SetActive(false);
 	}
 
 	void Add_Animation_Controller()

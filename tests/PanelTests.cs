@@ -116,6 +116,14 @@ public class PanelTests
         Assert.NotSame(level, NextEgg(gm));
         Assert.False(fairy._isRunning);
         Assert.True(fairy.fairyIcon.activeSelf);
+
+        // A level without help shows no icon
+        gm.Controllers.PausePanel.Activate();
+        Loaded(gm.Controllers.PausePanel.animationsController);
+        gm.Controllers.PausePanel.Home_Action();
+        Assert.True(EngineHost.RunUntil(() => Scene == "World_Map" && !gm.Controllers.LoadingPanel._isActive, 500));
+        Play(gm, 3);
+        Assert.False(fairy.fairyIcon.activeSelf);
         Harness.NoErrors();
     }
 
