@@ -725,6 +725,7 @@ public class ExtrasMenu_Controller : MonoBehaviour
 		}
 		if (Time_Slower_Clone != null)
 		{
+			Level_Controller._Extras_Manager.Time_Slowers.De_Activate();
 			Destroy(Time_Slower_Clone);
 		}
 		if (_TimeSlower_Controller != null)

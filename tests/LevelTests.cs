@@ -406,6 +406,16 @@ public class LevelTests
         Assert.Equal("You don't have Path Showers.\nGet More !", gm.Controllers.RedirectToStorePanel.MessageText.text);
         Assert.Single(gm.ActiveDialogsList);
         Assert.False(pathmesh.activeSelf);
+
+        // Leaving the level ends a running Time Slower
+        gm.Controllers.RedirectToStorePanel.Close_Panel();
+        extras.Time_Slower();
+        Assert.True(EngineHost.RunUntil(() => Time.timeScale == 0.5f, 1000));
+        gm.Controllers.PausePanel.Activate();
+        Assert.True(EngineHost.RunUntil(() => gm.Controllers.PausePanel.animationsController.isLoaded, 100));
+        gm.Controllers.PausePanel.Home_Action();
+        Assert.True(EngineHost.RunUntil(() => lc == null && !gm.Controllers.LoadingPanel._isActive, 500));
+        Assert.Equal(1f, Time.timeScale);
         Harness.NoErrors();
     }
 }
