@@ -135,9 +135,11 @@ public partial class Game_Manager : MonoBehaviour
 		SceneManager.sceneLoaded += Scene_Loaded;
 	}
 
-	// The world map opens on the start panel until the game is started, and on the startup guide after a new player.
+	// A level loads ready to spawn its egg (the wait after a broken egg dies with the scene it ran in). The world map
+	// opens on the start panel until the game is started, and on the startup guide after a new player.
 	void Scene_Loaded(Scene scene, LoadSceneMode mode)
 	{
+		if (Level_Controller.Instance != null) Level_Controller.Instance.Enable_Ready_To_Spawn();
 		if (scene.name != "World_Map") return;
 		Controllers.StartGamePanel.Activate();
 		if (startupGuideSwitch) Controllers.StartupGuide.Activate();

@@ -260,6 +260,7 @@ public class PanelTests
         pause.Close_Panel();
         EngineHost.RunSeconds(5);
         Assert.True(level.RemainingMatchTime < left);
+        Level_Controller._The_Egg_Manager.Explode_Egg();     // reloaded within the 3 s before the next egg: it still spawns
         pause.Activate();
         Loaded(pause.animationsController);
         pause.Reload_Action();
