@@ -71,6 +71,11 @@ public class The_Egg_Triggers_Detector : MonoBehaviour {
             _isRunning = false;
             StartCoroutine(LerpToNormal(SnowMaterial));
         }
+
+        if (other.name == "Boundary")
+        {
+            Level_Controller._The_Egg_Manager.Destroy_Egg();
+        }
     }
 
     void OnTriggerEnter(Collider other)

@@ -126,6 +126,10 @@ public static partial class Scenes
         var hazards = new GameObject("Hazards");
         Child(hazards, "Fire_Collider", typeof(BoxCollider));
         Child(hazards, "Snow_Collider", typeof(BoxCollider));
+        // The boundary around the play keeps to the active bowl: an egg that leaves it has missed every bowl
+        var boundary = new GameObject("Boundary", typeof(Boundary_Follow_Active_Bowl_With_Offset)).AddComponent<BoxCollider>();
+        boundary.isTrigger = true;
+        boundary.size = new Vector3(80, 60, 80);
 
         // Air blowers: one pushes bowl 2 up its path, two on either side push bowl 7 along its path one way or the other
         void Blower(string name, Vector3 position, string burstCollider, string cloneName)

@@ -149,7 +149,7 @@ public class LevelTests
     [Fact]
     public void The_next_bowl_catches_the_egg_and_becomes_the_active_bowl()
     {
-        Play();
+        var gm = Play();
         var egg = lc.The_Egg_Clone;
         Tap();
         // Set_Bowl_Active (older bowls): bowl 5 becomes the active bowl by its number and holds the egg
@@ -185,6 +185,15 @@ public class LevelTests
         Assert.True(FacingDown(6));
         EngineHost.RunSeconds(1.5f);
         Assert.Equal(Quaternion.identity, Bowl(6).transform.rotation);
+
+        // Fired on, caught by no bowl: the egg leaves the boundary around the play, an egg is lost (on the server
+        // too) and a new one spawns in the active bowl
+        Tap();
+        EngineHost.Send(egg.gameObject, "OnTriggerExit", Find("Boundary").GetComponent<Collider>());
+        Harness.Run(gm.ServerManager.Initiate());
+        Assert.Equal("4", Data_Vault.RemainingLives);
+        Assert.True(EngineHost.RunUntil(() => lc.The_Egg_Clone != null, 250));
+        Assert.Equal(Bowl(2).transform.position + Vector3.up, lc.The_Egg_Clone.position);
         Harness.NoErrors();
     }
 
