@@ -149,7 +149,7 @@ public class LevelTests
     [Fact]
     public void The_next_bowl_catches_the_egg_and_becomes_the_active_bowl()
     {
-        Play();
+        var gm = Play();
         var egg = lc.The_Egg_Clone;
         Tap();
         // Set_Bowl_Active (older bowls): bowl 5 becomes the active bowl by its number and holds the egg
@@ -185,6 +185,15 @@ public class LevelTests
         Assert.True(FacingDown(6));
         EngineHost.RunSeconds(1.5f);
         Assert.Equal(Quaternion.identity, Bowl(6).transform.rotation);
+
+        // Fired on, caught by no bowl: the egg leaves the boundary around the play, an egg is lost (on the server
+        // too) and a new one spawns in the active bowl
+        Tap();
+        EngineHost.Send(egg.gameObject, "OnTriggerExit", Find("Boundary").GetComponent<Collider>());
+        Harness.Run(gm.ServerManager.Initiate());
+        Assert.Equal("4", Data_Vault.RemainingLives);
+        Assert.True(EngineHost.RunUntil(() => lc.The_Egg_Clone != null, 250));
+        Assert.Equal(Bowl(2).transform.position + Vector3.up, lc.The_Egg_Clone.position);
         Harness.NoErrors();
     }
 
@@ -318,6 +327,15 @@ public class LevelTests
         Assert.True(EngineHost.RunUntil(() => lc.The_Egg_Clone == null, 600));
         Assert.Equal(Bowl(1).transform, Find("Egg_Breaking_1(Clone)").transform.parent);
         Assert.Equal("3", Data_Vault.RemainingLives);
+
+        // The last egg breaks: the server's file holds no egg either
+        for (int left = 3; left > 0; left--)
+        {
+            Assert.True(EngineHost.RunUntil(() => lc.The_Egg_Clone != null, 250));
+            Level_Controller._The_Egg_Manager.Explode_Egg();
+        }
+        Harness.Run(gm.ServerManager.Initiate());
+        Assert.Equal("0", Data_Vault.RemainingLives);
         Harness.NoErrors();
     }
 
@@ -397,6 +415,16 @@ public class LevelTests
         Assert.Equal("You don't have Path Showers.\nGet More !", gm.Controllers.RedirectToStorePanel.MessageText.text);
         Assert.Single(gm.ActiveDialogsList);
         Assert.False(pathmesh.activeSelf);
+
+        // Leaving the level ends a running Time Slower
+        gm.Controllers.RedirectToStorePanel.Close_Panel();
+        extras.Time_Slower();
+        Assert.True(EngineHost.RunUntil(() => Time.timeScale == 0.5f, 1000));
+        gm.Controllers.PausePanel.Activate();
+        Assert.True(EngineHost.RunUntil(() => gm.Controllers.PausePanel.animationsController.isLoaded, 100));
+        gm.Controllers.PausePanel.Home_Action();
+        Assert.True(EngineHost.RunUntil(() => lc == null && !gm.Controllers.LoadingPanel._isActive, 500));
+        Assert.Equal(1f, Time.timeScale);
         Harness.NoErrors();
     }
 }

@@ -85,8 +85,9 @@ public class PanelTests
         Assert.False(gameOver.NoMoreTimeWindow.activeSelf);
         Assert.Equal("0", Data_Vault.RemainingLives);
         gameOver.Reload_Action();
-        Assert.True(EngineHost.RunUntil(() => Level_Controller.Instance != level && Level_Controller.Instance != null && !gm.Controllers.LoadingPanel._isActive, 500));
-        Assert.Equal("Level_1", Scene);
+        Loaded(gm.Controllers._Lives_Dialog_Controller.animationsController);
+        EngineHost.RunSeconds(3);
+        Assert.Same(level, Level_Controller.Instance);
         Harness.NoErrors();
     }
 
@@ -115,6 +116,14 @@ public class PanelTests
         Assert.NotSame(level, NextEgg(gm));
         Assert.False(fairy._isRunning);
         Assert.True(fairy.fairyIcon.activeSelf);
+
+        // A level without help shows no icon
+        gm.Controllers.PausePanel.Activate();
+        Loaded(gm.Controllers.PausePanel.animationsController);
+        gm.Controllers.PausePanel.Home_Action();
+        Assert.True(EngineHost.RunUntil(() => Scene == "World_Map" && !gm.Controllers.LoadingPanel._isActive, 500));
+        Play(gm, 3);
+        Assert.False(fairy.fairyIcon.activeSelf);
         Harness.NoErrors();
     }
 
@@ -252,6 +261,7 @@ public class PanelTests
         pause.Close_Panel();
         EngineHost.RunSeconds(5);
         Assert.True(level.RemainingMatchTime < left);
+        Level_Controller._The_Egg_Manager.Explode_Egg();     // reloaded within the 3 s before the next egg: it still spawns
         pause.Activate();
         Loaded(pause.animationsController);
         pause.Reload_Action();
