@@ -103,13 +103,12 @@ public static partial class Scenes
             PersistentCanvas = Child(gm.gameObject, "PersistentCanvas", typeof(Canvas));
             var messages = Panel<ServerMessages_Panel_Controller>(PersistentCanvas);
             foreach (var b in new[] { messages.ExitButton, messages.UpdateButton, messages.RetryButton, messages.RetryBundleDownloadButton }) b.AddComponent<Button>();
-            NoInternet_Panel(PersistentCanvas);
             Child(PersistentCanvas, "Top");
         });
         return gm;
     }
 
-    // ---- Preparation: the loading screen with its two bars -----------------------------------------------------------
+    // ---- Preparation: the loading screen with its two bars, its no-internet panel -----------------------------------
     public static void Preparation()
     {
         var prep = new GameObject("Preparation_Controller");
@@ -123,6 +122,9 @@ public static partial class Scenes
         }
         screen.SetActive(false);
         prep.AddComponent<Preparation_Controller>().LoadingScreen = screen;
+        var canvas = new GameObject("Canvas", typeof(Canvas));
+        NoInternet_Panel(canvas);
+        Child(canvas, "Top");
     }
 
     // ---- GameCanvas: the HUD and the dialogs, kept across scene loads ---------------------------------------------------

@@ -64,6 +64,7 @@ public static partial class Scenes
         Panel<SigningInStatusPanel_Controller>(canvas);
         Panel<ConfirmCloudLoadPanel_Controller>(canvas);
         Panel<PopUp_Panel_Controller>(canvas);
+        NoInternet_Panel(canvas);
         ExitGame_Panel(canvas);
         var toasts = Panel<toastMessages_Panel_Controller>(canvas);
         toasts.messagesPrefab = Prefab("ToastMessage", typeof(CanvasGroup));

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    /// Shown from Preparation on (its check runs before GameCanvas loads), so it sits on the persistent canvas.
+    /// Preparation holds one for its check (it goes with that scene); GameCanvas holds the one for later checks.
     public static NoInternet_Panel_Controller NoInternet_Panel(GameObject canvas)
     {
         var panel = Panel<NoInternet_Panel_Controller>(canvas);

@@ -304,16 +304,23 @@ public class PanelTests
     }
 
     [Fact]
-    public void NoInternetOnReturn_RetryUntilTheServerAnswers()
+    public void NoInternetAtStartAndOnReturn_RetryUntilTheServerAnswers()
     {
-        var gm = Player();
-        EngineHost.LoadScene("World_Map");
+        var gm = Harness.NewGame(true);
+        string server = new Uri(Harness.Server.Url).Authority;
+        // No answer during start-up: Preparation's panel shows, and goes with that scene once the server answers
+        EngineHost.MapHost(server, "127.0.0.1:1");
+        EngineHost.LoadScene("Preparation");
+        Assert.True(EngineHost.RunUntil(() => gm.Controllers._NoInternet_Panel_Controller?._activated == true, 3000));
+        EngineHost.MapHost(server, server);
+        Assert.True(EngineHost.RunUntil(() => Scene == "World_Map", 20000));
+        var noInternet = gm.Controllers._NoInternet_Panel_Controller;
+        Assert.False(noInternet.GetComponentInChildren<UI_Panel_Animations_Controller>().isLoaded);
+        Harness.Run(gm.ServerManager.CreateNewFileV2("Normal", "Tester"));
         gm.Controllers.StartGamePanel.Deactivate();
         EngineHost.RunSeconds(3);
-        string server = new Uri(Harness.Server.Url).Authority;
         EngineHost.MapHost(server, "127.0.0.1:1");
         EngineHost.SendToAll("OnApplicationFocus", true);
-        var noInternet = gm.Controllers._NoInternet_Panel_Controller;
         EngineHost.RunSeconds(1);
         Assert.True(noInternet._activated);
         var retry = noInternet.GetComponentsInChildren<Button>(true).Single(b => b.name == "Retry_Button");
