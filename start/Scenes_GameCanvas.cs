@@ -35,7 +35,11 @@ public static partial class Scenes
         Panel<WelcomePanel_Controller>(canvas);
         Panel<NewUser_Panel_Controller>(canvas);
         Panel<Loading_Panel_Controller>(canvas);
-        Panel<floatingDownloader_Panel_Controller>(canvas);
+        var floating = Panel<floatingDownloader_Panel_Controller>(canvas);   // its retry button: a stand-alone panel, shown on a failed file
+        floating.retryDownloadButton.AddComponent<UI_standAlonePanel_Controller>();
+        var retryFrame = Child(Child(floating.retryDownloadButton, "Content"), "Frame", typeof(CanvasGroup));
+        Child(retryFrame, "Retry_Button", typeof(Button)).GetComponent<Button>().onClick.AddListener(floating.RetryDownloadCurrentBundle);
+        floating.errorText.gameObject.SetActive(false);
         Panel<ConfirmBundlesDownload_Controller>(canvas);
         LevelSelect_Layout(Panel<LevelSelect_Panel_Controller>(canvas));
         Panel<Lives_Dialog_Controller>(canvas);

@@ -68,6 +68,8 @@ public class DownloadTests
         var gm = Harness.NewGameOnCanvas();
         EngineHost.LoadScene("World_Map");
         Harness.Run(gm.ServerManager.CreateNewFileV2("Normal", "Tester"));
+        gm.Controllers.StartGamePanel.Deactivate();
+        EngineHost.RunSeconds(3);
         var confirm = gm.Controllers.ConfirmBundlesDownloadPanel;
         gm.Controllers.LoadingPanel.ActivatePlayRequest(1);
         EngineHost.RunSeconds(1);
@@ -78,9 +80,18 @@ public class DownloadTests
         Assert.False(Application.CanStreamedLevelBeLoaded("Level_1"));
         Assert.Equal("World_Map", Scene());
 
+        // The server is down: the floating panel shows the error and its retry; once it is back, Retry downloads and plays
         gm.Controllers.LoadingPanel.ActivatePlayRequest(1);
         EngineHost.RunSeconds(1);
+        int port = new Uri(Harness.Server.Url).Port;
+        Harness.Server.Stop();
         confirm.Yes_Action();
+        var floating = gm.Controllers.floatingDownloaderPanel;
+        var retry = floating.retryDownloadButton.GetComponent<UI_standAlonePanel_Controller>();
+        Assert.True(EngineHost.RunUntil(() => retry.animationsController.isLoaded, 1000));
+        Assert.True(floating.animationsController.isLoaded && floating.errorText.gameObject.activeSelf && !floating.title.gameObject.activeSelf);
+        Harness.Server = GameServer.GameServerHost.Start(Harness.Server.DataFolder, port);
+        retry.GetComponentInChildren<Button>().Press();
         Assert.True(EngineHost.RunUntil(() => Scene() == "Level_1", 1000));
         Assert.True(Application.CanStreamedLevelBeLoaded("Level_10"));
         Assert.False(Application.CanStreamedLevelBeLoaded("Level_11"));
