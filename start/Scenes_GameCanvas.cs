@@ -16,11 +16,17 @@ public static partial class Scenes
         var score = Panel<ScorePanel_Controller>(canvas);
         Child(score.scorePanel, "Score_Text", typeof(Text));
         Child(score.starsPanel, "Stars_Text", typeof(Text));
-        Panel<TimerPanel_Controller>(canvas).transform.Find("Content").gameObject.SetActive(false);
-        Panel<LevelTitelPanel_Controller>(canvas);
-        Panel<DiamondsPanel_Controller>(canvas).rewardLoadingCircle.SetActive(false);
+        var time = Panel<TimerPanel_Controller>(canvas);
+        time.transform.Find("Content").gameObject.SetActive(false);
+        var title = Panel<LevelTitelPanel_Controller>(canvas);
+        var diamonds = Panel<DiamondsPanel_Controller>(canvas);
+        diamonds.rewardLoadingCircle.SetActive(false);
         FairyHelp_Panel(canvas, hud.fairyIcon);
-        Panel<ExtrasMenu_Controller>(canvas);
+        var extras = Panel<ExtrasMenu_Controller>(canvas);
+        // The HUD slides the panels themselves (its own children stand for the buttons and the fairy icon only)
+        foreach (var made in new[] { hud.livesDisplay, hud.scoreDisplay, hud.timerDisplay, hud.levelTitleDisplay, hud.diamondsDisplay, hud.extrasPanel }) UnityEngine.Object.Destroy(made);
+        (hud.livesDisplay, hud.scoreDisplay, hud.timerDisplay, hud.levelTitleDisplay, hud.diamondsDisplay, hud.extrasPanel) =
+            (lives.gameObject, score.gameObject, time.gameObject, title.gameObject, diamonds.gameObject, extras.gameObject);
         Panel<Options_Menu_Controller>(canvas);
         var ff = Panel<FastForwardingButtons_Controller>(canvas);
         foreach (var (button, name) in new[] { (ff.upButton, "FastForwarding_Up"), (ff.downButton, "FastForwarding_Down") })
