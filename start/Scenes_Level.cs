@@ -41,11 +41,12 @@ public static partial class Scenes
         lc.PlayCamera = cam.AddComponent<Follow_Active_Bowl>();
         Child(cam, "Camera_Trigger", typeof(SphereCollider));
         var cameraPath = new GameObject("Camera_Path").AddComponent<Direct_Path_Definition>();
-        cameraPath.Points = new Transform[7];
-        for (int i = 0; i < 7; i++) cameraPath.Points[i] = Point(cameraPath.gameObject, "Point_" + i, new Vector3(0, 12 * i - 7, -20));
+        cameraPath.Points = new Transform[8];
+        for (int i = 0; i < 8; i++) cameraPath.Points[i] = Point(cameraPath.gameObject, "Point_" + i, new Vector3(0, 12 * i - 7, -20));
         new GameObject("Camera_GameObject").AddComponent<Follow_Path_With_Offset_And_Stepper>().Path = cameraPath;
 
-        // The bowls: 1-2 and 7 newer (the active bowl is the object itself), 3-4 cannons, 5-6 older (found by number)
+        // The bowls: 1-2 newer (the active bowl is the object itself), 3-4 cannons, 5-7 older (found by the number their catch
+        // sets) and last before the goal: a newer bowl's catch leaves the number as it is, so none follows an older one
         var bowls = Child(new GameObject("Group"), "Bowls");
         GameObject Bowl(int n, params Type[] scripts)
         {
@@ -65,6 +66,10 @@ public static partial class Scenes
             return bowl;
         }
         GameObject CameraPoint(GameObject bowl) => bowl.transform.parent.Find("CameraPoint").gameObject;
+        // An older bowl's catch sets it active by number and steps the rig; the player's camera moves to its point too (the
+        // updater first: it moves the camera only while the bowl is not yet the active one)
+        void StepperCatch(GameObject bowl) =>
+            Child(bowl, "Catch_Trigger", typeof(SphereCollider), typeof(Active_Bowl_Updater), typeof(Set_Bowl_Active)).GetComponent<Active_Bowl_Updater>()._CameraPoint = CameraPoint(bowl);
         var bowl1 = Bowl(1, typeof(Fire_The_Egg_V2), typeof(Flip_And_Catch_V2));
         Child(bowl1, "Start_Trigger").AddComponent<Set_This_Active>()._CameraPoint = CameraPoint(bowl1);
         var bowl2 = Bowl(2, typeof(Flip_And_Release_V2), typeof(Flip_And_Catch_V2));
@@ -90,9 +95,9 @@ public static partial class Scenes
         cannon2._CameraPoint = CameraPoint(bowl4);
         Child(bowl4, "Load_Trigger", typeof(SphereCollider)).AddComponent<Load_Cannon_2_On_Trigger_Enter>()._Cannon_2_Controller = cannon2;
         var bowl5 = Bowl(5, typeof(Fire_The_Egg), typeof(Flip_And_Catch));
-        Child(bowl5, "Catch_Trigger", typeof(SphereCollider), typeof(Set_Bowl_Active));
+        StepperCatch(bowl5);
         var bowl6 = Bowl(6, typeof(Flip_And_Release), typeof(Flip_And_Catch));
-        Child(bowl6, "Catch_Trigger", typeof(SphereCollider), typeof(Set_Bowl_Active));
+        StepperCatch(bowl6);
         bowl6.transform.parent.gameObject.AddComponent<Bowl_Horizontal_Motion>();
         // Bowl 6 catches only once its swing has carried it into the catch enabler
         bowl6.AddComponent<BoxCollider>();
@@ -104,7 +109,7 @@ public static partial class Scenes
         // A cinematic camera path that runs once the key (opened by the box lid) has enabled it and cannon 2's bowl is active
         var cinemaPath = new GameObject("Cinema_Path").AddComponent<Direct_Path_Definition>();
         cinemaPath.Points = new[] { Point(cinemaPath.gameObject, "Point_0", new Vector3(0, 31, -20)), Point(cinemaPath.gameObject, "Point_1", new Vector3(10, 40, -30)), Point(cinemaPath.gameObject, "Point_2", new Vector3(0, 60, -30)) };
-        var cinema = Child(new GameObject("Cinema_Rig"), "Cinema_Camera").AddComponent<Follow_Cinema_Path>();
+        var cinema = Child(new GameObject("Cinema_Rig"), "Cinema_Camera", typeof(Camera)).AddComponent<Follow_Cinema_Path>();
         cinema.CinemaPath = cinemaPath;
         cinema.ActivatingGameObject = bowl4;
         cinema.enabled = false;
@@ -139,8 +144,8 @@ public static partial class Scenes
             button.CloneName = cloneName;
         }
         Blower("Air_Blower", new Vector3(0, 6, 0), "Air_Blower_Box_Collider", "Air_Burst_Clone_1");
-        var bowl7 = Bowl(7, typeof(Flip_And_Catch_V2));
-        Child(bowl7, "Catch_Trigger", typeof(SphereCollider)).AddComponent<Active_Bowl_Updater>()._CameraPoint = CameraPoint(bowl7);
+        var bowl7 = Bowl(7, typeof(Fire_The_Egg), typeof(Flip_And_Catch));
+        StepperCatch(bowl7);
         var rail = new GameObject("Bowl_7_Path").AddComponent<Ping_Bong_Path_Definition>();
         rail.Points = new[] { Point(rail.gameObject, "Point_0", bowl7.transform.position), Point(rail.gameObject, "Point_1", bowl7.transform.position + new Vector3(16, 0, 0)) };
         rail.PathmeshPrefab = lift.PathmeshPrefab;

@@ -101,6 +101,10 @@ public class LevelTests
         Assert.True(lc.Egg_In_Play);
         EngineHost.RunSeconds(1.5f);
         Assert.True(Quaternion.Angle(Quaternion.identity, Bowl(6).transform.rotation) < 1f);
+        // The last bowl before the goal launches the egg on from itself
+        Enter(Part(7, "Catch_Trigger"), Egg);
+        Tap();
+        Assert.Equal(3, egg.forces.Count);
         Harness.NoErrors();
     }
 
@@ -209,9 +213,10 @@ public class LevelTests
         Enter(Part(5, "Catch_Trigger"), Egg);
         EngineHost.RunSeconds(3.1f);
         Assert.Equal(PathPoint("Camera_Path", 5), rig.position);
+        Assert.Equal(CameraPoint(5), cam.position);
 
         // The box lid turns the key: the cinema camera runs its path once cannon 2's bowl is active, firing off meanwhile
-        var cinema = Find("Cinema_Rig/Cinema_Camera").transform;
+        var cinema = Find("Cinema_Rig/Cinema_Camera").GetComponent<Camera>().transform;
         Enter(Find("Cinema_Key"), Find("Ambience/Box_1/Box_Lid").GetComponent<Collider>());
         EngineHost.RunSeconds(1);
         Assert.Null(Find("Cinema_Key"));
