@@ -16,11 +16,17 @@ public static partial class Scenes
         var score = Panel<ScorePanel_Controller>(canvas);
         Child(score.scorePanel, "Score_Text", typeof(Text));
         Child(score.starsPanel, "Stars_Text", typeof(Text));
-        Panel<TimerPanel_Controller>(canvas).transform.Find("Content").gameObject.SetActive(false);
-        Panel<LevelTitelPanel_Controller>(canvas);
-        Panel<DiamondsPanel_Controller>(canvas).rewardLoadingCircle.SetActive(false);
+        var time = Panel<TimerPanel_Controller>(canvas);
+        time.transform.Find("Content").gameObject.SetActive(false);
+        var title = Panel<LevelTitelPanel_Controller>(canvas);
+        var diamonds = Panel<DiamondsPanel_Controller>(canvas);
+        diamonds.rewardLoadingCircle.SetActive(false);
         FairyHelp_Panel(canvas, hud.fairyIcon);
-        Panel<ExtrasMenu_Controller>(canvas);
+        var extras = Panel<ExtrasMenu_Controller>(canvas);
+        // The HUD slides the panels themselves (its own children stand for the buttons and the fairy icon only)
+        foreach (var made in new[] { hud.livesDisplay, hud.scoreDisplay, hud.timerDisplay, hud.levelTitleDisplay, hud.diamondsDisplay, hud.extrasPanel }) UnityEngine.Object.Destroy(made);
+        (hud.livesDisplay, hud.scoreDisplay, hud.timerDisplay, hud.levelTitleDisplay, hud.diamondsDisplay, hud.extrasPanel) =
+            (lives.gameObject, score.gameObject, time.gameObject, title.gameObject, diamonds.gameObject, extras.gameObject);
         Panel<Options_Menu_Controller>(canvas);
         var ff = Panel<FastForwardingButtons_Controller>(canvas);
         foreach (var (button, name) in new[] { (ff.upButton, "FastForwarding_Up"), (ff.downButton, "FastForwarding_Down") })
@@ -35,7 +41,11 @@ public static partial class Scenes
         Panel<WelcomePanel_Controller>(canvas);
         Panel<NewUser_Panel_Controller>(canvas);
         Panel<Loading_Panel_Controller>(canvas);
-        Panel<floatingDownloader_Panel_Controller>(canvas);
+        var floating = Panel<floatingDownloader_Panel_Controller>(canvas);   // its retry button: a stand-alone panel, shown on a failed file
+        floating.retryDownloadButton.AddComponent<UI_standAlonePanel_Controller>();
+        var retryFrame = Child(Child(floating.retryDownloadButton, "Content"), "Frame", typeof(CanvasGroup));
+        Child(retryFrame, "Retry_Button", typeof(Button)).GetComponent<Button>().onClick.AddListener(floating.RetryDownloadCurrentBundle);
+        floating.errorText.gameObject.SetActive(false);
         Panel<ConfirmBundlesDownload_Controller>(canvas);
         LevelSelect_Layout(Panel<LevelSelect_Panel_Controller>(canvas));
         Panel<Lives_Dialog_Controller>(canvas);
@@ -64,6 +74,7 @@ public static partial class Scenes
         Panel<SigningInStatusPanel_Controller>(canvas);
         Panel<ConfirmCloudLoadPanel_Controller>(canvas);
         Panel<PopUp_Panel_Controller>(canvas);
+        NoInternet_Panel(canvas);
         ExitGame_Panel(canvas);
         var toasts = Panel<toastMessages_Panel_Controller>(canvas);
         toasts.messagesPrefab = Prefab("ToastMessage", typeof(CanvasGroup));
