@@ -72,6 +72,7 @@ public static partial class Scenes
             Child(bowl, "Catch_Trigger", typeof(SphereCollider), typeof(Active_Bowl_Updater), typeof(Set_Bowl_Active)).GetComponent<Active_Bowl_Updater>()._CameraPoint = CameraPoint(bowl);
         var bowl1 = Bowl(1, typeof(Fire_The_Egg_V2), typeof(Flip_And_Catch_V2));
         Child(bowl1, "Start_Trigger").AddComponent<Set_This_Active>()._CameraPoint = CameraPoint(bowl1);
+        Child(bowl1, "Catch_Trigger", typeof(SphereCollider)).AddComponent<Active_Bowl_Updater>()._CameraPoint = CameraPoint(bowl1);
         var bowl2 = Bowl(2, typeof(Flip_And_Release_V2), typeof(Flip_And_Catch_V2));
         Child(bowl2, "Catch_Trigger", typeof(SphereCollider)).AddComponent<Active_Bowl_Updater>()._CameraPoint = CameraPoint(bowl2);
         var lift = new GameObject("Bowl_2_Path").AddComponent<Ping_Bong_Path_Definition>();

@@ -154,8 +154,18 @@ public class LevelTests
     public void The_next_bowl_catches_the_egg_and_becomes_the_active_bowl()
     {
         var gm = Play();
-        var egg = lc.The_Egg_Clone;
+        // Fired, caught by no bowl: the egg leaves the boundary around the play, an egg is lost (on the server too) and
+        // a new one spawns in the active bowl; caught there, a tap fires it
         Tap();
+        EngineHost.Send(lc.The_Egg_Clone.gameObject, "OnTriggerExit", Find("Boundary").GetComponent<Collider>());
+        Harness.Run(gm.ServerManager.Initiate());
+        Assert.Equal("4", Data_Vault.RemainingLives);
+        Assert.True(EngineHost.RunUntil(() => lc.The_Egg_Clone != null, 250));
+        Assert.Equal(Bowl(1).transform.position + Vector3.up, lc.The_Egg_Clone.position);
+        var egg = lc.The_Egg_Clone;
+        Enter(Part(1, "Catch_Trigger"), Egg);
+        Tap();
+        Assert.True(lc.Egg_In_Play);
         // Set_Bowl_Active (older bowls): bowl 5 becomes the active bowl by its number and holds the egg
         Enter(Part(5, "Catch_Trigger"), Egg);
         Assert.Equal(Bowl(5), lc.Active_Bowl_GameObject);
@@ -189,15 +199,6 @@ public class LevelTests
         Assert.True(FacingDown(6));
         EngineHost.RunSeconds(1.5f);
         Assert.Equal(Quaternion.identity, Bowl(6).transform.rotation);
-
-        // Fired on, caught by no bowl: the egg leaves the boundary around the play, an egg is lost (on the server
-        // too) and a new one spawns in the active bowl
-        Tap();
-        EngineHost.Send(egg.gameObject, "OnTriggerExit", Find("Boundary").GetComponent<Collider>());
-        Harness.Run(gm.ServerManager.Initiate());
-        Assert.Equal("4", Data_Vault.RemainingLives);
-        Assert.True(EngineHost.RunUntil(() => lc.The_Egg_Clone != null, 250));
-        Assert.Equal(Bowl(2).transform.position + Vector3.up, lc.The_Egg_Clone.position);
         Harness.NoErrors();
     }
 
