@@ -79,6 +79,7 @@ public class AddMotionOnParticlesCollision : MonoBehaviour
 		if( this.enabled && other.name == ParticlesGameobjectName)
 		{
 			Collision_Direction = this.transform.position - other.transform.position;
+			_LinePassingOverPoint.Clear();
 			
 			for(int i =0 ; i < Num_Of_Lines; i++)
 			{
@@ -208,21 +209,21 @@ public class AddMotionOnParticlesCollision : MonoBehaviour
 
 		if(_line.Selected_Check == 1)
 		{
-			if(_position.y == (_line.Slope * _position.x)+_line.C)
+			if(Mathf.Approximately(_position.y, (_line.Slope * _position.x)+_line.C))
 			{
 				Result = true;
 			}
 		}
 		else if(_line.Selected_Check == 2)
 		{
-			if(_position.z == (_line.Slope * _position.x)+_line.C)
+			if(Mathf.Approximately(_position.z, (_line.Slope * _position.x)+_line.C))
 			{
 				Result = true;
 			}
 		}
 		else if(_line.Selected_Check == 3)
 		{
-			if(_position.z == (_line.Slope * _position.y)+_line.C)
+			if(Mathf.Approximately(_position.z, (_line.Slope * _position.y)+_line.C))
 			{
 				Result = true;
 			}

@@ -99,6 +99,7 @@ public class AddMotionOnParticlesCollision_3D : MonoBehaviour
 			// The direction points from the particle object to this object, so the push goes away
 			// from the source.
 			Collision_Direction = transform.position - other.transform.position;
+			_LinePassingOverPoint.Clear();
 
 			for (int x = 0; x < Num_Of_Lines; x++)
             {
@@ -214,7 +215,7 @@ public class AddMotionOnParticlesCollision_3D : MonoBehaviour
 	/// <summary>
 	/// Tests a point against the line's equation in the plane it was built for: in case 1 y =
 	/// Slope·x + C, in case 2 z = Slope·x + C, and in case 3 z = Slope·y + C. The comparison is
-	/// exact float equality, and any other Selected_Check gives false.
+	/// approximate (float rounding), and any other Selected_Check gives false.
 	/// </summary>
 	bool Check_Position(Vector3 _position, Line_Class _line)
     {
@@ -222,17 +223,17 @@ public class AddMotionOnParticlesCollision_3D : MonoBehaviour
 
 		if (_line.Selected_Check == 1)
         {
-			if (_position.y == _line.Slope * _position.x + _line.C)
+			if (Mathf.Approximately(_position.y, _line.Slope * _position.x + _line.C))
 				{ Result = true; }
         }
 		else if (_line.Selected_Check == 2)
         {
-			if (_position.z == _line.Slope * _position.x + _line.C)
+			if (Mathf.Approximately(_position.z, _line.Slope * _position.x + _line.C))
 				{ Result = true; }
 		}
 		else  if (_line.Selected_Check == 3)
 		{
-			if (_position.z == _line.Slope * _position.y + _line.C)
+			if (Mathf.Approximately(_position.z, _line.Slope * _position.y + _line.C))
 				{ Result = true; }
 		}
 		return Result;

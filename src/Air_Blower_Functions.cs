@@ -102,6 +102,7 @@ public class Air_Blower_Functions : MonoBehaviour , IPointerDownHandler
 
                 yield return null;
             }
+            _BlowerSkinnedMeshRenderer.SetBlendShapeWeight(0, 0.0f);
             //--------------------------------------------------------------------------------------------
             _isRunning = false;
         }

@@ -54,7 +54,7 @@ public class Cannon_2_Controller : MonoBehaviour
 
     }
 
-    void FixedUpdate()
+    void Update()
     {
         Active_Bowl_GameObject = Level_Controller.Instance.Active_Bowl_GameObject;
         if (Active_Bowl_GameObject == null)

@@ -104,7 +104,7 @@ public class ChapterLockPanel_Controller : MonoBehaviour
             _isTimerRunning = true;
 
             TimeSpan remainingTimeToUnlock = GetRemainingTimeToUnlock();
-            TimeSpan tempTimeSpan = remainingTimeToUnlock;
+            TimeSpan tempTimeSpan = TimeSpan.FromSeconds(Math.Ceiling(remainingTimeToUnlock.TotalSeconds));
 
             while (true)
             {

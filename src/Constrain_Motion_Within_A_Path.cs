@@ -25,9 +25,9 @@ public class Constrain_Motion_Within_A_Path : MonoBehaviour
         {
             Vector3 newPosition;
             newPosition = transform.localPosition;
-            float _clampedX = Mathf.Clamp(newPosition.x, _Path.Points[0].localPosition.x, _Path.Points[1].localPosition.x);
-            float _clampedY = Mathf.Clamp(newPosition.y, _Path.Points[0].localPosition.y, _Path.Points[1].localPosition.y);
-            float _clampedZ = Mathf.Clamp(newPosition.z, _Path.Points[0].localPosition.z, _Path.Points[1].localPosition.z);
+            float _clampedX = Mathf.Clamp(newPosition.x, Mathf.Min(_Path.Points[0].localPosition.x, _Path.Points[1].localPosition.x), Mathf.Max(_Path.Points[0].localPosition.x, _Path.Points[1].localPosition.x));
+            float _clampedY = Mathf.Clamp(newPosition.y, Mathf.Min(_Path.Points[0].localPosition.y, _Path.Points[1].localPosition.y), Mathf.Max(_Path.Points[0].localPosition.y, _Path.Points[1].localPosition.y));
+            float _clampedZ = Mathf.Clamp(newPosition.z, Mathf.Min(_Path.Points[0].localPosition.z, _Path.Points[1].localPosition.z), Mathf.Max(_Path.Points[0].localPosition.z, _Path.Points[1].localPosition.z));
             newPosition = new Vector3(_clampedX, _clampedY, _clampedZ);
             transform.localPosition = newPosition;
         }

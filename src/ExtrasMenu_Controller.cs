@@ -110,7 +110,8 @@ public class ExtrasMenu_Controller : MonoBehaviour
 
 	public void Toggle_Menu ()
 	{
-		StopCoroutine(_Timed_Toggle_Coroutine);
+		if (_Timed_Toggle_Coroutine != null) StopCoroutine(_Timed_Toggle_Coroutine);
+		_Timed_Toggle_Coroutine = null;
 
 		if (Down_Arrow.activeInHierarchy == true && Up_Arrow.activeInHierarchy == false)
         {
@@ -393,7 +394,7 @@ public class ExtrasMenu_Controller : MonoBehaviour
 
 					Spawn_Particles_Clone_2 = (GameObject)Instantiate(SpawnParticlesPrefab);
 					Spawn_Particles_Clone_2.transform.SetParent(_content.gameObject.transform);
-					Spawn_Particles_Clone_2.transform.SetSiblingIndex(transform.parent.childCount - 1 - 1);
+					Spawn_Particles_Clone_2.transform.SetSiblingIndex(_content.transform.childCount - 1 - 1);
 					Spawn_Particles_Clone_2.transform.localPosition = Time_Slower_Clone.transform.localPosition;
 					Spawn_Particles_Clone_2.transform.localScale = new Vector3(1, 1, 1);
 					Spawn_Particles_Clone_2.transform.localRotation = Quaternion.identity;
@@ -564,7 +565,7 @@ public class ExtrasMenu_Controller : MonoBehaviour
 
 					Spawn_Particles_Clone_2 = (GameObject)Instantiate(SpawnParticlesPrefab);
 					Spawn_Particles_Clone_2.transform.SetParent(_content.gameObject.transform);
-					Spawn_Particles_Clone_2.transform.SetSiblingIndex(transform.parent.childCount - 1 - 1);
+					Spawn_Particles_Clone_2.transform.SetSiblingIndex(_content.transform.childCount - 1 - 1);
 					Spawn_Particles_Clone_2.transform.localPosition = Path_Shower_Clone.transform.localPosition;
 					Spawn_Particles_Clone_2.transform.localScale = new Vector3(1, 1, 1);
 					Spawn_Particles_Clone_2.transform.localRotation = Quaternion.identity;

@@ -50,7 +50,7 @@ public class Extras_Item_Controller : MonoBehaviour
                 var _tempTimeInSeconds = _effectTimeInSeconds - i;
                 _minutes = _tempTimeInSeconds / 60;
                 _seconds = _tempTimeInSeconds % 60;
-                Timer_Text.text = _minutes + ":" + _seconds;
+                Timer_Text.text = _minutes + ":" + _seconds.ToString("00");
 
                 _currentLerpTime = 0f;
                 _Journey_Time = .5f;
@@ -84,16 +84,16 @@ public class Extras_Item_Controller : MonoBehaviour
             _effectTimeInSeconds = int.Parse(Data_Vault.Constants.Extras_TimeSlower_EffectDuration);
             _minutes = _effectTimeInSeconds / 60;
             _seconds = _effectTimeInSeconds % 60;
-            Timer_Text.text = _minutes + ":" + _seconds;
-            _Pulse_Text_Prefab.text = _minutes + ":" + _seconds;
+            Timer_Text.text = _minutes + ":" + _seconds.ToString("00");
+            _Pulse_Text_Prefab.text = _minutes + ":" + _seconds.ToString("00");
         }
         else if (ItemName == "PathShower")
         {
             _effectTimeInSeconds = int.Parse(Data_Vault.Constants.Extras_PathShower_EffectDuration);
             _minutes = _effectTimeInSeconds / 60;
             _seconds = _effectTimeInSeconds % 60;
-            Timer_Text.text = _minutes + ":" + _seconds;
-            _Pulse_Text_Prefab.text = _minutes + ":" + _seconds;
+            Timer_Text.text = _minutes + ":" + _seconds.ToString("00");
+            _Pulse_Text_Prefab.text = _minutes + ":" + _seconds.ToString("00");
         }
         else
         {

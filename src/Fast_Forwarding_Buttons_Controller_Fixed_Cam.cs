@@ -29,7 +29,7 @@ public class Fast_Forwarding_Buttons_Controller_Fixed_Cam : MonoBehaviour {
     IEnumerator Getting_Latest_Level_Transform() {
         Latest_UnlockedLevel_Transform = _Buttons_Controller.Get_Latest_UnlockedLevel_Transform();
 
-        while (Latest_UnlockedLevel_Transform == null) {
+        do {
             Latest_UnlockedLevel_Transform = _Buttons_Controller.Get_Latest_UnlockedLevel_Transform();
 
             if (Latest_UnlockedLevel_Transform != null) {
@@ -39,7 +39,7 @@ public class Fast_Forwarding_Buttons_Controller_Fixed_Cam : MonoBehaviour {
             }
 
             yield return new WaitForFixedUpdate();
-        }
+        } while (Latest_UnlockedLevel_Transform == null);
     }
 
     void Update() {

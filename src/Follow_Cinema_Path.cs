@@ -56,7 +56,7 @@ public class Follow_Cinema_Path : MonoBehaviour {
             }
             else
             {
-                if (transform.parent.name == "V2_Bowl_With_PathIgnitor" && !_isRunning)
+                if (transform.parent != null && transform.parent.name == "V2_Bowl_With_PathIgnitor" && !_isRunning)
                 {
                     StartCoroutine(LerpPath());
                 }

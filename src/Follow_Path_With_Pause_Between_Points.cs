@@ -56,7 +56,7 @@ public class Follow_Path_With_Pause_Between_Points : MonoBehaviour {
 
             Transform[] tempPoints = (Transform[])Path.Points.Clone();
 
-            while (PingPongValue)
+            do
             {
 
 
@@ -117,7 +117,7 @@ public class Follow_Path_With_Pause_Between_Points : MonoBehaviour {
                 }
                 System.Array.Reverse(tempPoints);
                 yield return null;
-            }
+            } while (PingPongValue);
 
             _isFollowPathRunning = false;
         }

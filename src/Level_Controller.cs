@@ -241,7 +241,7 @@ public class Level_Controller : MonoBehaviour
     //***********************************************************************************************
     public void Set_The_Egg_Kinematic(bool value)							// Brief: This method is for taking control of egg while analogic movement.
     {
-        The_Egg.isKinematic = value;
+        The_Egg_Clone.isKinematic = value;
         Game_Manager.Instance.DebugLog("I am here...");
     }
     //***********************************************************************************************
@@ -343,11 +343,11 @@ public class Level_Controller : MonoBehaviour
         int val = 0;
         if (unit == "Seconds")
         {
-            val = Remaining_Seconds;
+            val = RemainingMatchTime.Seconds;
         }
         if (unit == "Minutes")
         {
-            val = Remaining_Minutes;
+            val = (int)RemainingMatchTime.TotalMinutes;
         }
         return (val);
     }

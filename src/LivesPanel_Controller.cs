@@ -224,7 +224,9 @@ public class LivesPanel_Controller : MonoBehaviour
 
     IEnumerator Slide_Timers(string _direction)
     {
-        if (_isSlideTimersRunning == false)
+        // A slide out asked for while the timers slide in waits for them, and runs unless they are out by then.
+        while (_direction == "Out" && _isSlideTimersRunning) yield return null;
+        if (_isSlideTimersRunning == false && (_direction != "Out" || _isSlidedOut == false))
         {
             _isSlideTimersRunning = true;
             ///////////////////////////////////////////////////////          v2.3         /////////////////////////////////////

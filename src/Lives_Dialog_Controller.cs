@@ -61,8 +61,9 @@ public class Lives_Dialog_Controller : MonoBehaviour
     public void Activate()
     {
 
-        StopAllCoroutines();
+        StopCoroutine("Activate_Coroutine");
         _isActivateCoroutineRunning = false;
+        LoadLevelAfterwords = false;
         freeEgg.SetActive(true);
         freeEggButton.interactable = true;
         separatorPanel.SetActive(true);
@@ -83,13 +84,13 @@ public class Lives_Dialog_Controller : MonoBehaviour
 
         this.transform.SetSiblingIndex(transform.parent.childCount - 1 - 1);
 
-        StartCoroutine(Activate_Coroutine());
+        StartCoroutine("Activate_Coroutine");
     }
 
     public void ActivateThenLoadLevel(int levelNum)
     {
 
-        StopAllCoroutines();
+        StopCoroutine("Activate_Coroutine");
         _isActivateCoroutineRunning = false;
         freeEgg.SetActive(true);
         freeEggButton.interactable = true;
@@ -111,7 +112,7 @@ public class Lives_Dialog_Controller : MonoBehaviour
 
         this.transform.SetSiblingIndex(transform.parent.childCount - 1 - 1);
 
-        StartCoroutine(Activate_Coroutine());
+        StartCoroutine("Activate_Coroutine");
 
         LoadLevelAfterwords = true;
         LevelToLoad = levelNum;
@@ -249,7 +250,7 @@ public class Lives_Dialog_Controller : MonoBehaviour
 
     public void Close_Panel()
     {
-        StopAllCoroutines();
+        StopCoroutine("Activate_Coroutine");
         _isActivateCoroutineRunning = false;
         animationsController.UnLoadPanel(UI_Panel_Animations_Controller.RemoveFromActiveDialogs.Enabled, true);
     }

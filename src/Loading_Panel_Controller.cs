@@ -299,9 +299,6 @@ public class Loading_Panel_Controller : MonoBehaviour
             // GAME STARTED - Log Firebase Analytics custom event..
             List<Parameter> _params = new List<Parameter>();
             _params.Add(new Parameter("playerName", _playerName));
-            _params.Add(new Parameter("accessToken", Data_Vault.AccessToken));
-            // Logged only after the file-creation coroutine has finished, so the access token read
-            // here is whatever Data_Vault holds at that point.
             Game_Manager.Instance.FirebaseManager.LogEvent("gameStarted", _params.ToArray());
 
             //// _REFERRER_

@@ -69,10 +69,10 @@ public class MeshAnimation : MonoBehaviour
                 }
 
                 // For _Fluid_Explosion
-                if (transform.parent.name == "Fluid_Explosion_1(Clone)")
+                if (transform.parent != null && transform.parent.name == "Fluid_Explosion_1(Clone)")
                 {
                     // The drip sound plays when frame 26 is shown under a Fluid_Explosion_1(Clone)
-                    // parent; the parent name check needs every animated object to have a parent.
+                    // parent; an object with no parent plays no sound.
                     if (_index == 26)
                     {
                         AudioClip _fluidDrop_Clip = Game_Manager.Instance.FluidDrip_Clip;

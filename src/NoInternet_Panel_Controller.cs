@@ -104,6 +104,10 @@ public class NoInternet_Panel_Controller : MonoBehaviour
 				
 			    if(!Game_Manager.Instance.internetConnectivity) {
 				    Activate();
+				    while(!_activated) { // another dialog is up: the panel shows once it has gone
+					    yield return new WaitForSecondsRealtime(1f);
+					    Activate();
+				    }
 				    reloadButton.interactable = true;
 				    yield return StartCoroutine(WaitForAnswer());
 			    }

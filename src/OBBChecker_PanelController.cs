@@ -79,7 +79,15 @@ public class OBBChecker_PanelController : MonoBehaviour {
 
     IEnumerator DownloadAssetBundle(string url, int version)
     {
-		yield return Game_Manager.Instance.StartCoroutine(AssetBundleManager_Low_APIs.downloadAssetBundle(new List<string> { url }, new List<string> { url }, new List<int> { version }));
+		// A failed download waits for a retry: Yes to the question asked again goes on with it.
+		if(AssetBundleManager_Low_APIs.waitingForRetry) {
+		    AssetBundleManager_Low_APIs.RetryDownloadCurrentBundle();
+		}
+		else {
+		    Game_Manager.Instance.StartCoroutine(AssetBundleManager_Low_APIs.downloadAssetBundle(new List<string> { url }, new List<string> { url }, new List<int> { version }));
+		}
+		yield return new WaitForSecondsRealtime(1f);
+		yield return new WaitWhile(() => AssetBundleManager_Low_APIs._isDownloadRunning && !AssetBundleManager_Low_APIs.waitingForRetry);
 		AssetBundle bundle = AssetBundleManager_Low_APIs.getAssetBundle(url, version);
 
 		if(bundle != null) {
@@ -87,6 +95,7 @@ public class OBBChecker_PanelController : MonoBehaviour {
 		}
 		else {
 		    Game_Manager.Instance.DebugLog("Download error please retry");
+		    AssetBundleCheck();
 		    yield break;
 		}
 
@@ -194,8 +203,10 @@ public class OBBChecker_PanelController : MonoBehaviour {
             return;
         }
 
-        if(Application.platform != RuntimePlatform.WindowsPlayer) {
+        if(Application.platform != RuntimePlatform.WindowsPlayer && !Application.isEditor) {
 		    Process.GetCurrentProcess().Kill();
+        } else {
+		    Application.Quit();
         }
     }
 

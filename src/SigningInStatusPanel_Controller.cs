@@ -56,7 +56,7 @@ public class SigningInStatusPanel_Controller : MonoBehaviour {
 		this.transform.SetSiblingIndex (this.transform.parent.childCount - 1 - 1);
 
 		// Wait for time
-		WaitingCoroutine = this.StartCoroutine (Waiting());
+		if (!_isWaitingRunning) WaitingCoroutine = this.StartCoroutine (Waiting());
 	}
 
 	public void Deactivate()
@@ -79,6 +79,7 @@ public class SigningInStatusPanel_Controller : MonoBehaviour {
 				_counter += 1;
 				if (_counter == 3) {
 					Game_Manager.Instance.DebugLog ("breaking out of getting server authcode.");
+					_isChecking = false;
 					Login_Failed ();
 					yield break;
 				}
@@ -93,6 +94,7 @@ public class SigningInStatusPanel_Controller : MonoBehaviour {
 				_counterB += 1;
 				if (_counterB == 3) {
 					Game_Manager.Instance.DebugLog ("breaking out of getting Id Token.");
+					_isChecking = false;
 					Login_Failed ();
 					yield break;
 				}
@@ -168,6 +170,9 @@ public class SigningInStatusPanel_Controller : MonoBehaviour {
 				yield return new WaitForSeconds(0.5f);
 
 				timeOutSeconds += 0.5f;
+				if (timeOutSeconds >= maxWait) {
+					Login_Failed ();
+				}
 
 			}
 		}

@@ -10,7 +10,8 @@ public class ThreeD_Button_Controller : MonoBehaviour {
 	
 	void Update () {
 
-        if(Input.GetMouseButtonUp(0))
+        RaycastHit hit;
+        if(Input.GetMouseButtonUp(0) && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit) && hit.transform == transform)
         {
             if(_Animator.GetBool("isPressed"))
             {

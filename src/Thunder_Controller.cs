@@ -51,5 +51,6 @@ public class Thunder_Controller : MonoBehaviour {
     void OnDisable()
     {
         Skybox_Material.SetFloat("_Exposure", 1f);
+        _isRunning = false;
     }
 }

@@ -83,9 +83,9 @@ public class UI_Button_Animations_Controller : MonoBehaviour {
         Vector3 _endScale = InitialScale * Target_Scale_Factor;
         while (currentLerpTime < Journey_Time)
         { 
-        // Dividing by timeScale turns the step back into real time. For example, at timeScale 0.5
-        // the 0.1 s phase still lasts 0.1 s.
-        currentLerpTime += Time.deltaTime / Time.timeScale;
+        // The unscaled step counts real time. For example, at timeScale 0.5 or 0 the 0.1 s phase
+        // still lasts 0.1 s.
+        currentLerpTime += Time.unscaledDeltaTime;
         float _lerpT = currentLerpTime / Journey_Time;
         Vector3 tempScale;
         tempScale = Vector3.Lerp(_startScale, _endScale, _lerpT);
@@ -103,7 +103,7 @@ public class UI_Button_Animations_Controller : MonoBehaviour {
         _endScale = InitialScale;
         while (currentLerpTime < Journey_Time)
         { 
-        currentLerpTime += Time.deltaTime / Time.timeScale;
+        currentLerpTime += Time.unscaledDeltaTime;
         float _lerpT = currentLerpTime / Journey_Time;
         Vector3 tempScale;
         tempScale = Vector3.Lerp(_startScale, _endScale, _lerpT);

@@ -32,7 +32,7 @@ public class UI_Panel_Animations_Controller : MonoBehaviour
 	void Frame_Initiation()
 	{
 		// Find without a path searches only the direct children of this object.
-		FrameGameObject = transform.Find("Frame").gameObject;
+		FrameGameObject = transform.Find("Frame")?.gameObject;
 
 		if (FrameGameObject == null)
 		{
@@ -272,8 +272,8 @@ public class UI_Panel_Animations_Controller : MonoBehaviour
 
 while (currentLerpTime < Journey_Time)
 { 
-    // Dividing by timeScale keeps the pop at real-time speed when the game is slowed.
-    currentLerpTime += Time.deltaTime / Time.timeScale;
+    // The unscaled step keeps the pop at real-time speed when the game is slowed or paused.
+    currentLerpTime += Time.unscaledDeltaTime;
 
      float _lerpT = currentLerpTime / Journey_Time;
     Vector3 tempScale;
@@ -290,7 +290,7 @@ while (currentLerpTime < Journey_Time)
 		targetScale = InitialScale * 0.8f;
     while (currentLerpTime < Journey_Time)
     { 
-        currentLerpTime += Time.deltaTime / Time.timeScale;
+        currentLerpTime += Time.unscaledDeltaTime;
 
 	     float _lerpT = currentLerpTime / Journey_Time;
 	    Vector3 tempScale;
@@ -307,7 +307,7 @@ while (currentLerpTime < Journey_Time)
 		targetScale = InitialScale * 1.0f;
     while (currentLerpTime < Journey_Time)
     { 
-        currentLerpTime += Time.deltaTime / Time.timeScale;
+        currentLerpTime += Time.unscaledDeltaTime;
 	     float _lerpT = currentLerpTime / Journey_Time;
 	    Vector3 tempScale;
 	    tempScale = Vector3.Lerp(startScale, targetScale, _lerpT);
@@ -344,7 +344,7 @@ while (currentLerpTime < Journey_Time)
 
 while (currentLerpTime < Journey_Time)
 { 
-    currentLerpTime += Time.deltaTime / Time.timeScale;
+    currentLerpTime += Time.unscaledDeltaTime;
 
      float _lerpT = currentLerpTime / Journey_Time;
     Vector3 tempScale;
@@ -360,7 +360,7 @@ while (currentLerpTime < Journey_Time)
     targetScale = InitialScale * 0.0f;
     while (currentLerpTime < Journey_Time)
     { 
-        currentLerpTime += Time.deltaTime / Time.timeScale;
+        currentLerpTime += Time.unscaledDeltaTime;
 
      float _lerpT = currentLerpTime / Journey_Time;
     Vector3 tempScale;

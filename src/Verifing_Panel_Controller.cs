@@ -64,7 +64,7 @@ public class Verifing_Panel_Controller : MonoBehaviour {
 
 		animationsController.LoadPanel(UI_Panel_Animations_Controller.AddToActiveDialogs.Disabled,true,true);
 
-		WaitingCoroutine = StartCoroutine(Waiting());
+		if (!_isWaitingRunning) WaitingCoroutine = StartCoroutine(Waiting());
 	}
 
 	IEnumerator Waiting(){

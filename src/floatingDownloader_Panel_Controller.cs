@@ -113,6 +113,7 @@ public class floatingDownloader_Panel_Controller : MonoBehaviour
         {
             _isDownloadAndRunRunning = true;
 
+            yield return new WaitWhile(() => _isFloatingPanelRunning);
             yield return StartCoroutine(showFloatingPanel(_titles, _urls, versions));
 
             //call load level

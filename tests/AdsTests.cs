@@ -40,11 +40,23 @@ public class AdsTests
     public void FreeEggWhenOutOfEggs()
     {
         var gm = Player();
-        var button = OutOfEggs(gm).freeEgg.GetComponent<Button>();
+        var dialog = OutOfEggs(gm);
+        // Opened from a level's Play and closed, then opened from the lives panel: its free egg starts no level.
+        dialog.Close_Panel(); EngineHost.RunSeconds(1);
+        dialog.ActivateThenLoadLevel(1); Loaded(dialog.animationsController);
+        dialog.Close_Panel(); EngineHost.RunSeconds(1);
+        dialog.Activate(); Loaded(dialog.animationsController);
+        var button = dialog.freeEgg.GetComponent<Button>();
         Assert.True(button.interactable);
         button.Press();
+        // Closed while the ad is awaited: the egg still comes, and the waiting panel goes.
+        EngineHost.RunSeconds(0.5f);
+        dialog.Close_Panel();
         Toast("Live Added !", 500);
         Assert.Equal("1", Data_Vault.RemainingLives);
+        EngineHost.RunSeconds(2);
+        Assert.False(gm.mWaitingForAuth);
+        Assert.DoesNotContain(Debug.Lines, l => l.StartsWith("isChapterLoadedBefore"));
         Harness.NoErrors();
     }
 

@@ -1,5 +1,6 @@
 // Downloaded content: the bundle check, the start bundles in Preparation, a chapter's bundle before its level.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -18,6 +19,14 @@ public class DownloadTests
         Assert.True(EngineHost.RunUntil(() => obb.Yes_Button.activeInHierarchy, 200));
         Assert.Equal("Some data is missing. Download now !", obb.Message.text);
         EngineHost.RunSeconds(1);
+        // The download fails (no server): the question is asked again, and Yes tries again.
+        int port = new Uri(Harness.Server.Url).Port;
+        Harness.Server.Stop();
+        obb.Yes_Button.GetComponent<Button>().Press();
+        EngineHost.RunSeconds(3);
+        Assert.True(EngineHost.RunUntil(() => obb.Yes_Button.activeInHierarchy, 300));
+        Harness.Server = GameServer.GameServerHost.Start(Harness.Server.DataFolder, port);
+        EngineHost.RunSeconds(1);
         obb.Yes_Button.GetComponent<Button>().Press();
         // Back from the dummy activity (the device gives the focus back), Preparation loads.
         Assert.True(EngineHost.RunUntil(() => Scene() == "Preparation", 400));
@@ -27,7 +36,7 @@ public class DownloadTests
         // The next check finds the bundle: no dialog, Preparation loads.
         EngineHost.LoadScene("OBB_Downloader");
         Assert.True(EngineHost.RunUntil(() => Scene() == "Preparation", 200));
-        Assert.Single(Debug.Lines, l => l == "Some data is missing. Download now !");
+        Assert.Equal(2, Debug.Lines.Count(l => l == "Some data is missing. Download now !"));
         Harness.NoErrors();
     }
 
@@ -94,6 +103,17 @@ public class DownloadTests
         Assert.True(EngineHost.RunUntil(() => Scene() == "Level_1", 1000));
         Assert.True(Application.CanStreamedLevelBeLoaded("Level_10"));
         Assert.False(Application.CanStreamedLevelBeLoaded("Level_11"));
+
+        // Asked for while another chapter's download shows: it waits for that one, then gets its own and starts.
+        gm.Controllers.LoadingPanel.Activate("World_Map");
+        Assert.True(EngineHost.RunUntil(() => Scene() == "World_Map" && !gm.Controllers.LoadingPanel._isActive, 1000));
+        var bundles = Data_Vault.ServerDetails.assetBundles;
+        var chapter3 = bundles.Assets.First(a => a.Title == "Chapter 3");
+        gm.Controllers.LoadingPanel.ActivatePlayRequest(11);
+        EngineHost.RunSeconds(1);
+        floating.StartDownload(new() { chapter3.Title }, new() { bundles.Url + chapter3.FileName }, new() { int.Parse(chapter3.Version) });
+        confirm.Yes_Action();
+        Assert.True(EngineHost.RunUntil(() => Scene() == "Level_11", 3000));
         Harness.NoErrors();
     }
 }

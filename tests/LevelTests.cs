@@ -46,6 +46,9 @@ public class LevelTests
         Assert.NotNull(Find("Health_Gage(Clone)"));
         Assert.Equal("Level 2", gm.Controllers.LevelTitelPanel.titleText.text);
         Assert.True(Playing("Level_Ambience"));
+        // Taking control of the egg (analog movement) makes the egg in play kinematic, not the prefab
+        lc.Set_The_Egg_Kinematic(true);
+        Assert.True(lc.The_Egg_Clone.isKinematic && !lc.The_Egg.isKinematic);
 
         int Left() { var t = gm.Controllers.TimerPanel.Timer_Text.text.Split(" : "); return int.Parse(t[0]) * 60 + int.Parse(t[1]); }
         int start = Left();
@@ -128,7 +131,18 @@ public class LevelTests
         EngineHost.RunSeconds(1);
         EngineHost.SetButton("Fire1", false);
         Assert.Equal(310f, Bowl(3).transform.eulerAngles.z, 0);
-        Tap();
+        // With a Time Slower on, a physics step comes every second frame: a tap released between steps still fires
+        void SlowedTap()
+        {
+            Time.timeScale = 0.5f;
+            float step = Time.fixedTime;
+            EngineHost.SetMouse(new Vector3(300, 300, 0), true);
+            EngineHost.RunUntil(() => Time.fixedTime != step, 5);
+            EngineHost.SetMouse(new Vector3(300, 300, 0), false);
+            EngineHost.RunFrames(2);
+            Time.timeScale = 1f;
+        }
+        SlowedTap();
         Assert.True(Vector3.Angle(Bowl(3).transform.up, egg.forces.Single()) < 0.1f && egg.forces[0].magnitude > 7499f);
         Assert.True(lc.Egg_In_Play && !egg.isKinematic && egg.transform.parent == null);
         Assert.True(Playing("Cannon1Firing_Clip"));
@@ -142,7 +156,7 @@ public class LevelTests
         Assert.Equal(Bowl(4), lc.Active_Bowl_GameObject);
         Assert.Equal(new Vector3(0, -1.5f, 0), cannon2.LoadingShaft.transform.localPosition);
         Assert.True(Playing("Cannon2Loading_Clip"));
-        Tap();
+        SlowedTap();
         Assert.Equal(2, egg.forces.Count);
         EngineHost.RunSeconds(0.3f);
         Assert.Equal(Vector3.zero, cannon2.LoadingShaft.transform.localPosition);
@@ -272,6 +286,23 @@ public class LevelTests
         EngineHost.RunSeconds(7);
         Assert.NotNull(Find("Small_Zigzag_1(Clone)"));
         Assert.True(Vector3.Distance(Find("Circular_1(Clone)").transform.position, Camera.main.transform.position) < 0.5f);
+
+        // A follower with ping-pong off runs its path once; a body held on a path whose second point is the lower stays between them
+        var steps = Find("Bowl_5_Path").GetComponent<Ping_Bong_Path_Definition>();
+        var follower = new GameObject("Follower").AddComponent<Follow_Path_With_Pause_Between_Points>();
+        follower.Path = steps;
+        follower.pingPong = false;
+        follower.transform.position = steps.Points[0].position;
+        var lift = Find("Bowl_2_Path").GetComponent<Ping_Bong_Path_Definition>();
+        var held = new GameObject("Held").AddComponent<Constrain_Motion_Within_A_Path>();
+        held._Path = new GameObject("Down_Path").AddComponent<Ping_Bong_Path_Definition>();
+        held._Path.PathmeshPrefab = lift.PathmeshPrefab;
+        held._Path.Points = new[] { lift.Points[1], lift.Points[0] };
+        EngineHost.RunFrames(1);
+        held.transform.localPosition = new Vector3(0, 16, 0);
+        EngineHost.RunSeconds(5);
+        Assert.Equal(steps.Points[2].position, follower.transform.position);
+        Assert.Equal(new Vector3(0, 16, 0), held.transform.localPosition);
         Harness.NoErrors();
     }
 
@@ -302,6 +333,25 @@ public class LevelTests
             EngineHost.RunSeconds(2);
             Assert.Equal(Find("Bowl_" + bowl + "_Path/Point_" + end).transform.position, Bowl(bowl).transform.position);
         }
+
+        // Particles hit an object on a one-line path twice: each hit weighs only the lines it lies on now
+        var path = new GameObject("Hit_Path").AddComponent<Ping_Bong_Path_Definition>();
+        path.PathmeshPrefab = Find("Bowl_2_Path").GetComponent<Ping_Bong_Path_Definition>().PathmeshPrefab;
+        path.Points = new[] { new GameObject("A").transform, new GameObject("B").transform };
+        path.Points[1].position = new Vector3(6, 2, 0);
+        var particles = new GameObject("Particles");
+        particles.transform.position = new Vector3(0, -2, 0);
+        foreach (var t in new[] { typeof(AddMotionOnParticlesCollision), typeof(AddMotionOnParticlesCollision_3D) })
+        {
+            GameObject target = null;
+            EngineHost.Build(() => { var c = (target = new GameObject(t.Name)).AddComponent(t); t.GetField("_ConstrainPath").SetValue(c, path); t.GetField("ParticlesGameobjectName").SetValue(c, "Particles"); });
+            EngineHost.Send(target, "OnParticleCollision", particles);
+            EngineHost.Send(target, "OnParticleCollision", particles);
+            // and the push goes its whole step along the sloped line
+            EngineHost.RunSeconds(4);
+            Assert.Equal(10f, target.transform.position.magnitude, 2);
+        }
+        Assert.Equal(4, Debug.Lines.Count(l => l.StartsWith("Bowl touching 1 line")));
         Harness.NoErrors();
     }
 
@@ -350,16 +400,28 @@ public class LevelTests
     {
         Play();
         var sky = RenderSettings.skybox;
-        EngineHost.Send(Find("Ambience/Thunder_Zone"), "OnTriggerStay", Find("Main Camera/Camera_Trigger").GetComponent<Collider>());
+        var zone = Find("Ambience/Thunder_Zone");
+        var camera = Find("Main Camera/Camera_Trigger").GetComponent<Collider>();
+        EngineHost.Send(zone, "OnTriggerStay", camera);
         Assert.Equal(3f, sky.GetFloat("_Exposure"));
         EngineHost.RunSeconds(0.12f);
         Assert.Equal(1f, sky.GetFloat("_Exposure"));
         Assert.True(EngineHost.RunUntil(() => Playing("Thunder_TwoStrikes"), 100));
+        // Switched off while it waits for the next thunder and on again, the zone thunders at the camera's next stay
+        zone.SetActive(false);
+        zone.SetActive(true);
+        EngineHost.Send(zone, "OnTriggerStay", camera);
+        Assert.Equal(3f, sky.GetFloat("_Exposure"));
 
         var flag = Find("Ambience/Flag").GetComponent<MeshFilter>();
         var mesh = flag.sharedMesh;
+        // An animated object with no parent plays as well
+        var loose = new GameObject("Loose_Flag", typeof(MeshFilter)).AddComponent<MeshAnimation>();
+        loose.gObjects = flag.GetComponent<MeshAnimation>().gObjects;
+        loose.FrameDuration = 0.1f;
         EngineHost.RunSeconds(0.2f);
         Assert.NotEqual(mesh, flag.sharedMesh);
+        Assert.NotEqual(loose.gObjects[0].GetComponent<MeshFilter>().sharedMesh, loose.GetComponent<MeshFilter>().sharedMesh);
         Assert.Contains("_Fly", Find("Ambience/Bird").GetComponent<Animator>().firedTriggers);
 
         // The egg passes the gate and the chime: the gate opens after its delay, the chime sounds after its own

@@ -343,6 +343,21 @@ public class PanelTests
         EngineHost.RunSeconds(1);
         Assert.False(noInternet._activated);
         Assert.True(gm.internetConnectivity);
+
+        // Back while the exit dialog is open: the panel waits for it to close, then its Retry checks again.
+        gm.Controllers._Options_Menu_Controller.Exit_Action();
+        Loaded(gm.Controllers.ExitGamePanel.animationsController);
+        EngineHost.MapHost(server, "127.0.0.1:1");
+        EngineHost.SendToAll("OnApplicationFocus", true);
+        EngineHost.RunSeconds(1);
+        Assert.False(noInternet._activated);
+        gm.Controllers.ExitGamePanel.GetComponentsInChildren<Button>().Single(b => b.name == "No_Button").Press();
+        EngineHost.RunSeconds(3);
+        Assert.True(noInternet._activated);
+        EngineHost.MapHost(server, server);
+        retry.Press();
+        EngineHost.RunSeconds(1);
+        Assert.False(noInternet._activated);
         Harness.NoErrors();
     }
 }

@@ -77,6 +77,13 @@ public class ServerJobsTests
         Assert.Equal("4", Data_Vault.RemainingLives);
         Assert.True(EngineHost.RunUntil(() => Data_Vault.RemainingLives == "5", 30 * 50));
         Assert.Equal("0", Data_Vault.totalRecoveryTimeInSeconds);
+        // An egg lost while the timers slide away: they come back and count down.
+        var small = C.LivesPanel.SmallTimer.transform;
+        var shown = small.localPosition;
+        Assert.True(EngineHost.RunUntil(() => small.localPosition != shown, 200));
+        Harness.Run(C.LivesPanel.Lose_Life());
+        EngineHost.RunSeconds(10);
+        Assert.StartsWith("0h 19m", C.LivesPanel.BigTimer_Text.text);
         Harness.NoErrors();
     }
 
@@ -157,6 +164,16 @@ public class ServerJobsTests
         Loaded("World_Map");
         Assert.Equal("3", Data_Vault.Latest_UnlockedChapter);
         Assert.Equal("36", C.DiamondsPanel.diamondsText.text);
+
+        // The countdown runs out while the panel is open: it stops at zero, and the unlock is then free.
+        for (int level = 21; level <= 30; level++) Complete(level);
+        Harness.MoveServerClock(TimeSpan.FromDays(4) - TimeSpan.FromSeconds(10));
+        Harness.NewGameOnCanvas(restart: true);
+        C.ChapterLockPanel.Activate(4); EngineHost.RunSeconds(15);
+        Assert.Equal(("0", "0"), (C.ChapterLockPanel._seconds.text, C.ChapterLockPanel._button_diamondsText.text));
+        C.ChapterLockPanel.PaidUnlock_Action();
+        Loaded("World_Map");
+        Assert.Equal("4", Data_Vault.Latest_UnlockedChapter);
         Harness.NoErrors();
     }
 

@@ -136,7 +136,7 @@ public class SignInTests
         Harness.NoErrors();
 
         var started = FirebaseAnalytics.Events.Single(e => e.name == "gameStarted").parameters;
-        Assert.Equal(new object[] { "Carol", Data_Vault.AccessToken }, started.Select(p => p.Value));
+        Assert.Equal(new object[] { "Carol" }, started.Select(p => p.Value));
         Assert.DoesNotContain(Debug.Lines, l => l.Contains(Data_Vault.AccessToken));
         Assert.Equal(new[] { "gameStarted", "musicOFF", "sfxOFF", "gameCredits" }, FirebaseAnalytics.Events.Select(e => e.name));
         Assert.Equal(new[] { "newUserPanel_tempFile", "startGame", "world_map", "gameCredits" }, FirebaseAnalytics.Screens);

@@ -66,6 +66,17 @@ public class WorldMapTests
         EngineHost.RunSeconds(4);
         Assert.Equal(Scenes.LevelY(15), Camera.main.transform.position.y);
         Assert.False(ff.IsButtonLoaded(FastForwardingButtons_Controller.buttonsEnum.Up));
+
+        // The older fast-forward controllers find the latest level as they start and hide their buttons beside it.
+        var levels = GameObject.Find("Tree/Level_Buttons").AddComponent<Buttons_Controller>();
+        levels.latestUnlockedLevelParticles = new GameObject("Particles");
+        foreach (var type in new[] { typeof(Fast_Forwarding_Buttons_Controller_Moving_Cam), typeof(Fast_Forwarding_Buttons_Controller_Fixed_Cam) })
+        {
+            dynamic old = new GameObject(type.Name).AddComponent(type);
+            (old._Buttons_Controller, old.cameraGameobject, old.upButton, old.downButton) = (levels, Camera.main.gameObject, new GameObject("Up"), new GameObject("Down"));
+            EngineHost.RunFrames(3);
+            Assert.False(old.upButton.activeSelf || old.downButton.activeSelf);
+        }
         Harness.NoErrors();
     }
 
