@@ -92,5 +92,6 @@ public static class AssetBundleManager_Low_APIs
 	public static void RetryDownloadCurrentBundle()
 	{
 		retryCurrentBundle = true;
+		waitingForRetry = false;
 	}
 }

@@ -86,7 +86,6 @@ public class OBBChecker_PanelController : MonoBehaviour {
 		else {
 		    Game_Manager.Instance.StartCoroutine(AssetBundleManager_Low_APIs.downloadAssetBundle(new List<string> { url }, new List<string> { url }, new List<int> { version }));
 		}
-		yield return new WaitForSecondsRealtime(1f);
 		yield return new WaitWhile(() => AssetBundleManager_Low_APIs._isDownloadRunning && !AssetBundleManager_Low_APIs.waitingForRetry);
 		AssetBundle bundle = AssetBundleManager_Low_APIs.getAssetBundle(url, version);
 
