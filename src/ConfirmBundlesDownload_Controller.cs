@@ -52,7 +52,7 @@ public class ConfirmBundlesDownload_Controller : MonoBehaviour
         PrepareDownloadBundlesList(levelNum);
 
         int _chapterNum = Game_Manager.Instance.CommonMethods.GetChapterNum(levelNum);
-        var _humanSize = Game_Manager.humanReadableSize(int.Parse(sizes.Sum(Convert.ToInt32).ToString()));
+        var _humanSize = Game_Manager.humanReadableSize(sizes.Sum());
         message.text = "You need to download Chapter " + _chapterNum + " data \"" + _humanSize + "\".\nDo you wish to continue ?";
 
         if (!_isAnimation_Controller_Added)
