@@ -273,7 +273,7 @@ public class ExtrasMenu_Controller : MonoBehaviour
 			{
 				if (Int32.Parse(Data_Vault.Extras.TimeSlowers) > 0)
 				{
-					LoadingCircle_Clone = (GameObject)Instantiate(LoadingCircle_Prefab, SpawnPoint_1.transform.position, SpawnPoint_1.transform.rotation);
+					LoadingCircle_Clone = Instantiate(LoadingCircle_Prefab, SpawnPoint_1.transform.position, SpawnPoint_1.transform.rotation);
 					LoadingCircle_Clone.transform.SetParent(SpawnPoint_1.gameObject.transform);
 					LoadingCircle_Clone.transform.localScale = new Vector3(1, 1, 1);
 					LoadingCircle_Clone.SetActive(true);
@@ -287,14 +287,14 @@ public class ExtrasMenu_Controller : MonoBehaviour
 
 					Destroy(LoadingCircle_Clone);
 
-					Shockwave_Clone = (GameObject)Instantiate(Shockwave_Prefab, SpawnPoint_1.transform.position, SpawnPoint_1.transform.rotation);
+					Shockwave_Clone = Instantiate(Shockwave_Prefab, SpawnPoint_1.transform.position, SpawnPoint_1.transform.rotation);
 					Shockwave_Clone.SetActive(true);
 					Shockwave_Clone.transform.SetParent(_content.gameObject.transform);
 					
 
 					yield return new WaitForSeconds(1);
 
-					Spawn_Particles_Clone = (GameObject)Instantiate(SpawnParticlesPrefab);
+					Spawn_Particles_Clone = Instantiate(SpawnParticlesPrefab);
 					Spawn_Particles_Clone.transform.SetParent(_content.gameObject.transform);
 					Spawn_Particles_Clone.transform.localPosition = Vector3.zero;
 					Spawn_Particles_Clone.transform.localScale = new Vector3(1, 1, 1);
@@ -306,7 +306,7 @@ public class ExtrasMenu_Controller : MonoBehaviour
 
 					yield return new WaitForSeconds(0.5f);
 
-					Time_Slower_Clone = (GameObject)Instantiate(TimeSlowerPrefab);
+					Time_Slower_Clone = Instantiate(TimeSlowerPrefab);
 					Time_Slower_Clone.transform.SetParent(_content.gameObject.transform);
 					Time_Slower_Clone.transform.localPosition = Vector3.zero;
 					Time_Slower_Clone.transform.localScale = new Vector3(0, 0, 1);
@@ -392,7 +392,7 @@ public class ExtrasMenu_Controller : MonoBehaviour
 
 
 
-					Spawn_Particles_Clone_2 = (GameObject)Instantiate(SpawnParticlesPrefab);
+					Spawn_Particles_Clone_2 = Instantiate(SpawnParticlesPrefab);
 					Spawn_Particles_Clone_2.transform.SetParent(_content.gameObject.transform);
 					Spawn_Particles_Clone_2.transform.SetSiblingIndex(_content.transform.childCount - 1 - 1);
 					Spawn_Particles_Clone_2.transform.localPosition = Time_Slower_Clone.transform.localPosition;
@@ -445,7 +445,7 @@ public class ExtrasMenu_Controller : MonoBehaviour
 			{
 				if (Int32.Parse(Data_Vault.Extras.PathShowers) > 0)
 				{
-					LoadingCircle_Clone = (GameObject)Instantiate(LoadingCircle_Prefab, SpawnPoint_2.transform.position, SpawnPoint_2.transform.rotation);
+					LoadingCircle_Clone = Instantiate(LoadingCircle_Prefab, SpawnPoint_2.transform.position, SpawnPoint_2.transform.rotation);
 					LoadingCircle_Clone.transform.SetParent(SpawnPoint_2.gameObject.transform);
 					LoadingCircle_Clone.transform.localScale = new Vector3(1, 1, 1);
 					LoadingCircle_Clone.SetActive(true);
@@ -459,13 +459,13 @@ public class ExtrasMenu_Controller : MonoBehaviour
 					Destroy(LoadingCircle_Clone);
 
 
-					Shockwave_Clone = (GameObject)Instantiate(Shockwave_Prefab, SpawnPoint_2.transform.position, SpawnPoint_2.transform.rotation);
+					Shockwave_Clone = Instantiate(Shockwave_Prefab, SpawnPoint_2.transform.position, SpawnPoint_2.transform.rotation);
 					Shockwave_Clone.SetActive(true);
 					Shockwave_Clone.transform.SetParent(_content.gameObject.transform);
 
 					yield return new WaitForSeconds(1);
 
-					Spawn_Particles_Clone = (GameObject)Instantiate(SpawnParticlesPrefab);
+					Spawn_Particles_Clone = Instantiate(SpawnParticlesPrefab);
 					Spawn_Particles_Clone.transform.SetParent(_content.gameObject.transform);
 					Spawn_Particles_Clone.transform.localPosition = Vector3.zero;
 					Spawn_Particles_Clone.transform.localScale = new Vector3(1, 1, 1);
@@ -475,7 +475,7 @@ public class ExtrasMenu_Controller : MonoBehaviour
 
 					yield return new WaitForSeconds(0.5f);
 
-					Path_Shower_Clone = (GameObject)Instantiate(PathShowerPrefab);
+					Path_Shower_Clone = Instantiate(PathShowerPrefab);
 					Path_Shower_Clone.transform.SetParent(_content.gameObject.transform);
 					Path_Shower_Clone.transform.localPosition = Vector3.zero;
 					Path_Shower_Clone.transform.localScale = new Vector3(0, 0, 1);
@@ -563,7 +563,7 @@ public class ExtrasMenu_Controller : MonoBehaviour
 
 
 
-					Spawn_Particles_Clone_2 = (GameObject)Instantiate(SpawnParticlesPrefab);
+					Spawn_Particles_Clone_2 = Instantiate(SpawnParticlesPrefab);
 					Spawn_Particles_Clone_2.transform.SetParent(_content.gameObject.transform);
 					Spawn_Particles_Clone_2.transform.SetSiblingIndex(_content.transform.childCount - 1 - 1);
 					Spawn_Particles_Clone_2.transform.localPosition = Path_Shower_Clone.transform.localPosition;
