@@ -31,7 +31,7 @@ public class LivesPanel_Controller : MonoBehaviour
     int Remaining_Time_In_Seconds;
     internal int _smallRecoveryTimeInSeconds;
 
-    bool _isRunning3;
+    bool _isStartTimersRunning;
 
     bool _isSlidedOut;
 
@@ -319,9 +319,9 @@ public class LivesPanel_Controller : MonoBehaviour
     }
     IEnumerator StartTimers()
     {
-        if (_isRunning3 == false)
+        if (_isStartTimersRunning == false)
         {
-            _isRunning3 = true;
+            _isStartTimersRunning = true;
 
             int protectionCounter = 0;
             while (int.Parse(Data_Vault.totalRecoveryTimeInSeconds) > 0)
@@ -354,7 +354,7 @@ public class LivesPanel_Controller : MonoBehaviour
                     Data_Vault.totalRecoveryTimeInSeconds = "0";
                     yield return new WaitForSecondsRealtime(0.5f);
                     StartCoroutine(Slide_Timers("In"));
-                    _isRunning3 = false;
+                    _isStartTimersRunning = false;
                     break;
                 }
 
@@ -370,7 +370,7 @@ public class LivesPanel_Controller : MonoBehaviour
                 yield return new WaitForSecondsRealtime(0.5f);
                 StartCoroutine(Slide_Timers("In"));
             }
-            _isRunning3 = false;
+            _isStartTimersRunning = false;
 
         }
         yield return null;
