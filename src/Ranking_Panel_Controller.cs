@@ -343,7 +343,7 @@ public class Ranking_Panel_Controller : MonoBehaviour {
                     _playerPanel_StarsText.text = Data_Vault.Rankings.Player.Local.Overall_Stars;
                     _playerPanel_CountryText.text = Data_Vault.Rankings.Player.Local.CountryCode;
 
-                    _tempPanel = GameObject.Instantiate( Player_RankPanelPrefab ) as GameObject;
+                    _tempPanel = GameObject.Instantiate( Player_RankPanelPrefab );
                     _tempPanel.name = "RankPanel_Player";
                     _tempPanel.transform.SetParent( _contentRectTransformA.gameObject.transform );
                     _tempPanel.transform.localPosition = Vector3.zero;
@@ -362,7 +362,7 @@ public class Ranking_Panel_Controller : MonoBehaviour {
                     _rankPanel_StarsText.text = Data_Vault.Rankings.Local[x].Overall_Stars;
                     _rankPanel_CountryText.text = Data_Vault.Rankings.Local[x].CountryCode;
 
-                    _tempPanel = GameObject.Instantiate( RankPanelPrefab ) as GameObject;
+                    _tempPanel = GameObject.Instantiate( RankPanelPrefab );
                     _tempPanel.name = "RankPanel_" + ( x + 1 ).ToString();
                     _tempPanel.transform.SetParent( _contentRectTransformA.gameObject.transform );
                     _tempPanel.transform.localPosition = Vector3.zero;
@@ -380,7 +380,7 @@ public class Ranking_Panel_Controller : MonoBehaviour {
                 _playerPanel_StarsText.text = Data_Vault.Rankings.Player.Local.Overall_Stars;
                 _playerPanel_CountryText.text = Data_Vault.Rankings.Player.Local.CountryCode;
 
-                _tempPanel = GameObject.Instantiate( Player_RankPanelPrefab ) as GameObject;
+                _tempPanel = GameObject.Instantiate( Player_RankPanelPrefab );
                 _tempPanel.name = "RankPanel_Player";
                 _tempPanel.transform.SetParent( _contentRectTransformA.gameObject.transform );
                 _tempPanel.transform.localPosition = Vector3.zero;
@@ -401,7 +401,7 @@ public class Ranking_Panel_Controller : MonoBehaviour {
                     _playerPanel_StarsText.text = Data_Vault.Rankings.Player.Worldwide.Overall_Stars;
                     _playerPanel_CountryText.text = Data_Vault.Rankings.Player.Worldwide.CountryCode;
 
-                    _tempPanel = GameObject.Instantiate( Player_RankPanelPrefab ) as GameObject;
+                    _tempPanel = GameObject.Instantiate( Player_RankPanelPrefab );
                     _tempPanel.name = "RankPanel_Player";
                     _tempPanel.transform.SetParent( _contentRectTransformB.gameObject.transform );
                     _tempPanel.transform.localPosition = Vector3.zero;
@@ -420,7 +420,7 @@ public class Ranking_Panel_Controller : MonoBehaviour {
                     _rankPanel_StarsText.text = Data_Vault.Rankings.Worldwide[y].Overall_Stars;
                     _rankPanel_CountryText.text = Data_Vault.Rankings.Worldwide[y].CountryCode;
 
-                    _tempPanel = GameObject.Instantiate( RankPanelPrefab ) as GameObject;
+                    _tempPanel = GameObject.Instantiate( RankPanelPrefab );
                     _tempPanel.name = "RankPanel_" + ( y + 1 ).ToString();
                     _tempPanel.transform.SetParent( _contentRectTransformB.gameObject.transform );
                     _tempPanel.transform.localPosition = Vector3.zero;
@@ -439,7 +439,7 @@ public class Ranking_Panel_Controller : MonoBehaviour {
                 _playerPanel_StarsText.text = Data_Vault.Rankings.Player.Worldwide.Overall_Stars;
                 _playerPanel_CountryText.text = Data_Vault.Rankings.Player.Worldwide.CountryCode;
 
-                _tempPanel = GameObject.Instantiate( Player_RankPanelPrefab ) as GameObject;
+                _tempPanel = GameObject.Instantiate( Player_RankPanelPrefab );
                 _tempPanel.name = "RankPanel_Player";
                 _tempPanel.transform.SetParent( _contentRectTransformB.gameObject.transform );
                 _tempPanel.transform.localPosition = Vector3.zero;
