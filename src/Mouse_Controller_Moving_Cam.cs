@@ -69,7 +69,7 @@ public class Mouse_Controller_Moving_Cam : MonoBehaviour
     float  Chapter_5_Start_Transition = 1935;
     float  Chapter_5_End_Transition = 2030;
 
-    Coroutine _coroutine1;
+    Coroutine _lerpCoroutine;
 
     private void Awake()
     {
@@ -136,7 +136,7 @@ public class Mouse_Controller_Moving_Cam : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
 
             // Launch Coroutine
-            _coroutine1 = StartCoroutine(LerpToNextUnlocked_Level());
+            _lerpCoroutine = StartCoroutine(LerpToNextUnlocked_Level());
         }
         else
         {
@@ -398,9 +398,9 @@ public class Mouse_Controller_Moving_Cam : MonoBehaviour
     {
         if (Mouse_Button_Pressed)
         {
-            if (_coroutine1 != null)
+            if (_lerpCoroutine != null)
             {
-                StopCoroutine(_coroutine1);
+                StopCoroutine(_lerpCoroutine);
                 _isRunning = false;
             }
             if (_inertiaCoroutine != null)
@@ -710,9 +710,9 @@ public class Mouse_Controller_Moving_Cam : MonoBehaviour
     public void FF_Action()
     {
         // Stop inertia if moving
-        if (_coroutine1 != null)
+        if (_lerpCoroutine != null)
         {
-            StopCoroutine(_coroutine1);
+            StopCoroutine(_lerpCoroutine);
             _isLerp_To_LatestUnlocked_LevelRunning = false;
         }
 
@@ -722,7 +722,7 @@ public class Mouse_Controller_Moving_Cam : MonoBehaviour
             _isInertiaRunning = false;
         }
 
-        _coroutine1 = StartCoroutine(Lerp_To_LatestUnlocked_Level());
+        _lerpCoroutine = StartCoroutine(Lerp_To_LatestUnlocked_Level());
     }
     bool _isLerp_To_LatestUnlocked_LevelRunning;
     bool _isLerpToNextUnlockedLevelRunning;
