@@ -79,8 +79,8 @@ public class RateGame_Panel_Controller : MonoBehaviour {
 
         Application.OpenURL( "market://details?id=" + Application.identifier );
 
-        String _filename = String.Empty;
-        StartCoroutine( Game_Manager.Instance.ServerManager.FileOperationsManagerV2( Game_Manager.ServerManagerClass.FileOperation.RateGame, _filename ) );
+        String jsonData = String.Empty;
+        StartCoroutine( Game_Manager.Instance.ServerManager.FileOperationsManagerV2( Game_Manager.ServerManagerClass.FileOperation.RateGame, jsonData ) );
 
         Game_Manager.Instance.FirebaseManager.LogEvent( "rateGame_OK" );
     }
@@ -92,8 +92,8 @@ public class RateGame_Panel_Controller : MonoBehaviour {
 
         Close_Panel();
 
-        String _filename = String.Empty;
-        StartCoroutine( Game_Manager.Instance.ServerManager.FileOperationsManagerV2( Game_Manager.ServerManagerClass.FileOperation.LogRateAttempt, _filename ) );
+        String jsonData = String.Empty;
+        StartCoroutine( Game_Manager.Instance.ServerManager.FileOperationsManagerV2( Game_Manager.ServerManagerClass.FileOperation.LogRateAttempt, jsonData ) );
 
         Game_Manager.Instance.FirebaseManager.LogEvent( "rateGame_later" );
     }
