@@ -1,4 +1,4 @@
-// The host's part for the panels of issue 8: the panels laid out as their scripts look them up, and a bare level
+// The host's part for the panels: the panels laid out as their scripts look them up, and a bare level
 // (camera, Level_Controller with its prefabs, a first bowl, the goal) for the jobs that play one.
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// The ads jobs (issue 5): rewarded videos for a free egg and free diamonds, and the interstitial on a return to the
+// The ads jobs: rewarded videos for a free egg and free diamonds, and the interstitial on a return to the
 // world map, through the game's own code on the Appodeal stand-in and the game server stand-in.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The panels' jobs (issue 8), each through the game's own code on the stand-ins and the game server stand-in.
+// The panels' jobs, each through the game's own code on the stand-ins and the game server stand-in.
 using System;
 using System.IO;
 using System.Linq;
