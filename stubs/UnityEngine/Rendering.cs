@@ -37,7 +37,7 @@ namespace UnityEngine
     {
         Mesh instance;
         public Mesh sharedMesh { get; set; }
-        public Mesh mesh { get => instance ??= sharedMesh == null ? new Mesh() : (Mesh)Instantiate(sharedMesh); set => instance = sharedMesh = value; }
+        public Mesh mesh { get => instance ??= sharedMesh == null ? new Mesh() : Instantiate(sharedMesh); set => instance = sharedMesh = value; }
     }
 
     public class Renderer : Component
