@@ -1,5 +1,4 @@
-// The host's part for the panels: the panels laid out as their scripts look them up, and a bare level
-// (camera, Level_Controller with its prefabs, a first bowl, the goal) for the jobs that play one.
+// The host's part for the panels: the panels laid out as their scripts look them up.
 using UnityEngine;
 using UnityEngine.UI;
 

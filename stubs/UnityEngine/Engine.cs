@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the player loop on a simulated clock (lifecycle messages, coroutines, Invoke,
-// Destroy, scene loading). EngineHost at the bottom is the host's API for the start program and tests.
+// Destroy, scene loading). EngineHost (EngineHost.cs) is the host's API for the start program and tests.
 using System;
 using System.Collections;
 using System.Collections.Generic;

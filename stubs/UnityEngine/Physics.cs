@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: rigidbodies and colliders keep their state (velocity, forces); no collisions are
-// computed. A raycast hits the colliders that the host says are under the pointer (EngineHost.RaycastTargets).
+// computed. A raycast hits the colliders that the host says are under the pointer (EngineHost.SetRaycastTargets).
 using System.Collections.Generic;
 using System.Linq;
 
