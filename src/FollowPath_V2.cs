@@ -75,8 +75,8 @@ public class FollowPath_V2 : MonoBehaviour {
 
     void Update_CurrentPoint()
     {
-        float _SqrtDistanceToGoal = (transform.position - _currentPoint.Current.position).sqrMagnitude;
-        if (_SqrtDistanceToGoal < Max_Distance_To_Goal*Max_Distance_To_Goal)
+        float _SqrDistanceToGoal = (transform.position - _currentPoint.Current.position).sqrMagnitude;
+        if (_SqrDistanceToGoal < Max_Distance_To_Goal*Max_Distance_To_Goal)
         {
             _currentPoint.MoveNext();
         }
